@@ -1,0 +1,87 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+
+namespace Phoenix.Base.Frontend.Components;
+
+/// <summary>
+/// The image set component is to support multiple versions of the same image.
+/// Especially useful if you need to adapt them for resolution or file size.
+/// </summary>
+public class ImageSet : ComponentBase
+{
+    /// <summary>
+    /// Value used for tests
+    /// </summary>
+    [Parameter]
+    public string? TestId { get; set; }
+
+	/// <summary>
+	/// Event that fires when the image is clicked
+	/// </summary>
+	[Parameter]
+    public EventCallback OnClick { get; set; }
+
+    /// <summary>
+    /// The source of the image corresponding to the fallback.
+    /// </summary>
+    [Parameter]
+    public string? Src { get; set; }
+
+    /// <summary>
+    /// A set of image urls and descriptors to conditionally show specific versions of the image
+    /// </summary>
+    [Parameter]
+    public string? SrcSet { get; set; }
+
+    /// <summary>
+    /// The text when the image cannot be rendered
+    /// </summary>
+    [Parameter]
+    public string? Alt { get; set; }
+
+    /// <summary>
+    /// The width of the image
+    /// </summary>
+    [Parameter]
+    public string? Width { get; set; }
+    /// <summary>
+    /// The height of the image
+    /// </summary>
+    [Parameter]
+    public string? Height { get; set; }
+
+    /// <summary>
+    /// Class name to apply css specific to this instance 
+    /// </summary>
+    [Parameter]
+    public string? ClassName { get; set; }
+
+    /// <summary>
+    /// Sets the display to none respectively whether the div is rendered or not
+    /// </summary>
+    [Parameter]
+    public bool Hidden { get; set; } = false;
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "image-wrapper " + ClassName);
+        builder.AddAttribute(2, "data-testid", TestId);
+        builder.AddAttribute(3, "hidden", Hidden);
+        builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick));
+
+        if (!string.IsNullOrWhiteSpace(Src))
+        {
+            builder.OpenElement(5, "img");
+            builder.AddAttribute(6, "src", Src);
+            builder.AddAttribute(7, "srcset", SrcSet);
+            builder.AddAttribute(8, "alt", Alt);
+            builder.AddAttribute(9, "width", Width);
+            builder.AddAttribute(10, "height", Height);
+            builder.CloseElement();
+        }
+
+        builder.CloseElement();
+    }
+}

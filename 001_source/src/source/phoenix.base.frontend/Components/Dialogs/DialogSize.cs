@@ -1,0 +1,9 @@
+namespace Phoenix.Base.Frontend.Components.Dialogs;
+
+public enum DialogSize
+{
+    Small,
+    Normal,
+    Large,
+    ExtraLarge
+}

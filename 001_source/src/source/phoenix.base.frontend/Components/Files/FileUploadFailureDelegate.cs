@@ -1,0 +1,3 @@
+namespace Phoenix.Base.Frontend.Components.Files;
+
+public delegate void FileUploadFailureDelegate(FileUpload fileUpload);

@@ -1,0 +1,3 @@
+namespace Phoenix.Base.Frontend.Components.Forms;
+
+public delegate void FormFieldDelegate(FormField formField);

@@ -1,0 +1,7 @@
+namespace Phoenix.Base.Frontend.Components.Forms;
+
+public enum FormMessageType
+{
+    Success,
+    Error
+}

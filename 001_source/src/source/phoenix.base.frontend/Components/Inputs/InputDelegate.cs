@@ -1,0 +1,3 @@
+namespace Phoenix.Base.Frontend.Components.Inputs;
+
+public delegate void InputDelegate(IInput input);

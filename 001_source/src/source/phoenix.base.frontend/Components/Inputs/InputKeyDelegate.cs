@@ -1,0 +1,3 @@
+namespace Phoenix.Base.Frontend.Components.Inputs;
+
+public delegate void InputKeyDelegate(IInput input, InputKeyEventArgs args);

@@ -1,0 +1,3 @@
+namespace Phoenix.Base.Frontend.Services;
+
+public delegate void DialogServiceDelegate();

@@ -1,0 +1,52 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Phoenix.Website.Frontend.Components.Profile.Listings;
+using Phoenix.Website.Shared.Dtos.Listing;
+
+namespace Phoenix.Website.Frontend.Components.Profile.Favorites;
+
+/// <summary>
+/// listings that this user has favorited
+/// </summary>
+public class FavoritesArchivedListings : ComponentBase
+{
+	[Inject] protected NavigationManager NavigationManager { get; set; } = null!;
+
+	[Parameter] public List<ListingDto>? Listings { get; set; }
+
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
+	{
+		if (Listings!.Count == 0)
+		{
+			RenderEmpty(builder);
+			return;
+		}
+
+		builder.OpenElement(10, "div");
+		builder.AddAttribute(11, "class", "listing-grid");
+		foreach (var listing in Listings)
+		{
+			builder.OpenComponent<ListingCard>(12);
+			builder.AddComponentParameter(13, "IsMyFavorites", true);
+			builder.AddComponentParameter(14, "Listing", listing);
+			builder.AddComponentParameter(15, "TestId", "archived-listing");
+			builder.CloseComponent();
+		}
+		builder.CloseElement();
+	}
+
+	private void RenderEmpty(RenderTreeBuilder builder)
+	{
+		builder.OpenComponent<EmptyListing>(0);
+		builder.AddComponentParameter(1, "Text", "No archived favorites found");
+		builder.AddComponentParameter(2, "SubText", "You have no archived favorites listings.");
+		builder.AddComponentParameter(3, "BtnText", "Explore auctions");
+		builder.AddComponentParameter(4, "OnClick", EventCallback.Factory.Create(this, new Func<Task>(HandleBidNowClick)));
+		builder.CloseComponent();
+	}
+
+	private async Task HandleBidNowClick()
+	{
+		NavigationManager.NavigateTo("/");
+	}
+} 

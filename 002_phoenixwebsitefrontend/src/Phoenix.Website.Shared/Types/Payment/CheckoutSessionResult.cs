@@ -1,0 +1,5 @@
+namespace Phoenix.Website.Frontend.Services
+{
+    public delegate void TimerDelegate();
+
+}

@@ -1,0 +1,1 @@
+namespace Phoenix.Website.Frontend.Common.Swiper;

@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Frontend.Enums;
+
+public enum AlertType
+{
+    Success,
+    Error,
+}

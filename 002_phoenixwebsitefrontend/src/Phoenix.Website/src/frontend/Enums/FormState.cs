@@ -1,0 +1,9 @@
+namespace Phoenix.Website.Frontend.Enums;
+
+public enum FormState
+{
+    Normal,
+    Verified,
+    Success,
+    Error,
+}

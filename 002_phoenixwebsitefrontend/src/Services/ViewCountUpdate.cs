@@ -1,0 +1,4 @@
+namespace Phoenix.Website.Frontend.Services
+{
+    public record ViewCountUpdate(long ListingId, long ViewCount);
+}

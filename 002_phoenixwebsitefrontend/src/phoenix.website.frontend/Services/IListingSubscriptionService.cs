@@ -1,0 +1,7 @@
+using Phoenix.Common.Results;
+
+namespace Phoenix.Website.Frontend.Services
+{
+    public delegate void NotificationServiceDelegate();
+
+}

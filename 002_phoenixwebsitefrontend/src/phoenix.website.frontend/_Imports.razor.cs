@@ -1,0 +1,5 @@
+using Microsoft.AspNetCore.Components;
+
+namespace Phoenix.Website.Frontend;
+
+public class _Imports : ComponentBase;

@@ -1,0 +1,5 @@
+using Phoenix.Website.Frontend.Clients;
+
+namespace Phoenix.Website.Frontend.Services;
+
+public delegate void FavoritesServiceDelegate();

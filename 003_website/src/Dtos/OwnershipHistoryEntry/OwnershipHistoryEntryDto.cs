@@ -1,0 +1,13 @@
+using Phoenix.Common.Types;
+
+namespace Phoenix.Website.Shared.Dtos.OwnershipHistoryEntry;
+
+public class OwnershipHistoryEntryDto
+{
+    /// <summary>
+    ///     Date in DateOnly because users may not be able to specify an exact date for certain Ownership History entries.
+    /// </summary>
+    public DateOnly Date { get; set; }
+
+    public Localized<string> Description { get; set; } = Localized<string>.Empty!;
+}

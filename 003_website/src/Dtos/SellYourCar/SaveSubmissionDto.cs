@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Dtos.SellYourCar;
+
+public class SaveSubmissionDto
+{
+    public string SubmissionKey { get; set; } = "";
+    public SubmissionDto Submission { get; set; } = new();
+}

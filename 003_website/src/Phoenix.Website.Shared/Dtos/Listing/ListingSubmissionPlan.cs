@@ -1,0 +1,9 @@
+namespace Phoenix.Website.Shared.Dtos.Listing
+{
+    public enum ListingSubmissionPlan
+    {
+        Standard,
+        Lux,
+        OMG,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Phoenix.Website.Shared.Enums
+{
+    public enum IDVApprovalStatus
+    {
+        None,
+        Approved,
+        PartiallyApproved,
+        Rejected,
+        Submitted
+    }
+}

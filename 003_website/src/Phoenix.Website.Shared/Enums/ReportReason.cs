@@ -1,0 +1,13 @@
+namespace Phoenix.Website.Shared.Enums
+{
+    public enum ReportReason
+    {
+        Undefined,
+        Spam,
+        Fraud,
+        AbuseOrHarassment,
+        HarmfulMisinformationOrGlorifyingViolence,
+        ExposingPrivateIdentifyingInformation,
+        Other
+    }
+}

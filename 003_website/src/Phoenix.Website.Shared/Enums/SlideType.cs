@@ -1,0 +1,8 @@
+namespace Phoenix.Website.Shared.Enums
+{
+    public enum SlideType
+    {
+        Custom,
+        Listing
+    }
+}

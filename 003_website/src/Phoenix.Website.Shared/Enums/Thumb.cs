@@ -1,0 +1,9 @@
+namespace Phoenix.Website.Shared.Enums
+{
+    public enum Thumb
+    {
+        Undefined = 0,
+        Up = 1,
+        Down = -1
+    }
+}

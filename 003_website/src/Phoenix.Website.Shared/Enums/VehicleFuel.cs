@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Enums;
+public enum VehicleFuel
+{
+    Petrol,
+    Diesel,
+    Unspecified
+}

@@ -1,0 +1,9 @@
+namespace Phoenix.Website.Shared.Enums;
+public enum VehicleState
+{
+    New,
+    AccidentFree,
+    LightlyUsed,
+    Damaged,
+    Unspecified
+}

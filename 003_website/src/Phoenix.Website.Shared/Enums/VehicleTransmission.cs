@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Enums;
+public enum VehicleTransmission
+{
+    Unspecified,
+    Automatic,
+    Manual
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Phoenix.Website.Shared.Exceptions;
+
+public class AuctionEndedException : Exception
+{
+    public AuctionEndedException()
+    {
+    }
+}

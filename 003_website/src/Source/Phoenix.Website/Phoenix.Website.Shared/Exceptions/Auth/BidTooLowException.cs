@@ -1,0 +1,10 @@
+using System;
+
+namespace Phoenix.Website.Shared.Exceptions;
+
+public class BidTooLowException : Exception
+{
+    public BidTooLowException()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Phoenix.Website.Shared.Exceptions;
+
+public class StripeException(string message) : Exception(message)
+{
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Dtos.Brand
+{
+    public class BrandModelDto
+    {
+        public string Title { get; set; } = "";
+    }
+}

@@ -1,0 +1,8 @@
+namespace Phoenix.Website.Shared.Dtos.Comment
+{
+    public class EditCommentDto
+    {
+        public long Id { get; set; }
+        public string? Text { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Dtos.Configurations
+{
+    public class PublicSystemConfigurationDto
+    {
+        public bool IsBuildVersionVisible { get; set; }
+    }
+}

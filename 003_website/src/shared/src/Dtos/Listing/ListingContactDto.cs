@@ -1,0 +1,7 @@
+namespace Phoenix.Website.Shared.Dtos.Listing
+{
+    public class ListingContactDto
+    {
+        public string FullName { get; set; } = "";
+    }
+}

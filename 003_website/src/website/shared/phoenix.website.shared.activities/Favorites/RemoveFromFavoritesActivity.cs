@@ -1,0 +1,8 @@
+using Phoenix.Base.Shared;
+using System.ComponentModel.DataAnnotations;
+
+#nullable enable
+
+public class RemoveFromFavoritesActivity
+{
+}

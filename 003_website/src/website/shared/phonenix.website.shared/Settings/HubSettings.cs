@@ -1,0 +1,8 @@
+namespace Phoenix.Website.Shared.Settings;
+
+#nullable enable
+
+public class HubSettings
+{
+    public string URL { get; set; } = "";
+}

@@ -1,0 +1,58 @@
+using System;
+using Phoenix.Common.Dtos.Abstract;
+using Phoenix.Common.Dtos.Interfaces;
+using Phoenix.Common.Enums;
+
+namespace Phoenix.Common.Dtos
+{
+    public class SellerAuctionEndingSoon12HoursDto : BaseTemplateModelDto, IRecipient, IImageUrl
+    {
+        public SellerAuctionEndingSoon12HoursDto()
+        {
+        }
+
+        public SellerAuctionEndingSoon12HoursDto(
+            string recipient,
+            string imageUrl,
+            string title,
+            decimal amountHighest,
+            CurrencyCode currency,
+            string maxBidderUsername,
+            DateTime auctionEndTime,
+            decimal reservePrice,
+            string forward,
+            string fullName,
+            string to)
+            : base(
+                fullName,
+                to,
+                $"Your {title} auction ends in 12 hours",
+                "?utm_source=sendgrid&utm_medium=email&utm_campaign=seller_ending_12hr")
+        {
+            Recipient = recipient;
+            ImageUrl = imageUrl;
+            Title = title;
+            AmountHighest = ConvertPriceToString(amountHighest, currency);
+            MaxBidderUsername = maxBidderUsername;
+            AuctionEndTime = ConvertTimeToString(auctionEndTime);
+            ReservePrice = ConvertReservePriceToString(reservePrice, currency);
+            Forward = AddUtmToUrl(forward);
+        }
+
+        public string Recipient { get; set; }
+
+        public string ImageUrl { get; set; }
+
+        public string Title { get; set; }
+
+        public string AmountHighest { get; set; }
+
+        public string MaxBidderUsername { get; set; }
+
+        public string AuctionEndTime { get; set; }
+
+        public string ReservePrice { get; set; }
+
+        public string Forward { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Phoenix.Common.Enums
+{
+    public enum AuctionTierType
+    {
+        Bronze,
+        Silver,
+        Gold
+    }
+}

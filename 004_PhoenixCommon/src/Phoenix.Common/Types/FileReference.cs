@@ -1,0 +1,6 @@
+namespace Phoenix.Common.Types;
+
+public class FileReference
+{
+    public string Path { get; set; } = "";
+}

@@ -1,0 +1,40 @@
+using System;
+using Phoenix.Common.Dtos.Abstract;
+using Phoenix.Common.Dtos.Interfaces;
+using Phoenix.Common.Enums;
+
+namespace Phoenix.Common.Dtos
+{
+    public class BidderAuctionExtendedDto : BaseTemplateModelDto, IRecipient, IImageUrl
+    {
+        public BidderAuctionExtendedDto()
+        {
+        }
+
+        public BidderAuctionExtendedDto(
+            string recipient,
+            string imageUrl,
+            string title,
+            DateTime auctionEndTime,
+            string forward,
+            string fullName,
+            string to) : base(fullName, to, $"Extended – {title} auction", "?utm_source=sendgrid&utm_medium=email&utm_campaign=bidder_auction_extended")
+        {
+            Recipient = recipient;
+            ImageUrl = imageUrl;
+            Title = title;
+            AuctionEndTime = ConvertTimeToString(auctionEndTime);
+            Forward = AddUtmToUrl(forward);
+        }
+
+        public string Recipient { get; set; }
+
+        public string ImageUrl { get; set; }
+
+        public string Title { get; set; }
+
+        public string AuctionEndTime { get; set; }
+
+        public string Forward { get; set; }
+    }
+}

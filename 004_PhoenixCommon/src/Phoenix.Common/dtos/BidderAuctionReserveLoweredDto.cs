@@ -1,0 +1,34 @@
+using Phoenix.Common.Dtos.Abstract;
+using Phoenix.Common.Dtos.Interfaces;
+
+namespace Phoenix.Common.Dtos
+{
+    public class BidderAuctionReserveLoweredDto : BaseTemplateModelDto, IRecipient, IImageUrl
+    {
+        public BidderAuctionReserveLoweredDto()
+        {
+        }
+
+        public BidderAuctionReserveLoweredDto(
+            string recipient,
+            string imageUrl,
+            string title,
+            string forward,
+            string fullName,
+            string to) : base(fullName, to, $"Reserve lowered on {title} auction", "?utm_source=sendgrid&utm_medium=email&utm_campaign=bidder_reserve_lowered")
+        {
+            Recipient = recipient;
+            ImageUrl = imageUrl;
+            Title = title;
+            Forward = AddUtmToUrl(forward);
+        }
+
+        public string Recipient { get; set; }
+
+        public string ImageUrl { get; set; }
+
+        public string Title { get; set; }
+
+        public string Forward { get; set; }
+    }
+}

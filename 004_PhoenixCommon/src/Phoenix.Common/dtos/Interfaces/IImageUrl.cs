@@ -1,0 +1,7 @@
+namespace Phoenix.Common.Dtos.Interfaces
+{
+    public interface IImageUrl
+    {
+        string ImageUrl { get; set; }
+    }
+}

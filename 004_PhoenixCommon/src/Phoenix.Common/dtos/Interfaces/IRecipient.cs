@@ -1,0 +1,7 @@
+namespace Phoenix.Common.Dtos.Interfaces
+{
+    public interface IRecipient
+    {
+        string Recipient { get; set; }
+    }
+}

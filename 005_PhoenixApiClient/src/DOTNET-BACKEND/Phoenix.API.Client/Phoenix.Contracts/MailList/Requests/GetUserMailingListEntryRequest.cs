@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.MailList.Requests;
+
+public record GetUserMailingListEntryRequest(string Email);

@@ -1,0 +1,8 @@
+using Phoenix.Contracts.Base;
+
+namespace Phoenix.Contracts.Notification.Request.EmailSubscription;
+
+public class GetAllNotificationEmailSubscriptionRequest : PagedRequest
+{
+    public GetAllNotificationEmailSubscriptionRequest() { }
+}

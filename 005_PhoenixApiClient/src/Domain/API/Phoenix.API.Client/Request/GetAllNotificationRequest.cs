@@ -1,0 +1,7 @@
+using Phoenix.Contracts.Base;
+
+namespace Phoenix.Contracts.Notification.Request;
+
+public class GetAllNotificationRequest : PagedRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Phoenix.Contracts.Notification.Response.EmailSubscription;
+
+public record NotificationEmailSubscriptionResponse
+{
+}

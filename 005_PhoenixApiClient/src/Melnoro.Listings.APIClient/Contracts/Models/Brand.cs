@@ -1,0 +1,11 @@
+using Melnoro.Base.Contracts;
+using Melnoro.Common.Types;
+
+namespace Melnoro.Listings.Contracts.Models;
+
+public class Brand : Entity
+{
+    public string Title { get; set; } = "";
+    public FileReference Logo { get; set; } = new();
+    public List<BrandModel> Models { get; set; } = new();
+}

@@ -1,0 +1,7 @@
+namespace Melnoro.Listings.Contracts.Models;
+
+public class CustomField
+{
+    public string Key { get; set; } = "";
+    public string Value { get; set; } = "";
+}

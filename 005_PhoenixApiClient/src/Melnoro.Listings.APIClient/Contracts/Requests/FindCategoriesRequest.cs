@@ -1,0 +1,8 @@
+using Melnoro.Base.Contracts.Requests;
+
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class FindCategoriesRequest : FindRequest
+{
+
+}

@@ -1,0 +1,9 @@
+using Melnoro.Base.Contracts.Requests;
+
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class FindListingsRequest : FindRequest
+{
+    public long CategoryId { get; set; }
+    public List<long> CategoryIds { get; set; } = new();
+}

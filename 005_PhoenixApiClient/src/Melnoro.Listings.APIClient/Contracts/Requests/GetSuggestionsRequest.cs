@@ -1,0 +1,7 @@
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class GetSuggestionsRequest
+{
+    public string SearchPhrase { get; set; } = "";
+    public int Limit { get; set; }
+}

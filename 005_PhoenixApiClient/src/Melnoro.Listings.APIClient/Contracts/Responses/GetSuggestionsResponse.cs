@@ -1,0 +1,9 @@
+using Melnoro.Base.Contracts.Responses;
+using Melnoro.Listings.Contracts.Models;
+
+namespace Melnoro.Listings.Contracts.Responses;
+
+public class GetSuggestionsResponse : PagedResponse<Suggestion>
+{
+
+}

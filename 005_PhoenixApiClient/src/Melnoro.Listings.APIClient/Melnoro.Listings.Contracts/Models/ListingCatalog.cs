@@ -1,0 +1,17 @@
+using Melnoro.Listings.Contracts.Enums;
+using Melnoro.Listings.Contracts.Requests;
+
+namespace Melnoro.Listings.Contracts.Models;
+
+public class ListingCatalog
+{
+    /// <summary>
+    /// Notes on the catalog listing (not shown publicly)
+    /// </summary>
+    public string Notes { get; set; } = "";
+
+    public Timed<CompletionStatus> DescriptionStatus { get; set; } = new();
+    public Timed<CompletionStatus> ListingStatus { get; set; } = new();
+    public Timed<ListingPreparationStatus> PreparationStatus { get; set; } = new();
+    public List<ListingReview> Reviews { get; set; } = new();
+}

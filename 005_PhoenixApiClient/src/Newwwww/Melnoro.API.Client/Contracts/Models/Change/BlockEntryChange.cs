@@ -1,0 +1,9 @@
+namespace Melnoro.UserProfiles.Api.Contracts.Models.Change;
+
+public class BlockEntryChange
+{
+    public string? Pattern { get; set; }
+    public bool? ForEmails { get; set; }
+    public bool? ForUsernames { get; set; }
+    public bool? IsEnabled { get; set; }
+}

@@ -1,0 +1,8 @@
+using Melnoro.Base.Contracts.Requests;
+
+namespace Melnoro.UserProfiles.Api.Contracts.Request;
+
+public class FindBlockEntriesRequest : FindRequest
+{
+
+}

@@ -1,0 +1,4 @@
+namespace Melnoro.UserProfiles.Api.Contracts.Request;
+
+public record ValidateReCaptchaRequest(
+    string Token);

@@ -1,0 +1,6 @@
+namespace Melnoro.UserProfiles.Api.Contracts.Responses;
+
+public class GetUserStatisticsResponse
+{
+    public string Statistic { get; set; }
+}

@@ -1,0 +1,10 @@
+using Melnoro.Listings.Contracts.Enums;
+
+namespace Melnoro.Listings.Contracts.Models;
+
+public class ListingFeedback
+{
+    public ListingSubmissionStatus Status { get; set; }
+    public DateTime Time { get; set; }
+    public string Feedback { get; set; } = "";
+}

@@ -1,0 +1,8 @@
+namespace Melnoro.Listings.Contracts.Models;
+
+public class ListingOffer
+{
+    public long UserProfileId { get; set; }
+    public decimal Amount { get; set; }
+    public DateTime CreatedAt { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class DeleteListingsRequest
+{
+    public IReadOnlyList<long> Ids { get; set; } = new List<long>();
+}

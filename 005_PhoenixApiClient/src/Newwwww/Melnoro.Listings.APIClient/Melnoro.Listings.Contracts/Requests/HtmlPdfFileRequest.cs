@@ -1,0 +1,7 @@
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class HtmlPdfFileRequest
+{
+    public string HtmlBodyContent { get; set; } = "";
+    public string FileName { get; set; } = "";
+}

@@ -1,0 +1,9 @@
+using Melnoro.Listings.Contracts.Models.Change;
+
+namespace Melnoro.Listings.Contracts.Requests;
+
+public class UpdateCategoryRequest
+{
+
+    public CategoryChange Category { get; set; } = new();
+}

@@ -1,0 +1,5 @@
+using Phoenix.Contracts.Base;
+
+namespace Phoenix.Contracts.Payment.Request;
+
+public class GetAllPaymentRequest : PagedRequest;

@@ -1,0 +1,4 @@
+namespace Phoenix.Contracts.Payment.Response.PaymentMethod;
+
+public record PaymentMethodsByUserAndProcessorResponse(
+    IEnumerable<PaymentMethodResponse> Methods);

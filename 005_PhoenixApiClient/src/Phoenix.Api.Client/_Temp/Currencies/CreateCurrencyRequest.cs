@@ -1,0 +1,8 @@
+using Phoenix.Contracts.Currencies.Models.Change;
+
+namespace Phoenix.Contracts.Currencies.Requests;
+
+public class CreateCurrencyRequest
+{
+    public CurrencyChange Currency { get; set; } = new();
+}

@@ -1,0 +1,7 @@
+using Phoenix.Base.Contracts.Requests;
+
+namespace Phoenix.Contracts.CustomSets.Requests;
+
+public class FindCustomSetsRequest : BaseFindRequest
+{
+}

@@ -1,0 +1,8 @@
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.Contracts.CustomSets.Models;
+
+namespace Phoenix.Contracts.CustomSets.Responses;
+
+public class GetCustomSetResponse : GetResponse<SetOfImages>
+{
+}

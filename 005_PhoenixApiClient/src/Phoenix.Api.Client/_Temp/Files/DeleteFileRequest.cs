@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.Files.Request;
+
+public record DeleteFileRequest(string Path);

@@ -1,0 +1,7 @@
+using Phoenix.Base.Contracts.Responses;
+
+namespace Phoenix.Contracts.Subscription.Responses;
+
+public class SubscriptionPagedResponse : PagedResponse<SubscriptionResponse>
+{
+}

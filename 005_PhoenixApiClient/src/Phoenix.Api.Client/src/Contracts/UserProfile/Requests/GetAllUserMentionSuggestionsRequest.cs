@@ -1,0 +1,5 @@
+namespace Phoenix.Contracts.UserProfile.Requests;
+
+public record GetAllUserMentionSuggestionsRequest(string MentionSearchTerm, int Limit)
+{
+}

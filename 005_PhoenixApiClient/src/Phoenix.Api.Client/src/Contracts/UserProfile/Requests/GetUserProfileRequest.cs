@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.UserProfile.Requests;
+
+public record GetUserProfileRequest(int Id);

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.UserProfile.Requests;
+
+public record ResetPasswordUserProfileRequest(string IpAddress, DateTime ExecutedTime, string Token, string Password);

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.View.Response;
+
+public record ListingViewCountResponse(long Count);

@@ -1,0 +1,7 @@
+using Phoenix.Base.Contracts.Requests;
+
+namespace Phoenix.Contacts.Api.Contracts.Requests;
+
+public class FindContactsRequest:FindRequest
+{
+}

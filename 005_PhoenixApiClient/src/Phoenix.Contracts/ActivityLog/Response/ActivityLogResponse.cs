@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.ActivityLog.Response;
+
+public record ActivityLogResponse
+{
+ 
+}

@@ -1,0 +1,5 @@
+using Phoenix.Base.Contracts.Responses;
+
+namespace Phoenix.Contracts.Payment.Response;
+
+public class PaymentPagedResponse : PagedResponse<PaymentResponse>;

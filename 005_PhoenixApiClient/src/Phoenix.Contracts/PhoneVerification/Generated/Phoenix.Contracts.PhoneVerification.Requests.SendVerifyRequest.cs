@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.PhoneVerification.Requests;
+
+public record SendVerifyRequest(string Email, string Code);

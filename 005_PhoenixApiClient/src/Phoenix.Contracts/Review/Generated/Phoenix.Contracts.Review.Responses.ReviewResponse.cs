@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.Review.Responses;
+
+public record ReviewResponse;

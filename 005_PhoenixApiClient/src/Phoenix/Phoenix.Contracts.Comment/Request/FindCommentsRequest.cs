@@ -1,0 +1,5 @@
+using Phoenix.Base.Contracts.Requests;
+
+namespace Phoenix.Contracts.Comment.Request;
+
+public class FindCommentsRequest : FindRequest;

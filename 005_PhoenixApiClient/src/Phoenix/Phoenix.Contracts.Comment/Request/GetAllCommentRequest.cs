@@ -1,0 +1,5 @@
+using Phoenix.Contracts.Base;
+
+namespace Phoenix.Contracts.Comment.Request;
+
+public class GetAllCommentRequest : PagedRequest;

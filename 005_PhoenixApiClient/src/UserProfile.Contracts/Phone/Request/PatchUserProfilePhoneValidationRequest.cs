@@ -1,0 +1,7 @@
+namespace Phoenix.Contracts.Phone.Request;
+
+public class PatchUserProfilePhoneValidationRequest
+{
+    public string Email { get; set; } = "";
+    public string Code { get; set; } = "";
+}

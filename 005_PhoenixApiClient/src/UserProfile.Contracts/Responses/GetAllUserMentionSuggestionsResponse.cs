@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+namespace Phoenix.Contracts.UserProfile.Responses;
+
+public record GetAllUserMentionSuggestionsResponse(List<UserMentionSuggestionDto> UserMentionSuggestions);

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace Phoenix.Activity.Api.Contracts.Models.Change;
+
+public class ActivityEntryChange
+{
+    public long UserProfileId { get; set; }
+    public long TargetEntityId { get; set; }
+    
+    public string TypeName { get; set; } = "";
+    public Dictionary<string, string> Arguments { get; set; } = [];
+    
+    public List<ChangeEntry> Changes { get; set; } = [];
+    
+    public string IPAddress { get; set; } = "";
+    public string DeviceKey { get; set; } = "";
+
+    public string TargetEntityTypeName { get; set; } = "";
+}

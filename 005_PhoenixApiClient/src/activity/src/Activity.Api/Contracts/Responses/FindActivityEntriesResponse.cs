@@ -1,0 +1,7 @@
+using Phoenix.Base.Contracts.Responses;
+
+namespace Phoenix.Activity.Api.Contracts.Responses;
+
+public class FindActivityEntriesResponse: PagedResponse<Models.ActivityEntry>
+{
+}

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.Files.Response;
+
+public record AddFileResponse(string Path);

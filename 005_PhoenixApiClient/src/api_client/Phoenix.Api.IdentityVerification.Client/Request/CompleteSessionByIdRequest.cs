@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.IdentityVerification.Request;
+
+public class CompleteSessionByIdRequest
+{
+    public long Id { get; set; }
+}

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.IdentityVerification.Response;
+
+public record CompleteSessionResponse(string SessionId, int Count);

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.IdentityVerification.Response;
+
+public record CreateSessionResponse(string SessionId, string SessionToken, string SessionUrl);

@@ -1,0 +1,5 @@
+namespace Phoenix.Contracts.ListingReport.Request;
+
+using Phoenix.Contracts.Base;
+
+public class GetAllListingReportsRequest : PagedRequest { }

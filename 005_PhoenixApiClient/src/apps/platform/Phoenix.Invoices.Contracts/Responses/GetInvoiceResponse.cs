@@ -1,0 +1,6 @@
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.Invoices.Contracts.Models;
+
+namespace Phoenix.Invoices.Contracts.Responses;
+
+public class GetInvoiceResponse : GetResponse<Invoice> { }

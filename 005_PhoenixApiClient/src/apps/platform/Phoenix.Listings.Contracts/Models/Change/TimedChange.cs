@@ -1,0 +1,6 @@
+namespace Phoenix.Listings.Contracts.Models.Change;
+
+public class TimedChange<T>
+{
+    public T Value { get; set; }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Phoenix.Listings.Contracts.Models;
+
+public class ReservePriceEntry
+{
+    public decimal ReservePrice { get; set; }
+    public DateTime Time { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Listings.Contracts.Models;
+
+public class Suggestion
+{
+    public int Count { get; set; }
+    public string Title { get; set; } = "";
+}

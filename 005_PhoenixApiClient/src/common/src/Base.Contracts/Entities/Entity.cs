@@ -1,0 +1,6 @@
+namespace Phoenix.Base.Contracts;
+
+public abstract class Entity
+{
+    public long Id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Phoenix.Base.Contracts.Requests;
+
+public abstract class GetRequest
+{
+    public long Id { get; set; }
+}

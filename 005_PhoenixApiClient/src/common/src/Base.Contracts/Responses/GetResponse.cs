@@ -1,0 +1,6 @@
+namespace Phoenix.Base.Contracts.Responses;
+
+public abstract class GetResponse<T> where T : new()
+{
+    public T Item { get; set; } = new();
+}

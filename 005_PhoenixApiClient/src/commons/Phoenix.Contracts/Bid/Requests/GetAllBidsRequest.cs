@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.Bid.Requests;
+
+public class GetAllBidsRequest()
+{
+    public long ListingId { get; set; }
+}

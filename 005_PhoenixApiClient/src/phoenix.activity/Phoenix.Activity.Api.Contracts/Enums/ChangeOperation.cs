@@ -1,0 +1,8 @@
+namespace Phoenix.Activity.Api.Contracts.Enums;
+
+public enum ChangeOperation
+{
+    Set,
+    Add,
+    Remove,
+}

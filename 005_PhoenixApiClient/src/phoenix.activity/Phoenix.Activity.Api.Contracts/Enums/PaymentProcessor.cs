@@ -1,0 +1,7 @@
+namespace Phoenix.Base.Contracts.Enums;
+
+public enum PaymentProcessor
+{
+    Undefined = 0,
+    Stripe = 1
+}

@@ -1,0 +1,10 @@
+namespace Phoenix.Base.Contracts.Enums;
+
+public enum SmsTypes
+{
+    Undefined = 0,
+    PhoneValidation,
+
+    Listing,
+    Bid
+}

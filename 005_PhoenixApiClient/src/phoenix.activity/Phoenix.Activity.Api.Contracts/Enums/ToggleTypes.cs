@@ -1,0 +1,7 @@
+namespace Phoenix.Base.Contracts.Enums;
+
+public enum ToggleTypes
+{
+    Undefined = 0,
+    HoldsOptional
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Invoices.Contracts.Enums;
+
+public enum InvoiceDirection
+{
+    Outgoing = 1,
+    Incoming = 2
+}

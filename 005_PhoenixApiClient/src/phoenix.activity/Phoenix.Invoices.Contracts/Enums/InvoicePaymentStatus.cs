@@ -1,0 +1,7 @@
+namespace Phoenix.Invoices.Contracts.Enums;
+
+public enum InvoicePaymentStatus
+{
+    Unpaid,
+    Paid
+}

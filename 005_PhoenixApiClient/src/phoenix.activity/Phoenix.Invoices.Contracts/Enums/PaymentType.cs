@@ -1,0 +1,9 @@
+namespace Phoenix.Invoices.Contracts.Enums;
+
+public enum PaymentType
+{
+    Unspecified,
+    Cash,
+    Bank,
+    Stripe
+}

@@ -1,0 +1,8 @@
+namespace Phoenix.Listings.Contracts.Enums;
+
+public enum DriveOrientation
+{
+    Left,
+    Right,
+    Other
+}

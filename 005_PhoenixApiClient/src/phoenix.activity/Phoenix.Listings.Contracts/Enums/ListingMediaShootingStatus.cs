@@ -1,0 +1,8 @@
+namespace Phoenix.Listings.Contracts.Enums;
+
+public enum ListingMediaShootingStatus
+{
+    Unscheduled,
+    Scheduled,
+    Shot
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Listings.Contracts.Enums;
+
+public enum ListingMediaSource
+{
+    ConsignorProvided,
+    ExternallyArranged
+}

@@ -1,0 +1,9 @@
+namespace Phoenix.Listings.Contracts.Enums;
+
+public enum ListingPaymentStatus
+{
+    Pending,
+    Failed,
+    PartiallyPaid,
+    FullyPaid
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Listings.Contracts.Models;
+
+public enum ListingMediaSource
+{
+    ConsignorProvided,
+    ExternallyArranged
+}

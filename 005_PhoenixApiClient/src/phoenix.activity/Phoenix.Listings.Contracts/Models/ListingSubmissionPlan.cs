@@ -1,0 +1,8 @@
+namespace Phoenix.Listings.Contracts.Models;
+
+public enum ListingSubmissionPlan
+{
+    Standard,
+    Lux,
+    OMG
+}

@@ -1,0 +1,8 @@
+namespace Phoenix.Listings.Contracts.Models;
+
+public enum OfferStatus
+{
+    Pending,
+    Accepted,
+    Rejected
+}

@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.BidAction.Requests;
+
+public class GetAllBidActionsRequest
+{
+    public long ListingId { get; init; }
+}

@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.BidAction.Requests;
+
+public record GetBidActionRequest(int Id);

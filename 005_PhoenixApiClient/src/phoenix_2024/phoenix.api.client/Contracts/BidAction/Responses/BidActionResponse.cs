@@ -1,0 +1,19 @@
+using Phoenix.Contracts.BidAction.Models;
+
+namespace Phoenix.Contracts.BidAction.Responses;
+
+public class BidActionResponse
+{
+    public long Id { get; set; }
+    public long ListingId { get; set; }
+    public long UserProfileId { get; set; }
+    public DateTime CreatedAt { get; set; }
+    public DateTime? DeletedAt { get; set; }
+    public decimal Increment { get; set; }
+    public decimal MaxAmount { get; set; }
+    public decimal Amount { get; set; }
+    public string? CachedAvatar { get; set; }
+    public string? CachedUsername { get; set; }
+    public DateTime UpdatedEndTime { get; set; }
+    public bool AllowReserveJump{ get; set; }
+}

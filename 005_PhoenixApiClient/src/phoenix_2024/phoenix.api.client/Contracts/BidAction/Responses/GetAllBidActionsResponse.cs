@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.BidAction.Responses;
+
+public class GetAllBidActionsResponse
+{
+    public required IEnumerable<BidActionResponse>? BidActions { get; init; }
+}

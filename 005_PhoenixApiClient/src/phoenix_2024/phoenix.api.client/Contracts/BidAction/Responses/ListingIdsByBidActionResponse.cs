@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.BidAction.Responses;
+
+public record ListingIdsByBidActionResponse(IEnumerable<long> ListingIds);

@@ -1,0 +1,7 @@
+namespace Phoenix.Contracts.Carfax.Request;
+
+public class GenerateReportRequest
+{
+    public long ListingId { get; set; }
+    
+}

@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.Carfax.Response;
+
+public record GenerateReportResponse
+{
+    
+}

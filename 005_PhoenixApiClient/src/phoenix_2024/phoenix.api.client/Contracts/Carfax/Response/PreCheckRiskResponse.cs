@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.Carfax.Response;
+
+public record PreCheckRiskResponse(bool IsTheVehicleAtRisk);

@@ -1,0 +1,6 @@
+namespace Phoenix.Contracts.Chat.Response;
+
+public record ChatResponse
+{
+    
+}

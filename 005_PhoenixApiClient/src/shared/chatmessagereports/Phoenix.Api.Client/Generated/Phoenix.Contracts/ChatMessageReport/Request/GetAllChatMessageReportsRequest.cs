@@ -1,0 +1,16 @@
+namespace Phoenix.Contracts.ChatMessageReport.Request;
+
+#region <<< Usings >>>
+
+using Phoenix.Contracts.Base;
+using Phoenix.Contracts.Common.Query;
+using Phoenix.Base.Contracts.Enums;
+
+#endregion
+
+/// <summary>
+/// Request model for retrieving all ChatMessageReports with pagination.
+/// </summary>
+public class GetAllChatMessageReportsRequest : PagedRequest
+{
+}

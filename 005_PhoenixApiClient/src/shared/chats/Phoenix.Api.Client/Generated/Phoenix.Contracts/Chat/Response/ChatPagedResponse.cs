@@ -1,0 +1,16 @@
+namespace Phoenix.Contracts.Chat.Response;
+
+#region <<< Usings >>>
+
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.Contracts.Entities.Messaging;
+using Phoenix.Base.Contracts.Enums;
+
+#endregion
+
+/// <summary>
+/// Paginated response for Chats.
+/// </summary>
+public class ChatPagedResponse : PagedResponse<ChatResponse>
+{
+}

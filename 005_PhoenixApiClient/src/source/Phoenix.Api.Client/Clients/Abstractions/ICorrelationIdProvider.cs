@@ -1,0 +1,7 @@
+namespace Phoenix.Api.Client.Clients.Abstractions;
+
+public interface ICorrelationIdProvider
+{
+    Guid GetCorrelationId();
+    string HeaderName { get; }
+}

@@ -1,0 +1,7 @@
+namespace Phoenix.Base.Contracts.Enums;
+
+public enum VerificationCodeType
+{
+    Email,
+    SMS
+}

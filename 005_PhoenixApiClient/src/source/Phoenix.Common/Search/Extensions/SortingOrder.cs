@@ -1,0 +1,7 @@
+namespace Phoenix.Common.Search.Extensions;
+
+public enum SortingOrder
+{
+    Ascending,
+    Descending
+}

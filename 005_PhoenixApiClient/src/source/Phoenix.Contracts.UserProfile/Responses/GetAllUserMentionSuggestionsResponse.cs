@@ -1,0 +1,7 @@
+namespace Phoenix.Contracts.UserProfile.Responses;
+
+public interface IUserMentionSuggestionDto
+{
+    public long UserId { get; set; }
+    public string Username { get; set; }
+}
