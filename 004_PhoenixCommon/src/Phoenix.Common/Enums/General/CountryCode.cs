@@ -246,5 +246,9 @@ namespace Phoenix.Common.Enums
         ZAF = 710,
         ZMB = 894,
         XKX = 926,
+
+        // the names 002 and 003 call the same countries by
+        Unknown = Unspecified, NONE = Unspecified, US = USA, UnitedStates = USA, unitedStatesOfAmerica = USA,
+        UnitedKingdom = GBR, UnitedArabEmirates = ARE, unitedArabEmirates = ARE, France = FRA, Spain = ESP, Germany = DEU,
     }
 }

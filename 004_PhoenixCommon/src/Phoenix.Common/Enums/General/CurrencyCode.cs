@@ -1,0 +1,12 @@
+namespace Phoenix.Common.Enums
+{
+    public enum CurrencyCode
+    {
+        AUD,
+        CAD,
+        EUR,
+        AED,
+        GBP,
+        USD,
+    }
+}

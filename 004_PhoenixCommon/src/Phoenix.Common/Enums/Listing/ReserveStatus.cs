@@ -1,0 +1,9 @@
+namespace Phoenix.Common.Enums
+{
+    public enum ReserveStatus
+    {
+        ReserveNotMet,
+        ReserveMet,
+        NoReserve,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Phoenix.Common.Enums
+{
+    public enum SetSectionType
+    {
+    }
+}
