@@ -1,4 +1,4 @@
-namespace Melnoro.UserProfiles.Api.Contracts.Utility.Validators;
+namespace Phoenix.Base.Shared.Utility;
 
 public static class ValidationUtility
 {
