@@ -1,6 +1,6 @@
-using Melnoro.Base.Contracts;
+using Phoenix.Base.Contracts;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class BrandModel : Entity
 {

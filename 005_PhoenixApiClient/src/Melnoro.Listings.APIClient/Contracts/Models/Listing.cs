@@ -1,8 +1,7 @@
-using Melnoro.Base.Contracts;
-using Melnoro.Common.Enums;
-using Melnoro.Contracts.Media.Models;
+using Phoenix.Base.Contracts;
+using Phoenix.Common.Enums;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class Listing : TimedEntity
 {

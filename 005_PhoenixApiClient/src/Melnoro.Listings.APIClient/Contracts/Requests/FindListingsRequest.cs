@@ -1,6 +1,6 @@
-using Melnoro.Base.Contracts.Requests;
+using Phoenix.Base.Contracts.Requests;
 
-namespace Melnoro.Listings.Contracts.Requests;
+namespace Phoenix.Listings.Contracts.Requests;
 
 public class FindListingsRequest : FindRequest
 {

@@ -1,7 +1,7 @@
-using Melnoro.Base.Contracts.Responses;
-using Melnoro.Listings.Contracts.Models;
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.Listings.Contracts.Models;
 
-namespace Melnoro.Listings.Contracts.Responses;
+namespace Phoenix.Listings.Contracts.Responses;
 
 public class GetSuggestionsResponse : PagedResponse<Suggestion>
 {

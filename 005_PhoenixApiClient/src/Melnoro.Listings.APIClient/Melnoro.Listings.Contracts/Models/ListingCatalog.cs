@@ -1,7 +1,7 @@
-using Melnoro.Listings.Contracts.Enums;
-using Melnoro.Listings.Contracts.Requests;
+using Phoenix.Listings.Contracts.Enums;
+using Phoenix.Listings.Contracts.Requests;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingCatalog
 {

@@ -1,10 +1,9 @@
-using Melnoro.Base.Contracts.Models;
-using Melnoro.Contracts.Media.Models;
-using Melnoro.Common.Enums;
-using Melnoro.Common.Types;
-using Melnoro.Listings.Contracts.Enums;
+using Phoenix.Base.Contracts.Models;
+using Phoenix.Common.Enums;
+using Phoenix.Common.Types;
+using Phoenix.Listings.Contracts.Enums;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 /// <summary>
 /// Listing with data that is publicly shown on the website. Note this class may be serialized and stored as JSON.

@@ -1,6 +1,6 @@
-using Melnoro.Common.Enums;
+using Phoenix.Common.Enums;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 
 public class ListingSubmissionPreferences

@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 using Phoenix.Api.Client.Clients.Abstractions;
 using Phoenix.Common.Types;
+using Phoenix.Common.Types.Abstract;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Json;
@@ -119,7 +120,7 @@ public abstract class BaseClient
                     var filename = responseMessage.Content.Headers?.ContentDisposition?.FileName;
                     var contentType = responseMessage.Content.Headers?.ContentType?.MediaType;
                     IFileResponse data = new FileResponse(await responseMessage.Content.ReadAsByteArrayAsync(), filename, contentType);
-                    return ErrorOr.From((T)data);
+                    return ErrorOrFactory.From((T)data);
                 }
 
                 if (string.IsNullOrWhiteSpace(body))

@@ -4,7 +4,6 @@ using Phoenix.Api.Client.Clients.Abstractions;
 using Phoenix.Contracts.UserProfile.Requests;
 using Phoenix.Contracts.UserProfile.Responses;
 using Phoenix.UserProfiles.Api.Contracts.Deprecated.Requests;
-using Phoenix.UserProfiles.Api.Contracts.Deprecated.Responses;
 using Phoenix.UserProfiles.Api.Contracts.Request;
 using Phoenix.UserProfiles.Api.Contracts.Responses;
 

@@ -1,7 +1,6 @@
-using Melnoro.Common.Types;
-using Melnoro.Contracts.Media.Models;
+using Phoenix.Common.Types;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingImage
 {

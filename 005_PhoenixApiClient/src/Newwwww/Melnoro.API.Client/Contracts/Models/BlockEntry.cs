@@ -1,6 +1,6 @@
-using Melnoro.Base.Contracts;
+using Phoenix.Base.Contracts;
 
-namespace Melnoro.UserProfiles.Api.Contracts.Models;
+namespace Phoenix.UserProfiles.Api.Contracts.Models;
 
 public class BlockEntry : Entity
 {

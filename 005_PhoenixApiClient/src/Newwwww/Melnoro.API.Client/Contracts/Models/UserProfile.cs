@@ -1,9 +1,9 @@
-using Melnoro.Base.Contracts;
-using Melnoro.Base.Contracts.Models;
-using Melnoro.Common.Types;
-using Melnoro.Contracts.UserProfile.Responses;
+using Phoenix.Base.Contracts;
+using Phoenix.Base.Contracts.Models;
+using Phoenix.Common.Types;
+using Phoenix.Contracts.UserProfile.Responses;
 
-namespace Melnoro.UserProfiles.Api.Contracts.Models;
+namespace Phoenix.UserProfiles.Api.Contracts.Models;
 
 public class UserProfile : TimedEntity
 {

@@ -1,6 +1,6 @@
-using Melnoro.UserProfiles.Api.Contracts.Models.Change;
+using Phoenix.UserProfiles.Api.Contracts.Models.Change;
 
-namespace Melnoro.UserProfiles.Api.Contracts.Request;
+namespace Phoenix.UserProfiles.Api.Contracts.Request;
 
 public class CreateBlockEntryRequest
 {

@@ -1,6 +1,6 @@
-using Melnoro.Base.Contracts.Requests;
+using Phoenix.Base.Contracts.Requests;
 
-namespace Melnoro.UserProfiles.Api.Contracts.Request;
+namespace Phoenix.UserProfiles.Api.Contracts.Request;
 
 public class FindUserProfilesRequest:FindRequest
 {

@@ -1,4 +1,4 @@
-namespace Melnoro.UserProfiles.Api.Contracts.Request;
+namespace Phoenix.UserProfiles.Api.Contracts.Request;
 
 public record ValidateReCaptchaRequest(
     string Token);

@@ -1,7 +1,7 @@
-using Melnoro.Base.Contracts.Responses;
-using Melnoro.UserProfiles.Api.Contracts.Models;
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.UserProfiles.Api.Contracts.Models;
 
-namespace Melnoro.UserProfiles.Api.Contracts.Responses;
+namespace Phoenix.UserProfiles.Api.Contracts.Responses;
 
 public class GetBlockEntryResponse : GetResponse<BlockEntry>
 {

@@ -1,4 +1,4 @@
-namespace Melnoro.UserProfiles.Api.Contracts.Responses;
+namespace Phoenix.UserProfiles.Api.Contracts.Responses;
 
 public class GetUserStatisticsResponse
 {

@@ -1,7 +1,7 @@
-using Melnoro.Base.Contracts;
-using Melnoro.Common.Types;
+using Phoenix.Base.Contracts;
+using Phoenix.Common.Types;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class Category : Entity
 {

@@ -1,7 +1,7 @@
-using Melnoro.Common.Enums;
-using Melnoro.Contracts.Currencies.Models;
+using Phoenix.Common.Enums;
+using Phoenix.Contracts.Currencies.Models;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingAuction
 {

@@ -1,6 +1,6 @@
-using Melnoro.Common.Types;
+using Phoenix.Common.Types;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingDocumentation
 {

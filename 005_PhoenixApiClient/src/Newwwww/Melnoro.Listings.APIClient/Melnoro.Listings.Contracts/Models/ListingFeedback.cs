@@ -1,6 +1,6 @@
-using Melnoro.Listings.Contracts.Enums;
+using Phoenix.Listings.Contracts.Enums;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingFeedback
 {

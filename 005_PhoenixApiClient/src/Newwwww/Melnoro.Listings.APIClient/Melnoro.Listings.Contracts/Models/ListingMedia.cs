@@ -1,7 +1,6 @@
-using Melnoro.Contracts.Media.Models;
-using Melnoro.Listings.Contracts.Enums;
+using Phoenix.Listings.Contracts.Enums;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingMedia
 {

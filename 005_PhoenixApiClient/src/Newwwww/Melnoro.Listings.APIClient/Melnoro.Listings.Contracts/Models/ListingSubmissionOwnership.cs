@@ -1,8 +1,8 @@
-using Melnoro.Base.Contracts.Models;
-using Melnoro.Common.Enums;
-using Melnoro.Common.Types;
+using Phoenix.Base.Contracts.Models;
+using Phoenix.Common.Enums;
+using Phoenix.Common.Types;
 
-namespace Melnoro.Listings.Contracts.Models;
+namespace Phoenix.Listings.Contracts.Models;
 
 public class ListingSubmissionOwnership
 {

@@ -1,6 +1,6 @@
-using Melnoro.Listings.Contracts.Models.Change;
+using Phoenix.Listings.Contracts.Models.Change;
 
-namespace Melnoro.Listings.Contracts.Requests;
+namespace Phoenix.Listings.Contracts.Requests;
 
 public class CreateOfferRequest
 {

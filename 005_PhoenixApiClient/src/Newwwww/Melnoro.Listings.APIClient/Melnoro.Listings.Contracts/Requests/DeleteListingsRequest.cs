@@ -1,4 +1,4 @@
-namespace Melnoro.Listings.Contracts.Requests;
+namespace Phoenix.Listings.Contracts.Requests;
 
 public class DeleteListingsRequest
 {

@@ -1,8 +1,8 @@
-using Melnoro.Base.Contracts.Responses;
-using Melnoro.Common.Enums;
-using Melnoro.Listings.Contracts.Models;
+using Phoenix.Base.Contracts.Responses;
+using Phoenix.Common.Enums;
+using Phoenix.Listings.Contracts.Models;
 
-namespace Melnoro.Listings.Contracts.Responses;
+namespace Phoenix.Listings.Contracts.Responses;
 
 public class FindListingsResponse : PagedResponse<Listing>
 {

@@ -1,4 +1,4 @@
-namespace Melnoro.UserProfiles.Api.Contracts.Deprecated.Requests;
+namespace Phoenix.UserProfiles.Api.Contracts.Deprecated.Requests;
 
 public class ForgotPasswordRequest
 {

@@ -1,4 +1,4 @@
-namespace Melnoro.UserProfiles.Api.Contracts.Models.Change;
+namespace Phoenix.UserProfiles.Api.Contracts.Models.Change;
 
 public class BlockEntryChange
 {

@@ -1,6 +1,4 @@
 using Phoenix.Contracts.UserProfile.Responses;
-using Phoenix.Contracts.Common.Responses;
-using Phoenix.Contracts.Listing.Responses;
 using Phoenix.Base.Contracts.Enums;
 
 namespace Phoenix.Contracts.Subscription.Responses;

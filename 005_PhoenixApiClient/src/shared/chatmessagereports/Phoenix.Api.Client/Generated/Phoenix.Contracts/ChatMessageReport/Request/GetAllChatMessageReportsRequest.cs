@@ -3,7 +3,6 @@ namespace Phoenix.Contracts.ChatMessageReport.Request;
 #region <<< Usings >>>
 
 using Phoenix.Contracts.Base;
-using Phoenix.Contracts.Common.Query;
 using Phoenix.Base.Contracts.Enums;
 
 #endregion

@@ -3,7 +3,6 @@ namespace Phoenix.Contracts.Chat.Response;
 #region <<< Usings >>>
 
 using Phoenix.Base.Contracts.Responses;
-using Phoenix.Contracts.Entities.Messaging;
 using Phoenix.Base.Contracts.Enums;
 
 #endregion

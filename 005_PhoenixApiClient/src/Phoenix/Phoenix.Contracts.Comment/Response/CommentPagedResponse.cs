@@ -1,0 +1,5 @@
+using Phoenix.Base.Contracts.Responses;
+
+namespace Phoenix.Contracts.Comment.Response;
+
+public class CommentPagedResponse : PagedResponse<CommentResponse>;

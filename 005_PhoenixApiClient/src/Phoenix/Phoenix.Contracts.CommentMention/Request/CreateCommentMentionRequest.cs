@@ -1,0 +1,3 @@
+namespace Phoenix.Contracts.CommentMention.Request;
+
+public record CreateCommentMentionRequest(long UserProfileId, string CachedUsername);
