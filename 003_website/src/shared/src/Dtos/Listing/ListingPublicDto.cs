@@ -2,6 +2,7 @@ using Phoenix.Base.Shared;
 using Phoenix.Common.Enums;
 using Phoenix.Common.Types;
 using Phoenix.Core.Entities.Implementations.Listings.Vehicles;
+using Phoenix.Listings.Contracts.Enums;
 using Phoenix.Website.Shared.Dtos.Address;
 
 namespace Phoenix.Website.Shared.Dtos.Listing

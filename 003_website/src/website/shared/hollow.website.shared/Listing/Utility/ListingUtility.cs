@@ -7,7 +7,7 @@ namespace Phoenix.Website.Shared.Utility;
 
 public static class ListingUtility
 {
-    public static bool IsLive(ListingDto listing, DateTime now)
+    public static bool IsLive(this ListingDto listing, DateTime now)
     {
         return 
             listing.Public.Auction.StartTime <= now &&
@@ -31,7 +31,7 @@ public static class ListingUtility
             auctionStatus == ListingAuctionStatus.Active;
     }
 
-    public static bool IsComingSoon(ListingDto listing, DateTime now)
+    public static bool IsComingSoon(this ListingDto listing, DateTime now)
     {
         return
             listing.Public.Auction.PreviewTime <= now &&
@@ -39,7 +39,7 @@ public static class ListingUtility
             listing.Public.Auction.Status == ListingAuctionStatus.Active;
     }
 
-    public static bool IsPrevious(ListingDto listing, DateTime now)
+    public static bool IsPrevious(this ListingDto listing, DateTime now)
     {
         return listing.Public.Auction.ActualEndTime <= now;
     }

@@ -80,6 +80,58 @@ public static class ValidationUtility
         return true;
     }
 
+    public static bool IsNameValid(string name)
+    {
+        if (string.IsNullOrWhiteSpace(name))
+        {
+            return false;
+        }
+        if (!name.Any(char.IsLetter))
+        {
+            return false;
+        }
+        if (name.Any(ch => !IsNameCharValid(ch)))
+        {
+            return false;
+        }
+        return true;
+    }
+
+    public static bool IsPhoneNumberValid(string phoneNumber)
+    {
+        if (string.IsNullOrWhiteSpace(phoneNumber))
+        {
+            return false;
+        }
+        if (phoneNumber.LastIndexOf('+') > 0)
+        {
+            return false;
+        }
+        if (phoneNumber.Any(ch => !char.IsDigit(ch) && ch is not ('+' or ' ' or '-' or '(' or ')')))
+        {
+            return false;
+        }
+        var digitCount = phoneNumber.Count(char.IsDigit);
+        if (digitCount < 7 || digitCount > 15)
+        {
+            return false;
+        }
+        return true;
+    }
+
+    private static bool IsNameCharValid(char ch)
+    {
+        if (char.IsLetter(ch))
+        {
+            return true;
+        }
+        if (ch is ' ' or '-' or '\'' or '.')
+        {
+            return true;
+        }
+        return false;
+    }
+
     private static bool IsUsernameCharValid(char ch)
     {
         if (ch is >= 'a' and <= 'z')
