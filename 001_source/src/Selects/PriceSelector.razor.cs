@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace Phoenix.Base.Frontend.Components.Selects
 {
-    public class PriceSelector : ComponentBase
+    public partial class PriceSelector : ComponentBase
     {
 
     }

@@ -131,7 +131,7 @@ public class Form : ComponentBase, IForm
         {
             if (field != formField && field.Property.ToString() == formField.Property.ToString())
             {
-                field.Apply(value, applyValue: false);
+                field.Apply(value, isOriginal: false);
             }
         }
 

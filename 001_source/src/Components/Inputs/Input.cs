@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components;
 
 using Phoenix.Base.Frontend.Components.Views;
-using Phoenix.Base.Shared.Utility;
+using Phoenix.Common.Search.Utility;
 
 namespace Phoenix.Base.Frontend.Components.Inputs;
 
@@ -83,7 +83,7 @@ public abstract class Input<T> : ComponentBase, IInput<T>, IDisposable
         Parent?.RemoveInput(this);
     }
 
-    protected async Task RaiseChangeAsync(T value, bool byUser)
+    protected async Task RaiseChangeAsync(T value, bool byUser = false)
     {
         var args = new InputChangeEventArgs<T> { Value = value, ByUser = byUser};
         

@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using Phoenix.Common.Results;
 using Phoenix.Common.Resolvers;
 using Phoenix.Base.Shared.Exceptions;
+using Phoenix.Website.Shared.Exceptions;
 
 namespace Phoenix.Base.Frontend.Clients;
 

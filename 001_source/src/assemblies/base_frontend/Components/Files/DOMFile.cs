@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Phoenix.Base.Frontend.Extensions;
-using Phoenix.Base.Shared.Logging;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;

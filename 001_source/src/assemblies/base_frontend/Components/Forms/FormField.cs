@@ -202,14 +202,14 @@ public class FormField : ComponentBase, IInputParent, IDisposable
 		var classNames = new List<string> {"form-field"};
 		classNames.Add(ClassName);
 
-		if (ChangeState != FormChangeState.Default)
+		if (ChangeState != FormChangeState.Unchanged)
 		{
 			if (ChangeState == FormChangeState.Changed)
 				classNames.Add("form-field-changed");
 			else if (ChangeState == FormChangeState.Saved)
 				classNames.Add("form-field-saved");
 		}
-		if (ValidationState != FormValidationState.Default)
+		if (ValidationState != FormValidationState.Undetermined)
 		{
 			if (ValidationState == FormValidationState.Valid)
 				classNames.Add("form-field-valid");
