@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Phoenix.Base.Frontend.Extensions;
-using static Phoenix.Base.Frontend.Extensions.JSRuntimeExtensions;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Phoenix.Common.Enums;
-using Phoenix.Common.Utility;
-using Phoenix.Website.Shared.Dtos.Blob;
 using Phoenix.Website.Shared.Enums;
 using Phoenix.Website.Shared.Utility;
 

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Enums;
-using Phoenix.Website.Shared.Routing;
 
 namespace Phoenix.Website.Frontend.Components.Cars;
 

@@ -122,7 +122,7 @@ public class ContactUsPage : ComponentBase, IPageAssemblyMarker
         builder.OpenComponent<OldPhoneNumberInput>(54);
         builder.AddComponentParameter(55, "Value", CountryData.countryDataList.FirstOrDefault(x => x.CountryCode == ContactDto.Phone.CountryCode)!);
         builder.AddComponentParameter(56, "Phone", ContactDto.Phone);
-        builder.AddComponentParameter(57, "OnChange", EventCallback.Factory.Create<(Common.Types.PhoneNumber, FormState)>(this, HandleFullPhoneNumberEntered));
+        builder.AddComponentParameter(57, "OnChange", EventCallback.Factory.Create<(Phoenix.Common.Types.PhoneNumber, FormState)>(this, HandleFullPhoneNumberEntered));
         builder.AddComponentParameter(58, "PhoneNumberField", PhoneNumberField);
         builder.AddComponentParameter(59, "IsListingFlow", true);
         builder.CloseComponent();
@@ -311,7 +311,7 @@ public class ContactUsPage : ComponentBase, IPageAssemblyMarker
         return;
     }
 
-    private void HandleFullPhoneNumberEntered((Common.Types.PhoneNumber Phone, FormState FormState) value)
+    private void HandleFullPhoneNumberEntered((Phoenix.Common.Types.PhoneNumber Phone, FormState FormState) value)
     {
         ResetAllFieldsStates();
 

@@ -1,7 +1,7 @@
 namespace Phoenix.Website.Frontend.Services;
 
 using Clients;
-using Common.Results;
+using Phoenix.Common.Results;
 using Microsoft.Extensions.Logging;
 using Shared.Dtos;
 using Shared.Dtos.SellYourCar;

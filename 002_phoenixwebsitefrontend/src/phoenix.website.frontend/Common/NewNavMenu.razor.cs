@@ -15,7 +15,6 @@ using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Settings;
 using Services;
 using Shared.Dtos.Notification;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.JSInterop;
 using Phoenix.Base.Frontend.Clients;
 using Phoenix.Base.Shared.Services;

@@ -17,7 +17,6 @@ using Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
 using Phoenix.Website.Frontend.Components.Dialogs;
 using Phoenix.Website.Frontend.Components.Modals;
 using Phoenix.Website.Frontend.Components.Profile.Listings;
-using Phoenix.Website.Frontend.Components.Schema;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared;
 using Phoenix.Website.Shared.Data;

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;
-using Phoenix.Website.Shared.Models.Auth;
 
 namespace Phoenix.Website.Frontend.Pages;
 

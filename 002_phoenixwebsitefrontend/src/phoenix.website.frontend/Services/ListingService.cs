@@ -11,9 +11,7 @@ namespace Phoenix.Website.Frontend.Services
     using Phoenix.Common.Enums;
     using Phoenix.Website.Shared.Dtos.Listing;
     using Phoenix.Common.Results;
-    using Phoenix.Website.Frontend.Store;
     using static Phoenix.Website.Shared.Dtos.Listing.ListingDto;
-    using Phoenix.Website.Frontend.Store.Listing;
     using Microsoft.AspNetCore.SignalR.Client;
     using Microsoft.JSInterop;
 

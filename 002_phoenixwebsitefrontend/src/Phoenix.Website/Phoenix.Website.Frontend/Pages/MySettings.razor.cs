@@ -3,11 +3,9 @@ namespace Phoenix.Website.Frontend.Pages
 	using Microsoft.AspNetCore.Components;
 	using Microsoft.AspNetCore.Components.Rendering;
 	using Microsoft.AspNetCore.Components.Web;
-	using Phoenix.Common.Logging;
 	using Phoenix.Website.Frontend.Clients;
 	using Phoenix.Website.Frontend.Common;
 	using Phoenix.Website.Frontend.Components.Base;
-	using Phoenix.Website.Frontend.Components.Profile.Common;
 	using Phoenix.Website.Frontend.Components.Profile.Listings;
 	using Phoenix.Website.Frontend.Enums;
 	using Phoenix.Website.Frontend.Services;

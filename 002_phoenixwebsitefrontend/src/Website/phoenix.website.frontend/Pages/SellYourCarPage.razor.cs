@@ -19,7 +19,6 @@ using Phoenix.Website.Frontend.Components;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Components.Dialogs;
 using Phoenix.Website.Frontend.Enums;
-using Phoenix.Website.Frontend.Pages.Forms;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Dtos.SellYourCar;

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using Phoenix.Base.Frontend.Components;
 using Phoenix.Base.Frontend.Components.Dialogs;
 using Phoenix.Base.Shared.Utility;
-using Phoenix.Base.Shared.Web;
 using Phoenix.Website.Frontend.Components.Dialogs.SignSteps;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;

@@ -1,6 +1,4 @@
 using Microsoft.AspNetCore.Components;
-using Phoenix.Base.Frontend.Models.Inputs;
-using Phoenix.Base.Frontend.Models.Inputs.Validation;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.SellYourCar;
 
@@ -8,10 +6,10 @@ namespace Phoenix.Website.Frontend.Components.SellYourCarSteps;
 
 public partial class ContactForm : IDisposable
 {
-	private Base.Frontend.Components.Forms.FormField _contactCountryFormField = null!;
-	private Base.Frontend.Components.Forms.FormField _contactPersonPhoneFormField = null!;
-	private Base.Frontend.Components.Forms.FormField _itemCountryFormField = null!;
-	private Base.Frontend.Components.Forms.FormField _issueCountryFormField = null!;
+	private Phoenix.Base.Frontend.Components.Forms.FormField _contactCountryFormField = null!;
+	private Phoenix.Base.Frontend.Components.Forms.FormField _contactPersonPhoneFormField = null!;
+	private Phoenix.Base.Frontend.Components.Forms.FormField _itemCountryFormField = null!;
+	private Phoenix.Base.Frontend.Components.Forms.FormField _issueCountryFormField = null!;
 	private bool _isContactCountryChanged;
 	private bool _isContactPersonPhoneChanged;
 	private bool _isItemCountryChanged;
@@ -42,7 +40,7 @@ public partial class ContactForm : IDisposable
 	}
 
 
-	private void HandlePhoneChange(Base.Frontend.Components.Inputs.InputChangeEventArgs<Common.Types.PhoneNumber> args)
+	private void HandlePhoneChange(Phoenix.Base.Frontend.Components.Inputs.InputChangeEventArgs<Phoenix.Common.Types.PhoneNumber> args)
 	{
 		if (args.ByUser)
 		{

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Phoenix.Base.Frontend.Components.Dialogs;
-using Phoenix.Common.Configs;
 using Phoenix.Common.Data;
 using Phoenix.Common.Enums;
 using Phoenix.Common.Extensions;

@@ -4,7 +4,6 @@ using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Data;
 using Phoenix.Website.Shared.Dtos.Notification;
 using Phoenix.Website.Frontend.Enums;
-using Microsoft.AspNetCore.Components.Authorization;
 
 namespace Phoenix.Website.Frontend.Components.Modals;
 

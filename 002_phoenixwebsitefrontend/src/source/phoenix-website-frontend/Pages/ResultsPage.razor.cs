@@ -15,9 +15,6 @@ using Phoenix.Website.Frontend.Components.Cars;
 using Phoenix.Website.Frontend.Components.Profile.Listings;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Data;
-using Phoenix.Website.Shared.Dtos.Auctions;
-using Phoenix.Website.Shared.Dtos.Categories;
-using Phoenix.Website.Shared.Extensions;
 using Phoenix.Website.Shared.Types;
 
 namespace Phoenix.Website.Frontend.Pages;

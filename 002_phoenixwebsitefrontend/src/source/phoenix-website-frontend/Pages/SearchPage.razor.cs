@@ -11,9 +11,7 @@ using Phoenix.Website.Frontend.Components.Cars;
 using Phoenix.Website.Frontend.Components.Profile.Listings;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Data;
-using Phoenix.Website.Shared.Dtos.Auctions;
 using Phoenix.Website.Shared.Dtos.Listing;
-using Phoenix.Website.Shared.Extensions;
 using Phoenix.Website.Shared.Types;
 using Phoenix.Website.Shared.Utility;
 

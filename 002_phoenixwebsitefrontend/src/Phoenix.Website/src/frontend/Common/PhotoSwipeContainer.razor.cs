@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Phoenix.Base.Frontend.Extensions;
 using Phoenix.Base.Shared.Extensions;
-using static Phoenix.Base.Frontend.Extensions.JSRuntimeExtensions;
 using System;
 using System.Threading.Tasks;
 using Microsoft.JSInterop;

@@ -6,7 +6,6 @@ using Phoenix.Base.Frontend.Extensions;
 using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Frontend.Enums;
-using Phoenix.Website.Frontend.Pages.Profile;
 using Phoenix.Website.Shared.Dtos;
 using Phoenix.Website.Shared.Settings;
 using Phoenix.Base.Shared.Services;

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
 using Phoenix.Website.Frontend.Components.Base;
-using Phoenix.Website.Frontend.Pages.Profile;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos;
 

@@ -4,7 +4,6 @@ using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Components.Forms;
 using Phoenix.Website.Frontend.Components.Modals;
-using Phoenix.Website.Frontend.Components.SalesReports;
 using Phoenix.Website.Frontend.Dtos;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;

@@ -15,7 +15,6 @@ using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Frontend.Utility;
 using Phoenix.Website.Shared.Dtos;
-using Phoenix.Website.Shared.Dtos.Backoffice;
 using Phoenix.Website.Shared.Dtos.Comment;
 using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Enums;

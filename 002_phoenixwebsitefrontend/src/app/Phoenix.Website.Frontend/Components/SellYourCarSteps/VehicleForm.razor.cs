@@ -53,7 +53,7 @@ public class VehicleForm : ComponentBase, IDisposable
         StateHasChanged();
     }
 
-    private void HandleItemAddressCountryChange(InputChangeEventArgs<Common.Enums.CountryCode> args)
+    private void HandleItemAddressCountryChange(InputChangeEventArgs<Phoenix.Common.Enums.CountryCode> args)
     {
         if (!args.ByUser)
         {
@@ -242,7 +242,7 @@ public class VehicleForm : ComponentBase, IDisposable
         {
             content.AddMarkupContent(113, "<label b-mbgh1shm4k>Where is the car located?</label>\n\t\t\t");
             content.OpenComponent<CountrySelect>(114);
-            content.AddComponentParameter(115, "OnChange", EventCallback.Factory.Create<InputChangeEventArgs<Common.Enums.CountryCode>>(this, HandleItemAddressCountryChange));
+            content.AddComponentParameter(115, "OnChange", EventCallback.Factory.Create<InputChangeEventArgs<Phoenix.Common.Enums.CountryCode>>(this, HandleItemAddressCountryChange));
             content.AddComponentParameter(116, "TestId", "country-dropdown-short");
             content.CloseComponent();
         }));

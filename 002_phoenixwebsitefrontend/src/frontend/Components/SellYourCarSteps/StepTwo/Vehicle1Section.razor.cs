@@ -3,7 +3,6 @@ using Phoenix.Base.Frontend.Components.Forms;
 using Phoenix.Base.Frontend.Components.Inputs;
 using Phoenix.Base.Frontend.Components.Selects;
 using Phoenix.Base.Shared.Services;
-using Phoenix.Common.Localization;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Shared.Dtos.SellYourCar;
 using Microsoft.AspNetCore.Components;

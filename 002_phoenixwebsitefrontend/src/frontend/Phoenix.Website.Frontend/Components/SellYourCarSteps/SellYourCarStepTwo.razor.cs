@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Phoenix.Base.Frontend.Components.Forms;
-using Phoenix.Base.Frontend.Sections;
 using Phoenix.Website.Frontend.Components.SellYourCarSteps.StepTwo;
-using Phoenix.Website.Shared.Dtos.Motorcycles;
 using Phoenix.Website.Shared.Dtos.SellYourCar;
 
 namespace Phoenix.Website.Frontend.Components.SellYourCarSteps

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Phoenix.Common.Enums;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.Listing;
-using Phoenix.Website.Shared.Entities.Application.Models;
 using Phoenix.Website.Shared.Services;
 using Phoenix.Website.Shared.Types;
 using Phoenix.Website.Shared.Utility;

@@ -5,7 +5,6 @@ using Phoenix.Common.Results;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.Address;
-using Phoenix.Website.Shared.Utility.Http;
 using System.Linq;
 using System.Threading.Tasks;
 

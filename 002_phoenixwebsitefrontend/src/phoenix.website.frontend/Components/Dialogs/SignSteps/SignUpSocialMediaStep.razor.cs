@@ -7,7 +7,6 @@ using Phoenix.Website.Frontend.Components.Selectors;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos;
-using Phoenix.Website.Shared.Events;
 using System;
 using System.Linq;
 namespace Phoenix.Website.Frontend.Components.Dialogs.SignSteps;

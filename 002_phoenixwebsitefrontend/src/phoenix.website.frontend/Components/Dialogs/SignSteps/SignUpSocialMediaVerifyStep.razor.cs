@@ -5,7 +5,6 @@ using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos;
-using Phoenix.Website.Shared.Events;
 using System;
 namespace Phoenix.Website.Frontend.Components.Dialogs.SignSteps;
 

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Components.Cars;
-using ImageComponent = Phoenix.Website.Frontend.Components.Base.Image;
+using ImageComponent = Phoenix.Base.Frontend.Components.Image;
 
 namespace Phoenix.Website.Frontend.Components.Profile.Questions
 {

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Phoenix.Website.Frontend.Components.Base;
-using ImageComponent = Phoenix.Website.Frontend.Components.Base.Image;
+using ImageComponent = Phoenix.Base.Frontend.Components.Image;
 
 namespace Phoenix.Website.Frontend.Components.Profile.Questions
 {

@@ -1,7 +1,6 @@
 using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Services;
-using Phoenix.Website.Shared.Data.Invoice;
 using Phoenix.Website.Shared.Dtos.Invoice;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

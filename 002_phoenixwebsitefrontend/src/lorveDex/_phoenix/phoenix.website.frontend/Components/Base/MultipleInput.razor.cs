@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using Phoenix.Base.Frontend.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

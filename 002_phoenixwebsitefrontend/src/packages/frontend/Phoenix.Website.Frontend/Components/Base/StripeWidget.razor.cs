@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Phoenix.Website.Frontend.Helpers;
 
 namespace Phoenix.Website.Frontend.Components.Base;
 

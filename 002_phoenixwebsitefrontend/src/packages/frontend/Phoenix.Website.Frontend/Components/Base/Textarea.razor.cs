@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Phoenix.Base.Frontend.Utilities;
 using Phoenix.Website.Frontend.Enums;
 
 namespace Phoenix.Website.Frontend.Components.Base;

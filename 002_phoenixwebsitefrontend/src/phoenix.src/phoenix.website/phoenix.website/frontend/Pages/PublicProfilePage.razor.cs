@@ -3,19 +3,16 @@ using Phoenix.Common.Extensions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Phoenix.Base.Shared.Interfaces;
 using Phoenix.Website.Frontend.Components;
 using Phoenix.Website.Frontend.Components.Auctions;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Components.Cars;
 using Phoenix.Website.Frontend.Components.Profile.Listings;
-using Phoenix.Website.Frontend.Helpers;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Dtos;
 using Phoenix.Website.Shared.Utility;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
-using phoenix.common.Localization;
 
 namespace Phoenix.Website.Frontend.Pages;
 

@@ -14,7 +14,6 @@ using Phoenix.Base.Shared.Utility;
 using Phoenix.Website.Shared;
 using Phoenix.Website.Shared.Dtos;
 using Phoenix.Website.Shared.Utility;
-using MailUtility = Phoenix.Base.Shared.Utility.MailUtility;
 using TimeUtility = Phoenix.Base.Shared.Utility.TimeUtility;
 
 namespace Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
