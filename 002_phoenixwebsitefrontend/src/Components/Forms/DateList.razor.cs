@@ -15,24 +15,24 @@ public class DateList : Microsoft.AspNetCore.Components.ComponentBase
 		__builder.OpenComponent<global::Phoenix.Website.Frontend.Components.Dropdowns.SelectorDropdown>(6);
 		__builder.AddComponentParameter(7, "Text", "1990");
 		__builder.AddAttribute(8, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment) ((__builder2) => {
-			__builder2.OpenComponent<global::SelectList>(9);
+			__builder2.OpenComponent<SelectList>(9);
 			__builder2.AddAttribute(10, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment) ((__builder3) => {
-				__builder3.OpenComponent<global::SelectItem>(11);
+				__builder3.OpenComponent<SelectItem>(11);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(12, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(13);
+				__builder3.OpenComponent<SelectItem>(13);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(14, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(15);
+				__builder3.OpenComponent<SelectItem>(15);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(16, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(17);
+				__builder3.OpenComponent<SelectItem>(17);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(18, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(19);
+				__builder3.OpenComponent<SelectItem>(19);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(20, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(21);
+				__builder3.OpenComponent<SelectItem>(21);
 				__builder3.CloseComponent();
 			}
 			));
@@ -49,24 +49,24 @@ public class DateList : Microsoft.AspNetCore.Components.ComponentBase
 		__builder.OpenComponent<global::Phoenix.Website.Frontend.Components.Dropdowns.SelectorDropdown>(27);
 		__builder.AddComponentParameter(28, "Text", "2023");
 		__builder.AddAttribute(29, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment) ((__builder2) => {
-			__builder2.OpenComponent<global::SelectList>(30);
+			__builder2.OpenComponent<SelectList>(30);
 			__builder2.AddAttribute(31, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment) ((__builder3) => {
-				__builder3.OpenComponent<global::SelectItem>(32);
+				__builder3.OpenComponent<SelectItem>(32);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(33, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(34);
+				__builder3.OpenComponent<SelectItem>(34);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(35, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(36);
+				__builder3.OpenComponent<SelectItem>(36);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(37, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(38);
+				__builder3.OpenComponent<SelectItem>(38);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(39, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(40);
+				__builder3.OpenComponent<SelectItem>(40);
 				__builder3.CloseComponent();
 				__builder3.AddMarkupContent(41, "\n\t\t\t\t");
-				__builder3.OpenComponent<global::SelectItem>(42);
+				__builder3.OpenComponent<SelectItem>(42);
 				__builder3.CloseComponent();
 			}
 			));

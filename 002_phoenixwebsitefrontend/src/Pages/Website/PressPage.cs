@@ -1,6 +1,7 @@
 using System.Linq;
 using Microsoft.AspNetCore.Components;
 using Phoenix.Common;
+using Country = Phoenix.Common.Enums.CountryCode;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Shared;
 using Phoenix.Base.Shared.Utility;

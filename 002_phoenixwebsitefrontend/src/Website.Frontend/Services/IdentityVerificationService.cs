@@ -46,7 +46,7 @@ public class IdentityVerificationService
             Logger.LogError("Failed to create identity verification session due to exception:\n{Exception}", session.Exception);
             return new IdentityVerificationSessionDto();
         }
-        UserService.User.IdvApprovalStatus = IDVApprovalStatus.NotSubmitted;
+        UserService.User.IdvApprovalStatus = IDVApprovalStatus.None;
 
         return session.Value;
     }

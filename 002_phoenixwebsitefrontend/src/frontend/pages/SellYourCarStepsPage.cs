@@ -328,8 +328,8 @@ namespace Phoenix.Website.Frontend.Pages
 			if (Plan != null && Enum.TryParse<Shared.Dtos.Listing.ListingSubmissionPlan>(Plan, out var plan))
 			{
 				Model.Plan = plan;
-				if (plan == Shared.Dtos.Listing.ListingSubmissionPlan.Basic) Model.Media.ScheduleProfessionalPhotography = false;
-				else if (plan == Shared.Dtos.Listing.ListingSubmissionPlan.Deluxe || plan == Shared.Dtos.Listing.ListingSubmissionPlan.Platinum) Model.Media.ScheduleProfessionalPhotography = true;
+				if (plan == Shared.Dtos.Listing.ListingSubmissionPlan.Standard) Model.Media.ScheduleProfessionalPhotography = false;
+				else if (plan == Shared.Dtos.Listing.ListingSubmissionPlan.Lux || plan == Shared.Dtos.Listing.ListingSubmissionPlan.OMG) Model.Media.ScheduleProfessionalPhotography = true;
 			}
 
 			Step = Model.Step;

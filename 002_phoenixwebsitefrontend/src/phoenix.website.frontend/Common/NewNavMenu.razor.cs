@@ -20,6 +20,8 @@ using Phoenix.Base.Frontend.Clients;
 using Phoenix.Base.Shared.Services;
 using Phoenix.Base.Shared.Utility;
 using Phoenix.Common.Data;
+using CountryCodeEnum = Phoenix.Common.Enums.CountryCode;
+using CurrencyCodeEnum = Phoenix.Common.Enums.CurrencyCode;
 
 public class NewNavMenu : ComponentBase, IAsyncDisposable
 {
@@ -97,7 +99,7 @@ public class NewNavMenu : ComponentBase, IAsyncDisposable
 
     private ElementReference searchWrapperElement;
 
-    LanguageData Language { get; set; } = LanguageData.languageDataList.FirstOrDefault(x => x.CountryCode == CountryCodeEnum.GreatBritain)!;
+    LanguageData Language { get; set; } = LanguageData.languageDataList.FirstOrDefault(x => x.CountryCode == CountryCodeEnum.UnitedKingdom)!;
 
     CurrencyData Currency { get; set; } = CurrencyData.currencyDataList.FirstOrDefault(x => x.CurrencyCode == CurrencyCodeEnum.GBP)!;
 

@@ -221,7 +221,7 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 			{
 				if (listing.OwnerUserProfileId == UserService.User?.Id)
 				{
-					if (listing.Catalog.PreparationStatus == ListingPreparationStatus.Prepared)
+					if (listing.Catalog.PreparationStatus == ListingPreparationStatus.Approved)
 					{
 						if (auction.PreviewTime == DateTime.MaxValue)
 						{
@@ -270,14 +270,14 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 							builder.CloseElement();
 						}
 					}
-					else if (listing.Catalog.PreparationStatus == ListingPreparationStatus.ReadyForReview)
+					else if (listing.Catalog.PreparationStatus == ListingPreparationStatus.InReview)
 					{
 						builder.OpenComponent<ReviewAndApproveBanner>(97);
 						builder.AddComponentParameter(98, "AuctionKey", listing.AuctionKey);
 						builder.AddComponentParameter(99, "OnApproved", EventCallback.Factory.Create(this, HandleApprove));
 						builder.CloseComponent();
 					}
-					else if (listing.Catalog.PreparationStatus == ListingPreparationStatus.ChangesRequested)
+					else if (listing.Catalog.PreparationStatus == ListingPreparationStatus.Unapproved)
 					{
 						builder.OpenElement(100, "div");
 						builder.AddAttribute(101, "class", "changes-requested");
@@ -1241,7 +1241,7 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 
 	void HandleApprove()
 	{
-		Listing!.Catalog.PreparationStatus = ListingPreparationStatus.Prepared;
+		Listing!.Catalog.PreparationStatus = ListingPreparationStatus.Approved;
 		StateHasChanged();
 	}
 

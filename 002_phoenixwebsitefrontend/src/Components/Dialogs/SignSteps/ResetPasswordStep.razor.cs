@@ -134,7 +134,7 @@ public partial class ResetPasswordStep : ComponentBase
 
 		// Extracting the reset password token from url
 		Uri url = new(NavigationManager.Uri);
-		var query = HttpUtility.ParseQueryString(url.Query);
+		var query = System.Web.HttpUtility.ParseQueryString(url.Query);
 		var resetPasswordToken = query.Get("reset-password-token");
 
 		ResetPasswordDto resetPasswordDto = new()

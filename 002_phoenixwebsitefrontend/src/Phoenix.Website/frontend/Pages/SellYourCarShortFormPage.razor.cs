@@ -247,9 +247,9 @@ public class SellYourCarShortFormPage : ComponentBase
         {
             Model.Plan = plan;
 
-            if (plan == ListingSubmissionPlan.Basic)
+            if (plan == ListingSubmissionPlan.Standard)
             { Model.Media.ScheduleProfessionalPhotography = false; }
-            else if (plan is ListingSubmissionPlan.Standard or ListingSubmissionPlan.Pro)
+            else if (plan is ListingSubmissionPlan.Lux or ListingSubmissionPlan.OMG)
             { Model.Media.ScheduleProfessionalPhotography = true; }
         }
 

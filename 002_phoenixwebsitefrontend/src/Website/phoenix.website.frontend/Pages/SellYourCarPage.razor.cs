@@ -410,7 +410,7 @@ public class SellYourCarPage : ComponentBase, IPageAssemblyMarker
 		GoogleAnalyticsService.Track("sell_your_vehicle_select_package", new { type = "standard" });
 		
 		IsStandardBusy = true;
-		await StartSubmissionAsync(ListingSubmissionPlan.Basic);
+		await StartSubmissionAsync(ListingSubmissionPlan.Standard);
 		IsStandardBusy = false;
 	}
 
@@ -420,7 +420,7 @@ public class SellYourCarPage : ComponentBase, IPageAssemblyMarker
 		GoogleAnalyticsService.Track("sell_your_vehicle_select_package", new { type = "premium" });
 
 		IsLuxBusy = true;
-		await StartSubmissionAsync(ListingSubmissionPlan.Premium);
+		await StartSubmissionAsync(ListingSubmissionPlan.Lux);
 		IsLuxBusy = false;
 	}
 

@@ -244,7 +244,7 @@ public class SignDialog : Dialog
     {
         SignDialogStep.SignUp => DialogSize.Large,
         SignDialogStep.AddID => DialogSize.Large,
-        SignDialogStep.AddCard => DialogSize.Medium,
+        SignDialogStep.AddCard => DialogSize.Normal,
         SignDialogStep.BillingAddress => DialogSize.Small,
         _ => DialogSize.Small,
     };

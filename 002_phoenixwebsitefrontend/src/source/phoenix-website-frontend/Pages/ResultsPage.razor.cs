@@ -177,7 +177,7 @@ public class ResultsPage : ComponentBase, IDisposable
     
     private void HandleListingUpdate(ListingRtm listingUpdate)
     {
-        bool isEnded = listingUpdate.AuctionStatus is Common.Enums.ListingAuctionStatus.Done or Common.Enums.ListingAuctionStatus.Withdrawn;
+        bool isEnded = listingUpdate.AuctionStatus is Phoenix.Common.Enums.ListingAuctionStatus.Done or Phoenix.Common.Enums.ListingAuctionStatus.Withdrawn;
 
         if (isEnded)
         {

@@ -123,7 +123,7 @@ namespace Phoenix.Website.Frontend.Pages
 		private static readonly Func<ListingDto, bool> IsActiveListing = l =>
 			(l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.Cancelled
 				|| l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.Ended)
-			&& l.Submission.Status != Website.Shared.Dtos.Listing.ListingSubmissionStatus.Denied;
+			&& l.Submission.Status != Website.Shared.Dtos.Listing.ListingSubmissionStatus.Rejected;
 
 		private void HandleListingClick(ListingDto listing)
 		{

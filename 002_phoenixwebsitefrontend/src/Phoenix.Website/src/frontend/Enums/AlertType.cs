@@ -4,4 +4,5 @@ public enum AlertType
 {
     Success,
     Error,
+    None,
 }

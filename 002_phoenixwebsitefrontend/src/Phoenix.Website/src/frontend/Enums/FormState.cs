@@ -6,4 +6,7 @@ public enum FormState
     Verified,
     Success,
     Error,
+
+    // the other names the callers use for the same states
+    Default = Normal, Initial = Normal, Disabled = Verified, Ok = Success, Invalid = Error,
 }

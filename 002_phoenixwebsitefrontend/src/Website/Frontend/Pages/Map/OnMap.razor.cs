@@ -61,7 +61,7 @@ public class OnMap : ComponentBase
 
 		if (showChooseCountryModal)
 		{
-			builder.OpenComponent<ChooseCountryModal>(24);
+			builder.OpenComponent<AddCountryModal>(24);
 			builder.AddComponentParameter(25, "ModalOk", EventCallback.Factory.Create(this, ModalOk));
 			builder.CloseComponent();
 		}

@@ -153,14 +153,14 @@ namespace Phoenix.Website.Frontend.Components.SellYourCarSteps
 				content.AddComponentParameter(224, "OnChange", EventCallback.Factory.Create<InputChangeEventArgs<bool>>(this, StateHasChanged));
 				content.AddAttribute(225, "ChildContent", (RenderFragment)(options =>
 				{
-					options.OpenComponent<ButtonSelectOption<bool>>(226);
-					options.AddComponentParameter(227, "Option", false);
+					options.OpenComponent<Option<bool>>(226);
+					options.AddComponentParameter(227, "Value", false);
 					options.AddComponentParameter(228, "Text", "No");
 					options.AddComponentParameter(229, "TestId", "no-professional-photography");
 					options.CloseComponent();
 					options.AddMarkupContent(230, "\n\t\t\t\t\t        ");
-					options.OpenComponent<ButtonSelectOption<bool>>(231);
-					options.AddComponentParameter(232, "Option", true);
+					options.OpenComponent<Option<bool>>(231);
+					options.AddComponentParameter(232, "Value", true);
 					options.AddComponentParameter(233, "Text", "Yes");
 					options.AddComponentParameter(234, "TestId", "yes-professional-photography");
 					options.CloseComponent();

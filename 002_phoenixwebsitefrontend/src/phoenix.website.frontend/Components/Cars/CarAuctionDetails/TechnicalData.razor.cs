@@ -3,6 +3,7 @@ using Microsoft.JSInterop;
 using Phoenix.Base.Shared;
 using Phoenix.Common.Enums;
 using Phoenix.Core.Entities.Implementations.Listings.Vehicles;
+using Phoenix.Listings.Contracts.Enums;
 using Phoenix.Website.Frontend.Components.Base;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos;
@@ -48,7 +49,7 @@ public class TechnicalData : ComponentBase
             __builder.OpenElement(8, "div");
             __builder.AddAttribute(9, "class", "vin");
             __builder.AddAttribute(10, "b-0dayia0jcl");
-            if (Listing.Public.IdentificationType == VehicleIdentificationType.Vin)
+            if (Listing.Public.IdentificationType == VehicleIdentificationType.VINNumber)
             {
                 __builder.OpenElement(11, "div");
                 __builder.AddAttribute(12, "class", "hint");
@@ -212,7 +213,7 @@ public class TechnicalData : ComponentBase
                 __builder.CloseComponent();
             }
         }
-        if (Listing.Public.DriveOrientation != DriveOrientation.Unknown)
+        if (Listing.Public.DriveOrientation != DriveOrientation.Other)
         {
             __builder.OpenComponent<DataItem>(90);
             __builder.AddComponentParameter(91, "Title", "Drive Orientation:");

@@ -67,7 +67,7 @@ public partial class AddIDStep : IDisposable
 
     protected override void OnInitialized()
     {
-        if(UserService.User?.IdvApprovalStatus == IDVApprovalStatus.Success)
+        if(UserService.User?.IdvApprovalStatus == IDVApprovalStatus.Approved)
         {
             OnSuccess.InvokeAsync().AndForget();
             return;
@@ -76,7 +76,7 @@ public partial class AddIDStep : IDisposable
         DOMWindowService.OnMessage += DOMWindowService_OnMessage;
         TimerService.OnTick += HandleTimeTick;
 
-        if(ShowTryAgain == false || (UserService.User?.IdvApprovalStatus != IDVApprovalStatus.Failed && UserService.User?.IdvApprovalStatus != IDVApprovalStatus.Doubt))
+        if(ShowTryAgain == false || (UserService.User?.IdvApprovalStatus != IDVApprovalStatus.Rejected && UserService.User?.IdvApprovalStatus != IDVApprovalStatus.PartiallyApproved))
         {
             LoadAsync().AndForget();
         }
@@ -136,7 +136,7 @@ public partial class AddIDStep : IDisposable
 
         if(message.eventType == "SUCCESS")
         {
-            await IdentityVerificationService.SetStatusAsync(IDVApprovalStatus.Pending);
+            await IdentityVerificationService.SetStatusAsync(IDVApprovalStatus.Submitted);
             await OnSuccess.InvokeAsync();
         }
         else if(message.eventType == "ERROR")
@@ -175,7 +175,7 @@ public partial class AddIDStep : IDisposable
 
     private void HandleTimeTick()
     {
-        if(UserService.User?.IdvApprovalStatus == IDVApprovalStatus.Success)
+        if(UserService.User?.IdvApprovalStatus == IDVApprovalStatus.Approved)
         {
             MetaPixelService.TrackCustom("VerifyID");
             GoogleAnalyticsService.Track("verify_id_complete");

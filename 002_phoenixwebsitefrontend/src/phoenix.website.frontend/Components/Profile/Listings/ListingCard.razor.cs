@@ -110,7 +110,7 @@ public partial class ListingCard : ComponentBase
         }
 
         //sell your vehicle showcase
-        if (Listing.Catalog.PreparationStatus >= ListingPreparationStatus.Reviewing)
+        if (Listing.Catalog.PreparationStatus >= ListingPreparationStatus.InReview)
         {
             NavigationManager.NavigateTo("/listing/" + Listing.AuctionKey);
             return;
