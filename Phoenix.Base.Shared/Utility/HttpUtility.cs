@@ -15,4 +15,14 @@ public static class HttpUtility
         }
         return parameters;
     }
+
+    /// <summary>
+    /// The query string ("?key=abc&amp;x=1") of the given parameters, encoded; parameters without a value are left out.
+    /// </summary>
+    public static string ToQuery(this Dictionary<string, object?> parameters)
+    {
+        var pairs = parameters.Where(p => p.Value is not null)
+            .Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value!.ToString() ?? ""));
+        return "?" + string.Join("&", pairs);
+    }
 }

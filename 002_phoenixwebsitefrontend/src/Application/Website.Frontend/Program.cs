@@ -48,7 +48,7 @@ public class Program
         await host.RunAsync();
     }
 
-    private static void ConfigureServices(IServiceCollection services, IWebAssemblyHostEnvironment hostEnvironment)
+    public static void ConfigureServices(IServiceCollection services, IWebAssemblyHostEnvironment hostEnvironment)
     {
         static ApplicationState CreateApplicationState(IServiceProvider provider)
         {

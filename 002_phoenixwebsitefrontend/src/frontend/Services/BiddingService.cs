@@ -74,11 +74,11 @@ public class BiddingService : IDisposable
         return bids;
     }
     
-    public Task<Result<CreateBidActionResponseDto>> AddBidAsync(long listingId, decimal amount, string transactionId) => 
+    public Task<Result<CreateBidActionResponseDto>> AddBidAsync(long listingId, decimal amount, string transactionId = "") => 
         AddBidAsync(listingId, amount, 0.0M, 0.0M, false, transactionId);
 
     public async Task<Result<CreateBidActionResponseDto>> AddBidAsync(long listingId, decimal amount, decimal increment, decimal maxBid,
-        bool allowReserveJump, string transactionId)
+        bool allowReserveJump, string transactionId = "")
     {
         var bidAction = new BidActionDto
         {

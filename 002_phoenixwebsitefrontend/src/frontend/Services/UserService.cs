@@ -214,7 +214,7 @@ public class UserService : IDisposable
   public bool IsUserNonGDPR(CountryCode countryCode)
   {
     return new[] { "AT", "BE", "BG", "HR", "CY", "CZ", "DK", "EE", "FI", "FR", "DE", "GR", "HU", "IE", "IT", "LV", "LT", "LU", "MT", "NL", "PL", "PT", "RO", "SK", "SI", "ES", "SE", "IS", "LI", "NO", "GB" }
-      .All(c => !c.Equals(countryCode.GetCountryISO2(), StringComparison.InvariantCultureIgnoreCase));
+      .All(c => !c.Equals(CountryUtility.GetCountryISO2(countryCode), StringComparison.InvariantCultureIgnoreCase));
   }
   #endregion
 

@@ -812,16 +812,16 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 		);
 		
 		MetaPixelService.Track(
-			eventName: "ViewContent",
-			contentIds: new[] { Listing?.Public.LotNumber.ToString() },
-			contentName: Listing?.Public.Title,
-			contentType: Listing?.Public.Auction.Status.ToString(),
-			currency: Listing?.Public.Auction.CurrencyCode.ToString(),
-			endTime: Listing?.Public.Auction.ActualEndTime,
-			value: Listing?.Public.Cache.HighestBid,
-			numComments: Listing?.Public.Cache.CommentCount,
-			numBids: Listing?.Public.Cache.BidCount,
-			userId: UserService.User?.ExternalId);
+			eventName: "ViewContent", new {
+			contentIds = new[] { Listing?.Public.LotNumber.ToString() },
+			contentName = Listing?.Public.Title,
+			contentType = Listing?.Public.Auction.Status.ToString(),
+			currency = Listing?.Public.Auction.CurrencyCode.ToString(),
+			endTime = Listing?.Public.Auction.ActualEndTime,
+			value = Listing?.Public.Cache.HighestBid,
+			numComments = Listing?.Public.Cache.CommentCount,
+			numBids = Listing?.Public.Cache.BidCount,
+			userId = UserService.User?.ExternalId });
 
 		GoogleAnalyticsService.Track("view_auction",
 			new
@@ -1014,7 +1014,7 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 		{
 			await Task.Delay(3 * 1000);
 
-			var response = await ListingService.GetByAuctionKeyAsync(Listing.AuctionKey!, bustCache: true);
+			var response = await ListingService.GetByAuctionKeyAsync(Listing.AuctionKey!, skipCache: true);
 			
 			if (response.Exception is not null)
 			{

@@ -49,8 +49,10 @@ public class CustomJsonTypeInfoResolver : DefaultJsonTypeInfoResolver
 
         foreach (var assembly in assemblies)
         {
-            var types = assembly.GetTypes();
-            foreach (var type in types)
+            Type?[] types;
+            try { types = assembly.GetTypes(); }
+            catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; } // the host that prerenders also holds WebAssembly-only assemblies
+            foreach (var type in types.OfType<Type>())
             {
                 if (baseType.IsAssignableFrom(type) && !result.Any(t => t == type || t.FullName == type.FullName))
                 {

@@ -2,5 +2,6 @@ namespace Phoenix.Common.Enums
 {
     public enum ListingCondition
     {
+        Unspecified,
     }
 }

@@ -163,7 +163,7 @@ public class CommentItem : ComponentBase, IDisposable
 
 	private async Task LoadCommentUserInfoAsync(long userId)
 	{
-		if (await UserService.GetPublicUserById(userId) is not { } publicUserDto)
+		if (await UserService.FindUserAsync(userId) is not { } publicUserDto)
 		{
 			Console.WriteLine($"Could not load user info");
 			return;

@@ -1,0 +1,30 @@
+// Stand-in backend: the Listings calls of the site, answered from the listings in memory.
+using Microsoft.AspNetCore.Mvc;
+using Phoenix.Base.Shared.Exceptions;
+using Phoenix.Common.Results;
+using Phoenix.Website.Backend.Store;
+using Phoenix.Website.Shared.Data;
+using Phoenix.Website.Shared.Dtos.Listing;
+using Phoenix.Website.Shared.Types;
+
+namespace Phoenix.Website.Backend.Controllers;
+
+public class ListingsController(BackendStore store) : ApiController(store)
+{
+    [HttpPost]
+    public Result<ListingPagedDto> GetListings([FromBody] ListingQueryDto query) => Store.QueryListings(query, DateTime.UtcNow);
+
+    [HttpGet]
+    public Result<SuggestionDataDto> GetSuggestions(int limit, string? searchTerm) => Store.Suggest(limit, searchTerm ?? "", DateTime.UtcNow);
+
+    [HttpGet]
+    public Result<ListingDto> GetListingByAuctionKey(string auctionKey, bool skipCache) =>
+        Found(Store.Listings.FirstOrDefault(l => l.AuctionKey == auctionKey));
+
+    [HttpGet]
+    public Result<ListingDto> GetListingByLotNumberAndSlug(long lotNumber, string slug) =>
+        Found(Store.Listings.FirstOrDefault(l => l.Public.LotNumber == lotNumber && l.Public.Slug == slug));
+
+    private static Result<ListingDto> Found(ListingDto? listing) =>
+        listing is null ? new EntityNotFoundException() : listing;
+}
