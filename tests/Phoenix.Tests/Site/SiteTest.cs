@@ -1,0 +1,64 @@
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Bunit;
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using Phoenix.Website.Backend.Store;
+using Phoenix.Website.Shared;
+
+namespace Phoenix.Tests.Site;
+
+/// <summary>
+/// A job of the site, the way a person meets it: the backend stand-in runs in-process on a real port and serves the page;
+/// the client's services are registered by the client's own Program.ConfigureServices, on the host's address, with the
+/// application state the served page hands the client. The browser's Interop script is not here: JS calls answer with defaults.
+/// </summary>
+public abstract class SiteTest : BunitContext, IAsyncLifetime
+{
+    protected WebApplicationFactory<BackendStore> Backend { get; } = new();
+    protected Uri Origin { get; }
+    protected BackendStore Store => Backend.Services.GetRequiredService<BackendStore>();
+
+    protected SiteTest()
+    {
+        Backend.UseKestrel(0);
+        Backend.StartServer();
+        Origin = Backend.ClientOptions.BaseAddress;
+
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        Phoenix.Website.Frontend.Program.ConfigureServices(Services, new ClientEnvironment(Origin));
+        Services.AddLogging();
+        this.AddBunitPersistentComponentState();
+        LoadState();
+    }
+
+    /// <summary>The HttpClient the client's services share: it holds the session cookie once someone signs in.</summary>
+    protected HttpClient Http => Services.GetRequiredService<HttpClient>();
+
+    /// <summary>Reads the application state from the page the host serves, as Interop.Application.GetState does.</summary>
+    protected ApplicationState LoadState(string path = "/")
+    {
+        using var browser = new HttpClient { BaseAddress = Origin };
+        var html = browser.GetStringAsync(path).GetAwaiter().GetResult();
+        var json = Regex.Match(html, "<script id=\"application-state\" type=\"application/json\">(.*?)</script>", RegexOptions.Singleline).Groups[1].Value;
+        var state = JsonSerializer.Deserialize<ApplicationState>(json)!;
+        Services.AddScoped(_ => state);
+        Services.AddScoped(_ => state.SharedSettings);
+        return state;
+    }
+
+    Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+
+    async Task IAsyncLifetime.DisposeAsync()
+    {
+        await base.DisposeAsync();
+        await Backend.DisposeAsync();
+    }
+
+    private class ClientEnvironment(Uri origin) : IWebAssemblyHostEnvironment
+    {
+        public string Environment => "Production";
+        public string BaseAddress => origin.ToString();
+    }
+}
