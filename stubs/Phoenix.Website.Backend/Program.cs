@@ -10,6 +10,7 @@ using Phoenix.Website.Backend.Hubs;
 using Phoenix.Website.Backend.Services;
 using Phoenix.Website.Backend.Store;
 using Phoenix.Website.Frontend;
+using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared;
 using Phoenix.Website.Shared.Services;
 
@@ -23,6 +24,7 @@ services.AddHttpContextAccessor();
 services.AddSingleton<BackendStore>();
 services.AddScoped<IApplicationStateProvider, ApplicationStateProvider>();
 services.AddScoped<IRenderingContext, ServerRenderingContext>();
+services.AddScoped<IConnectionService, PrerenderConnectionService>();
 services.AddScoped(sp => sp.GetRequiredService<IApplicationStateProvider>().State);
 services.AddScoped(sp => sp.GetRequiredService<ApplicationState>().SharedSettings);
 services.AddScoped(sp =>
@@ -38,7 +40,7 @@ services.AddScoped(sp =>
 
 services.AddRazorComponents().AddInteractiveWebAssemblyComponents();
 services.AddControllers().AddJsonOptions(o => BackendJson.Apply(o.JsonSerializerOptions));
-services.AddSignalR().AddJsonProtocol(o => BackendJson.Apply(o.PayloadSerializerOptions));
+services.AddSignalR(); // SignalR's own JSON, which the client's HubConnection reads (enums as numbers)
 services.AddHostedService<TimeStampBroadcaster>();
 services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie(o =>
 {

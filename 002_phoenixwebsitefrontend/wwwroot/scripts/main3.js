@@ -126,3 +126,63 @@
     window.scrollToView = id => byId(id)?.scrollIntoView({ behavior: "smooth" });
     window.getMouseCoordinates = () => mouse;
 })();
+
+// Auction details and bidding: the listing's photo gallery (lightGallery 2, dynamic mode), sharing, Stripe card fields,
+// card tokens and the 3-D Secure confirmation of a bid's card hold.
+(function () {
+    let gallery = null, galleryRef = null, slides = [];
+    const plugins = () => [window.lgZoom, window.lgThumbnail, window.lgVideo, window.lgFullscreen].filter(Boolean);
+    // the gallery's caption copies the page's tag buttons (subHtml "#imageTagButtons"): a click there picks that tag
+    document.addEventListener("click", e => {
+        const button = e.target.closest?.(".lg-sub-html .tag-button");
+        if (button && galleryRef) galleryRef.invokeMethodAsync("SelectImageCategoryAsync", button.textContent.trim());
+    });
+
+    const stripes = new Map(), cardElements = [];
+    const stripeFor = key => stripes.get(key) || stripes.set(key, window.Stripe(key)).get(key);
+
+    Object.assign(window.Interop, {
+        LightGallery: {
+            Initialize: (reference, element, items) => {
+                if (!window.lightGallery || !element) return;
+                gallery?.destroy();
+                galleryRef = reference;
+                slides = items;
+                gallery = window.lightGallery(element, { dynamic: true, dynamicEl: slides, plugins: plugins(), download: false });
+            },
+            UpdateSlides: items => { slides = items; gallery?.refresh(slides); },
+            UpdateTags: tag => document.querySelectorAll(".lg-sub-html .tag-button").forEach(b =>
+                b.classList.toggle("active", b.textContent.trim().toLowerCase() === `${tag}`.toLowerCase())),
+            GoToSlide: index => { if (gallery?.lgOpened) gallery.slide(index); },
+            OpenGalleryAtIndex: index => gallery?.openGallery(index || 0),
+            Dispose: () => { gallery?.destroy(); gallery = null; galleryRef = null; },
+        },
+        Sharing: {
+            // the device's share sheet where there is one; false lets the site show its own share dialog
+            Share: data => navigator.share ? navigator.share(data).then(() => true, () => false) : false,
+        },
+        Stripe: {
+            Mount: (reference, element, type, publicKey) => {
+                if (!window.Stripe || !element) return;
+                const card = stripeFor(publicKey).elements().create(type);
+                card.mount(element);
+                card.on("change", e => reference.invokeMethodAsync("HandleStripeChange", e));
+                element.addEventListener("keydown", e => { if (e.key === "Enter") reference.invokeMethodAsync("HandleSubmit"); });
+                cardElements.push({ type, card, publicKey, element });
+            },
+            CreateToken: async name => {
+                const number = cardElements.filter(c => c.type === "cardNumber" && document.body.contains(c.element)).pop();
+                if (!number) return { token: "" };
+                const result = await stripeFor(number.publicKey).createToken(number.card, { name });
+                return { token: result.token?.id || "" };
+            },
+            ThreeDomainsAuthentication: async (publicKey, clientSecret) => {
+                const result = await stripeFor(publicKey).confirmCardPayment(clientSecret);
+                if (result.error)
+                    return { success: false, errorMessage: result.error.message, paymentIntentStatus: result.error.payment_intent?.status };
+                const status = result.paymentIntent.status;
+                return { success: status === "requires_capture" || status === "succeeded", paymentIntentStatus: status };
+            },
+        },
+    });
+})();

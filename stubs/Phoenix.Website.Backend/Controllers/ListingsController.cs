@@ -25,6 +25,12 @@ public class ListingsController(BackendStore store) : ApiController(store)
     public Result<ListingDto> GetListingByLotNumberAndSlug(long lotNumber, string slug) =>
         Found(Store.Listings.FirstOrDefault(l => l.Public.LotNumber == lotNumber && l.Public.Slug == slug));
 
+    [HttpPost]
+    public Result AddReview([FromBody] ListingReviewDto review) => Store.Review(CurrentUser, review, DateTime.UtcNow);
+
+    [HttpPost]
+    public Result ReportCarFaxView([FromBody] long listingId) => Store.ReportCarfaxView(listingId);
+
     private static Result<ListingDto> Found(ListingDto? listing) =>
         listing is null ? new EntityNotFoundException() : listing;
 }

@@ -46,6 +46,8 @@ public partial class BackendStore
             Listings.Add(entry.Listing);
         }
 
+        SeedBidding(seed.Bidding, now);
+
         foreach (var slide in seed.HeroSlides)
         {
             slide.Listing = Listings.FirstOrDefault(l => l.Id == slide.ListingId);
@@ -69,6 +71,7 @@ public partial class BackendStore
         public List<HeroSlideDto> HeroSlides { get; set; } = new();
         public List<Phoenix.Website.Shared.Dtos.Image.TeamMemberDto> TeamMembers { get; set; } = new();
         public List<PressSectionDto> PressSections { get; set; } = new();
+        public BiddingSeed Bidding { get; set; } = new();
     }
 
     private class SeedListing
