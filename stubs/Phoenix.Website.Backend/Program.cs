@@ -25,6 +25,7 @@ services.AddSingleton<BackendStore>();
 services.AddScoped<IApplicationStateProvider, ApplicationStateProvider>();
 services.AddScoped<IRenderingContext, ServerRenderingContext>();
 services.AddScoped<IConnectionService, PrerenderConnectionService>();
+services.AddScoped<IDOMWindowService, ServerWindowService>();
 services.AddScoped(sp => sp.GetRequiredService<IApplicationStateProvider>().State);
 services.AddScoped(sp => sp.GetRequiredService<ApplicationState>().SharedSettings);
 services.AddScoped(sp =>
@@ -51,6 +52,10 @@ services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).Ad
 var app = builder.Build();
 
 app.UseThirdPartyStandIns();
+// A page that sets 404 itself (CategoryPage for an unknown path) gets no body from .NET 10's prerendering unless the request
+// is re-executed as a status-code page: a browser's page requests are, so the person sees the not-found page with its 404.
+app.UseWhen(context => context.Request.Headers.Accept.ToString().Contains("text/html"),
+    page => page.UseStatusCodePagesWithReExecute("/{0}", createScopeForStatusCodePages: true));
 app.UseStaticFiles();
 app.UseRouting();
 app.UsePlaceholderImages();

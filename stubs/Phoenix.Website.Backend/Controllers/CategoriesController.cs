@@ -12,16 +12,19 @@ public class CategoriesController(BackendStore store) : ApiController(store)
     [HttpGet]
     public Result<CategoryDto> Get(string fullPath)
     {
-        var category = Flatten(Store.Categories).FirstOrDefault(c =>
-            string.Equals(c.FullPath.TrimEnd('/'), fullPath.TrimEnd('/'), StringComparison.OrdinalIgnoreCase));
-        if (category is null)
-            return new EntityNotFoundException();
+        lock (Store.Sync)
+        {
+            var category = Flatten(Store.Categories).FirstOrDefault(c =>
+                string.Equals(c.FullPath.TrimEnd('/'), fullPath.TrimEnd('/'), StringComparison.OrdinalIgnoreCase));
+            if (category is null)
+                return new EntityNotFoundException();
 
-        var ids = Flatten(new[] { category }).Select(c => c.Id).ToHashSet();
-        category.Listings = category.ShowsListings
-            ? Store.Listings.Where(l => !l.Public.IsUnlisted && l.CategoryIds.Any(ids.Contains)).ToList()
-            : null;
-        return category;
+            var ids = Flatten(new[] { category }).Select(c => c.Id).ToHashSet();
+            category.Listings = category.ShowsListings
+                ? Store.Listings.Where(l => BackendStore.IsVisible(l, DateTime.UtcNow) && l.CategoryIds.Any(ids.Contains)).ToList()
+                : null;
+            return category;
+        }
     }
 
     [HttpGet]

@@ -13,7 +13,7 @@ public partial class BackendStore
     {
         lock (Sync)
         {
-            var visible = Listings.Where(l => !l.Public.IsUnlisted && l.Public.Auction.PreviewTime <= now).ToList();
+            var visible = Listings.Where(l => IsVisible(l, now)).ToList();
             bool IsAvailableNow(ListingDto l) => l.Public.Auction.Status == ListingAuctionStatus.AvailableNow;
             bool IsPrevious(ListingDto l) => !IsAvailableNow(l) && l.IsPrevious(now)
                 && (query.IsWithdrawn || l.Public.Auction.Status != ListingAuctionStatus.Withdrawn);
@@ -25,22 +25,29 @@ public partial class BackendStore
                 (query.IsPrevious && IsPrevious(l)) ||
                 (query.IsAvailableNow && IsAvailableNow(l))).ToList();
 
-            var results = inPhase
+            // each phase in its own order: live by the soonest end, coming soon by the soonest start, the rest latest first
+            int Phase(ListingDto l) => l.IsLive(now) ? 0 : l.IsComingSoon(now) ? 1 : IsAvailableNow(l) ? 2 : 3;
+            var filtered = inPhase
                 .Where(l => query.CountryCodes.Count == 0 || query.CountryCodes.Contains(l.Public.Address.CountryCode))
-                .OrderBy(l => IsPrevious(l) ? 1 : 0)
-                .ThenBy(l => IsPrevious(l) ? -l.Public.Auction.ActualEndTime.Ticks : l.IsComingSoon(now) ? l.Public.Auction.StartTime.Ticks : l.Public.Auction.ActualEndTime.Ticks)
-                .Take(query.Limit ?? int.MaxValue)
+                .OrderBy(Phase)
+                .ThenBy(l => Phase(l) switch
+                {
+                    0 => l.Public.Auction.ActualEndTime.Ticks,
+                    1 => l.Public.Auction.StartTime.Ticks,
+                    _ => -l.Public.Auction.ActualEndTime.Ticks,
+                })
                 .ToList();
 
             return new ListingPagedDto
             {
-                Results = results,
-                Featured = query.IsFeatured ? results.Where(l => l.Public.IsFeatured).ToList() : new(),
+                Results = filtered.Take(query.Limit ?? int.MaxValue).ToList(),
+                Featured = query.IsFeatured ? filtered.Where(l => l.Public.IsFeatured).ToList() : new(),
                 LiveCount = matching.Count(l => l.IsLive(now)),
                 ComingSoonCount = matching.Count(l => l.IsComingSoon(now)),
                 PreviousCount = matching.Count(IsPrevious),
-                Countries = CountCountries(inPhase),
-                AllCountries = CountCountries(visible),
+                // the country filter offers the countries of the asked phases, whichever are chosen now
+                Countries = CountCountries(filtered),
+                AllCountries = CountCountries(inPhase),
             };
         }
     }
@@ -50,7 +57,7 @@ public partial class BackendStore
         lock (Sync)
         {
             var titles = Listings
-                .Where(l => !l.Public.IsUnlisted && l.Public.Auction.PreviewTime <= now && Matches(l, searchTerm))
+                .Where(l => IsVisible(l, now) && Matches(l, searchTerm))
                 .GroupBy(l => $"{l.Public.BrandName} {l.Public.ModelName}".Trim())
                 .Select(g => new SuggestionDto { Title = g.Key, Count = g.Count() })
                 .OrderByDescending(s => s.Count).ThenBy(s => s.Title)
@@ -58,6 +65,10 @@ public partial class BackendStore
             return new SuggestionDataDto { Suggestions = titles.Take(limit).ToList(), CanLoadMore = titles.Count > limit };
         }
     }
+
+    /// <summary>Listed, and past its preview time: what the public pages may show.</summary>
+    public static bool IsVisible(ListingDto listing, DateTime now) =>
+        !listing.Public.IsUnlisted && listing.Public.Auction.PreviewTime <= now;
 
     private static bool Matches(ListingDto listing, string? phrase) =>
         string.IsNullOrWhiteSpace(phrase) ||
