@@ -1,6 +1,8 @@
-// Stand-in backend: the Categories calls of the site; a category's listings are those filed under it or its subcategories.
+// Stand-in backend: the Categories calls of the site; a category's listings are those filed under it or its subcategories
+// that the public may see (past their preview time, not withdrawn: withdrawn ones show only where a query asks for them).
 using Microsoft.AspNetCore.Mvc;
 using Phoenix.Base.Shared.Exceptions;
+using Phoenix.Common.Enums;
 using Phoenix.Common.Results;
 using Phoenix.Website.Backend.Store;
 using Phoenix.Website.Shared.Dtos;
@@ -21,7 +23,8 @@ public class CategoriesController(BackendStore store) : ApiController(store)
 
             var ids = Flatten(new[] { category }).Select(c => c.Id).ToHashSet();
             category.Listings = category.ShowsListings
-                ? Store.Listings.Where(l => BackendStore.IsVisible(l, DateTime.UtcNow) && l.CategoryIds.Any(ids.Contains)).ToList()
+                ? Store.Listings.Where(l => BackendStore.IsVisible(l, DateTime.UtcNow) && l.CategoryIds.Any(ids.Contains)
+                    && l.Public.Auction.Status != ListingAuctionStatus.Withdrawn).ToList()
                 : null;
             return category;
         }
