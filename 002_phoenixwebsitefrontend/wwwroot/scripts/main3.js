@@ -186,3 +186,137 @@
         },
     });
 })();
+
+// Comments: the rich-text editor (RichTextArea). The element is contenteditable; its value is RichText spans: plain text
+// (type 0; a line break is a span "\n") and @mentions (type 1, AssociatedData = the person's id), shown as uneditable chips.
+// Typing sends the spans back (HandleInput), then the caret (HandleSelectionChange; indexes count the spans' characters).
+// Enter asks the component (HandleEnterPressed) unless data-has-enter-handling says another handler takes it;
+// Shift+Enter breaks the line.
+(function () {
+    const editors = new Map();
+    const isMention = node => node.nodeType === 1 && node.classList.contains("mention");
+
+    // the spans a node holds, neighbouring text merged; a last <br> only keeps an ending line visible and is left out
+    function spansOf(root, withLastBreak) {
+        const spans = [];
+        const add = (type, text, data) => {
+            const last = spans[spans.length - 1];
+            if (type === 0 && text !== "\n" && last?.type === 0 && last.text !== "\n") last.text += text;
+            else if (text) spans.push({ type, text, associatedData: data });
+        };
+        const walk = parent => parent.childNodes.forEach(node => {
+            if (node.nodeType === 3) add(0, node.textContent, "");
+            else if (isMention(node)) add(1, node.textContent, node.dataset.id || "");
+            else if (node.nodeName === "BR") { if (withLastBreak || node !== root.lastChild) add(0, "\n", ""); }
+            else walk(node);
+        });
+        walk(root);
+        return spans;
+    }
+    const length = spans => spans.reduce((n, s) => n + s.text.length, 0);
+
+    function render(element, value) {
+        element.replaceChildren(...(value?.spans || []).filter(s => s.text).map(span => {
+            if (span.text === "\n") return document.createElement("br");
+            if (span.type !== 1) return document.createTextNode(span.text);
+            const chip = document.createElement("span");
+            chip.className = "mention";
+            chip.contentEditable = "false";
+            chip.dataset.id = span.associatedData || "";
+            chip.textContent = span.text;
+            return chip;
+        }));
+        if (element.lastChild?.nodeName === "BR") element.append(document.createElement("br"));
+    }
+
+    // the text index of a DOM position: the length of what stands before it
+    function indexOf(element, container, offset) {
+        const range = document.createRange();
+        range.setStart(element, 0);
+        range.setEnd(container, offset);
+        return length(spansOf(range.cloneContents(), true));
+    }
+
+    // the DOM position of a text index: in a text node, or beside a mention or line break
+    function positionOf(element, index) {
+        const nodes = element.childNodes;
+        for (let i = 0; i < nodes.length; i++) {
+            const node = nodes[i], size = node.nodeName === "BR" ? 1 : node.textContent.length;
+            if (node.nodeType === 3 && index <= size) return { node, offset: index };
+            if (index === 0) return { node: element, offset: i };
+            if (index < size) return { node: element, offset: i + 1 };
+            index -= size;
+        }
+        return { node: element, offset: nodes.length };
+    }
+
+    function reportSelection(element, force) {
+        const editor = editors.get(element), selection = document.getSelection();
+        if (!editor || editor.pending || !selection?.rangeCount || !element.contains(selection.anchorNode)) return;
+        const range = selection.getRangeAt(0);
+        const at = { startIndex: indexOf(element, range.startContainer, range.startOffset), endIndex: indexOf(element, range.endContainer, range.endOffset) };
+        if (!force && editor.last?.startIndex === at.startIndex && editor.last?.endIndex === at.endIndex) return;
+        editor.last = at;
+        editor.reference.invokeMethodAsync("HandleSelectionChange", at);
+    }
+
+    document.addEventListener("selectionchange", () => {
+        for (const element of [...editors.keys()])
+            if (!element.isConnected) editors.delete(element);
+            else reportSelection(element, false);
+    });
+
+    Object.assign(window.Interop, {
+        RichTextArea: {
+            Initialize: (reference, element, value) => {
+                if (!element) return;
+                editors.set(element, { reference, last: null, pending: 0 });
+                render(element, value);
+                element.addEventListener("input", () => {
+                    const editor = editors.get(element);
+                    editor.pending++;
+                    // the caret goes to the component after the text that it points into
+                    editor.reference.invokeMethodAsync("HandleInput", { spans: spansOf(element, false) })
+                        .finally(() => { editor.pending--; reportSelection(element, true); });
+                });
+                element.addEventListener("keydown", e => {
+                    if (e.key !== "Enter" || e.isComposing) return;
+                    e.preventDefault();
+                    if (e.shiftKey) document.execCommand("insertLineBreak");
+                    else if (!element.hasAttribute("data-has-enter-handling") || element.dataset.hasEnterHandling === "false")
+                        editors.get(element).reference.invokeMethodAsync("HandleEnterPressed");
+                });
+                element.addEventListener("paste", e => {
+                    // plain text only: a copied page's markup has no place in a comment
+                    e.preventDefault();
+                    document.execCommand("insertText", false, e.clipboardData.getData("text/plain"));
+                });
+            },
+            Focus: element => {
+                if (!element) return;
+                element.focus();
+                const range = document.createRange();
+                range.selectNodeContents(element);
+                range.collapse(false);
+                document.getSelection().removeAllRanges();
+                document.getSelection().addRange(range);
+            },
+            SetSelection: (element, startIndex, endIndex) => {
+                if (!element) return;
+                element.focus();
+                const start = positionOf(element, startIndex), end = positionOf(element, endIndex);
+                const range = document.createRange();
+                range.setStart(start.node, start.offset);
+                range.setEnd(end.node, end.offset);
+                document.getSelection().removeAllRanges();
+                document.getSelection().addRange(range);
+            },
+            SetValue: (element, value) => {
+                if (!element) return;
+                render(element, value);
+                const editor = editors.get(element);
+                if (editor) editor.last = null;
+            },
+        },
+    });
+})();

@@ -47,6 +47,7 @@ public partial class BackendStore
         }
 
         SeedBidding(seed.Bidding, now);
+        SeedComments(seed.Comments, now);
 
         foreach (var slide in seed.HeroSlides)
         {
@@ -72,6 +73,7 @@ public partial class BackendStore
         public List<Phoenix.Website.Shared.Dtos.Image.TeamMemberDto> TeamMembers { get; set; } = new();
         public List<PressSectionDto> PressSections { get; set; } = new();
         public BiddingSeed Bidding { get; set; } = new();
+        public List<SeedComment> Comments { get; set; } = new();
     }
 
     private class SeedListing

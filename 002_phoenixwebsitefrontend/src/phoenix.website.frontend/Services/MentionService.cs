@@ -65,7 +65,7 @@ public class MentionService
     private string GetMentionInput(RichText richText, int currentCaretIndex)
     {
         RichTextSpan? currentSpan = richText.GetSpanFromRichTextIndex(currentCaretIndex);
-        if (currentSpan == null)
+        if (currentSpan is null)
         {
             return string.Empty;
         }
