@@ -31,6 +31,11 @@ public class ApplicationStateProvider(BackendStore store, IHttpContextAccessor h
         settings.ReCaptcha.SiteKey = "recaptcha-v3-stand-in";
         settings.ReCaptcha.SiteKeyV2 = "recaptcha-v2-stand-in";
         settings.Phone.SmsCooldownInSeconds = 30;
+        // the newsletter pop-up's timing, in seconds: after 20 s on the site; once closed, not again for a day
+        var newsletter = State.UsersConfiguration.NewsletterConfiguration;
+        (newsletter.ShowAfter, newsletter.DontShowAgainFor) = (20, TimeSpan.FromDays(1).TotalSeconds);
+        (newsletter.DurationInWhichNewsletterIsShown3Times, newsletter.After3ClosuresDontShowAgainFor) =
+            (TimeSpan.FromDays(7).TotalSeconds, TimeSpan.FromDays(30).TotalSeconds);
         return Task.CompletedTask;
     }
 }

@@ -73,6 +73,7 @@ namespace Phoenix.Website.Frontend.Components.Dialogs
 
 		protected override void OnInitialized ()
 		{
+			base.OnInitialized();
 			UserService.OnUserChanged += HandleUserChanged;
 		}
 
