@@ -16,12 +16,16 @@ namespace Phoenix.Tests.Site;
 /// </summary>
 public abstract class SiteTest : BunitContext, IAsyncLifetime
 {
-    protected WebApplicationFactory<BackendStore> Backend { get; } = new();
+    protected WebApplicationFactory<BackendStore> Backend { get; }
     protected Uri Origin { get; }
     protected BackendStore Store => Backend.Services.GetRequiredService<BackendStore>();
 
-    protected SiteTest()
+    protected SiteTest() : this(new WebApplicationFactory<BackendStore>()) { }
+
+    /// <summary>With the backend stand-in set up otherwise by the test (WithWebHostBuilder).</summary>
+    protected SiteTest(WebApplicationFactory<BackendStore> backend)
     {
+        Backend = backend;
         Backend.UseKestrel(0);
         Backend.StartServer();
         Origin = Backend.ClientOptions.BaseAddress;

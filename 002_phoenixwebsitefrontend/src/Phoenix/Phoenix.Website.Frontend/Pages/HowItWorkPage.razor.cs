@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace Phoenix.Website.Frontend.Pages
 {
-	public class HowItWorkPage : ComponentBase
+	public partial class HowItWorkPage : ComponentBase
 	{
 	}
 }

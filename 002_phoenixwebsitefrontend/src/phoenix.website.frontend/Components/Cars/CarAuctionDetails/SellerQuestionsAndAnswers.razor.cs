@@ -4,7 +4,7 @@ using Phoenix.Website.Frontend.Components.Dropdowns;
 
 namespace Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
 
-public class SellerQuestionsAndAnswers : ComponentBase
+public partial class SellerQuestionsAndAnswers : ComponentBase
 {
     [Parameter]
     public string SellerName { get; set; } = "";

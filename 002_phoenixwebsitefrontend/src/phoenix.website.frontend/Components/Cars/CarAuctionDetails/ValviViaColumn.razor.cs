@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
 
-public class ValviViaColumn : ComponentBase
+public partial class ValviViaColumn : ComponentBase
 {
     [Parameter]
     public string? TeamNotes { get; set; }

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components;
 namespace Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
-public class CarGalleryCounter : ComponentBase
+public partial class CarGalleryCounter : ComponentBase
 {
 	[Parameter] public string? ClassName { get; set; }
 	[Parameter] public string? ImageCounter { get; set; }
