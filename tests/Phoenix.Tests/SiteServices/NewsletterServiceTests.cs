@@ -16,10 +16,10 @@ public class NewsletterServiceTests : ServiceTest
     private const double Day = 24 * 3600;
 
     [Fact]
-    public async Task The_popup_shows_once_after_the_set_wait_on_an_auction_page_and_is_remembered()
+    public async Task The_popup_waits_the_set_time_and_shows_once_a_session_even_when_the_settings_allow_more()
     {
-        var config = Get<ApplicationState>().UsersConfiguration.NewsletterConfiguration;
-        config.ShowAfter = 1;
+        Configure(showAfter: 1);
+        Get<ApplicationState>().UsersConfiguration.NewsletterConfiguration.DontShowAgainFor = 0;
         Get<NavigationManager>().NavigateTo("/auctions");
         var newsletter = Get<NewsletterService>();
         var shown = 0;
@@ -30,8 +30,6 @@ public class NewsletterServiceTests : ServiceTest
         await WaitUntilAsync(() => shown == 1, 3);
         await Task.Delay(500);
         Assert.Equal(1, shown);
-        var saved = (NewsletterStorage)Assert.Single(JSInterop.Invocations["Interop.LocalStorage.SetItem"]).Arguments[1]!;
-        Assert.Single(saved.ShownTimes);
     }
 
     [Theory]
@@ -43,8 +41,6 @@ public class NewsletterServiceTests : ServiceTest
     [InlineData(new[] { 240.0, 192, 144 }, true)] // three times, but days apart
     public async Task The_popup_waits_after_earlier_showings(double[] shownHoursAgo, bool shows)
     {
-        var config = Get<ApplicationState>().UsersConfiguration.NewsletterConfiguration;
-        (config.DontShowAgainFor, config.DurationInWhichNewsletterIsShown3Times, config.After3ClosuresDontShowAgainFor) = (Day, Day, 30 * Day);
         JSInterop.Setup<NewsletterStorage?>(Storage, typeof(NewsletterStorage).FullName)
             .SetResult(new NewsletterStorage { ShownTimes = shownHoursAgo.Select(h => DateTime.UtcNow.AddHours(-h)).ToList() });
 
@@ -72,9 +68,18 @@ public class NewsletterServiceTests : ServiceTest
         Assert.Equal(shows, await ShowsAsync(path));
     }
 
+    /// <summary>The backend's newsletter settings: a day between showings; three within a day pause it for 30 days.</summary>
+    private void Configure(double showAfter)
+    {
+        var config = Get<ApplicationState>().UsersConfiguration.NewsletterConfiguration;
+        (config.ShowAfter, config.DontShowAgainFor, config.DurationInWhichNewsletterIsShown3Times, config.After3ClosuresDontShowAgainFor) =
+            (showAfter, Day, Day, 30 * Day);
+    }
+
     /// <summary>On the page, with no wait set: whether the popup is shown (and its showing saved) within a second.</summary>
     private async Task<bool> ShowsAsync(string path)
     {
+        Configure(showAfter: 0);
         Get<NavigationManager>().NavigateTo(path);
         Get<NewsletterService>();
         await Task.Delay(1000);
