@@ -320,3 +320,54 @@
         },
     });
 })();
+
+// Account (J7): the sign-in and sign-up forms, the phone code boxes, and reCAPTCHA (v3, with the v2 box as fallback).
+(function () {
+    let reCaptcha = null; // { siteKey, script, loaded }
+    Object.assign(window.Interop, {
+        MultipleInput: {
+            // a code's character boxes: a box's text is selected as it gets the focus, so a typed character replaces it
+            Initialize: elements => elements.forEach(e => e?.addEventListener("focus", () => e.select())),
+            Focus: id => document.getElementById(id)?.focus(),
+        },
+        ReCaptcha: {
+            // loads Google's script for the v3 site key (it also renders v2 boxes)
+            InitializeAsync: siteKey => {
+                if (reCaptcha) return reCaptcha.loaded;
+                const script = document.createElement("script");
+                script.src = "https://www.google.com/recaptcha/api.js?render=" + encodeURIComponent(siteKey);
+                const loaded = new Promise((resolve, reject) => {
+                    script.onload = () => window.grecaptcha.ready(resolve);
+                    script.onerror = () => reject(new Error("reCAPTCHA could not be loaded"));
+                });
+                reCaptcha = { siteKey, script, loaded };
+                document.head.append(script);
+                return loaded;
+            },
+            // a v3 token for the page's action, or "" when none can be had (the backend then asks for the v2 box)
+            ExecuteAsync: async () => {
+                try {
+                    await reCaptcha.loaded;
+                    return await window.grecaptcha.execute(reCaptcha.siteKey, { action: "submit" });
+                } catch {
+                    return "";
+                }
+            },
+            Terminate: () => {
+                reCaptcha?.script.remove();
+                document.querySelectorAll(".grecaptcha-badge").forEach(b => b.remove());
+                delete window.grecaptcha;
+                reCaptcha = null;
+            },
+            RenderV2: async (element, siteKey, reference) => {
+                await reCaptcha?.loaded;
+                window.grecaptcha.render(element, {
+                    sitekey: siteKey,
+                    callback: token => reference.invokeMethodAsync("HandleReCaptchaCallback", token),
+                    "expired-callback": () => reference.invokeMethodAsync("HandleReCaptchaExpiredCallback"),
+                    "error-callback": () => reference.invokeMethodAsync("HandleReCaptchaErrorCallback"),
+                });
+            },
+        },
+    });
+})();

@@ -28,8 +28,8 @@ public class ApplicationStateProvider(BackendStore store, IHttpContextAccessor h
         settings.Hub.URL = origin + "/hub";
         settings.Features.SingleSignOn = configuration.GetValue<bool>("SingleSignOn");
         settings.Stripe = new() { PublicKey = "pk_test_stand_in" };
-        settings.ReCaptcha.SiteKey = "recaptcha-v3-stand-in";
-        settings.ReCaptcha.SiteKeyV2 = "recaptcha-v2-stand-in";
+        settings.ReCaptcha.SiteKey = Controllers.ReCaptchaController.SiteKeyV3;
+        settings.ReCaptcha.SiteKeyV2 = Controllers.ReCaptchaController.SiteKeyV2;
         settings.Phone.SmsCooldownInSeconds = 30;
         // the newsletter pop-up's timing, in seconds: after 20 s on the site; once closed, not again for a day
         var newsletter = State.UsersConfiguration.NewsletterConfiguration;
