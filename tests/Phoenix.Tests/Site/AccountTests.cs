@@ -41,11 +41,11 @@ public class AccountTests : SiteTest
     {
         JSInterop.Setup<string>("Interop.ReCaptcha.ExecuteAsync").SetResult(await ReCaptchaTokenAsync("recaptcha-v3-stand-in"));
         var dialog = OpenSignDialog(SignDialogStep.SignUp);
-        FillSignUp(dialog, "dee@example.com", "dee_dawson");
+        await FillSignUp(dialog, "dee@example.com", "dee_dawson");
 
         dialog.Find("[data-testid=sign-up-button]").Click();
 
-        dialog.WaitForAssertion(() => Assert.Contains("Welcome!", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("Welcome!", dialog.Markup), TimeSpan.FromSeconds(10));
         Assert.Equal("dee_dawson", Users.User?.Username);
         Assert.False(Store.FindUser("dee@example.com")!.User.IsEmailAddressVerified);
 
@@ -53,7 +53,7 @@ public class AccountTests : SiteTest
         Assert.NotNull((await Services.GetRequiredService<AuthClient>().GetInfoAsync()).Exception);
         var signIn = OpenSignDialog(SignDialogStep.SignIn);
         SignInThrough(signIn, "dee@example.com", "Dawson#2026");
-        signIn.WaitForAssertion(() => Assert.Equal("dee_dawson", Users.User?.Username), TimeSpan.FromSeconds(10));
+        await signIn.WaitForAssertionAsync(() => Assert.Equal("dee_dawson", Users.User?.Username), TimeSpan.FromSeconds(10));
         Assert.Equal("dee_dawson", (await Services.GetRequiredService<AuthClient>().GetInfoAsync()).Value.Username);
     }
 
@@ -63,10 +63,10 @@ public class AccountTests : SiteTest
         Store.AddUser(new SignUpDto { Email = "dee@example.com", Username = "dee_dawson", Password = "Dawson#2026" });
         var known = Store.Users.Count;
         var dialog = OpenSignDialog(SignDialogStep.SignUp);
-        FillSignUp(dialog, "ann@example.com", "dee_dawson");
+        await FillSignUp(dialog, "ann@example.com", "dee_dawson");
 
         // as the person types: both availability checks answer "taken"
-        dialog.WaitForAssertion(() =>
+        await dialog.WaitForAssertionAsync(() =>
         {
             Assert.Contains("E-mail not available.", dialog.Markup);
             Assert.Contains("Username not available.", dialog.Markup);
@@ -74,25 +74,25 @@ public class AccountTests : SiteTest
 
         // no v3 token could be had: the backend refuses it and the page falls back to the v2 "I'm not a robot" box
         dialog.Find("[data-testid=sign-up-button]").Click();
-        dialog.WaitForAssertion(() => Assert.True(dialog.Find("[data-testid=sign-up-button]").HasAttribute("disabled")), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.True(dialog.Find("[data-testid=sign-up-button]").HasAttribute("disabled")), TimeSpan.FromSeconds(10));
         var v2Token = await ReCaptchaTokenAsync("recaptcha-v2-stand-in");
         await dialog.InvokeAsync(() => dialog.FindComponent<ReCaptchaV2>().Instance.HandleReCaptchaCallback(v2Token));
 
         // with a good token the backend refuses the taken e-mail
         dialog.Find("[data-testid=sign-up-button]").Click();
-        dialog.WaitForAssertion(() => Assert.Contains("The email is already taken.", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("The email is already taken.", dialog.Markup), TimeSpan.FromSeconds(10));
         Assert.Null(Users.User);
         Assert.Equal(known, Store.Users.Count);
     }
 
     [Fact]
-    public void A_wrong_password_is_refused()
+    public async Task A_wrong_password_is_refused()
     {
         var dialog = OpenSignDialog(SignDialogStep.SignIn);
 
         SignInThrough(dialog, "ann@example.com", "Bidder123?");
 
-        dialog.WaitForAssertion(() => Assert.Contains("The email or password is incorrect", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("The email or password is incorrect", dialog.Markup), TimeSpan.FromSeconds(10));
         Assert.Null(Users.User);
     }
 
@@ -101,12 +101,12 @@ public class AccountTests : SiteTest
     {
         await Users.SignInAsync(new SignInDto { Email = "cy@example.com", Password = "Newbie123!" });
         var dialog = OpenSignDialog(SignDialogStep.VerifyEmail);
-        dialog.WaitForAssertion(() => Assert.Contains("We sent a verification link to: <span>cy@example.com", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("We sent a verification link to: <span>cy@example.com", dialog.Markup), TimeSpan.FromSeconds(10));
         var link = Logged(@"verify your e-mail address: (\S+)");
 
         // within the 30 seconds since the last e-mail (GetLastSentEmailDate), opening the step again sends none
         var again = OpenSignDialog(SignDialogStep.VerifyEmail);
-        again.WaitForAssertion(() => Assert.Equal(2, Regex.Matches(again.Markup, "We sent a verification link").Count), TimeSpan.FromSeconds(10));
+        await again.WaitForAssertionAsync(() => Assert.Equal(2, Regex.Matches(again.Markup, "We sent a verification link").Count), TimeSpan.FromSeconds(10));
         Assert.Single(_log, l => l.Contains("verify your e-mail address"));
 
         Services.GetRequiredService<NavigationManager>().NavigateTo(new Uri(link).PathAndQuery);
@@ -123,13 +123,13 @@ public class AccountTests : SiteTest
         dialog.Find("[data-testid=forgot-password-button]").Click();
         dialog.Find("[data-testid=email-input-wrapper] input").Input("cy@example.com");
         dialog.Find("[data-testid=send-reset-link-button]").Click();
-        dialog.WaitForAssertion(() => Assert.Contains("Reset password link was sent", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("Reset password link was sent", dialog.Markup), TimeSpan.FromSeconds(10));
 
         var link = new Uri(Logged(@"reset your password: (\S+)")).PathAndQuery;
         await dialog.InvokeAsync(() => Services.GetRequiredService<NavigationManager>().NavigateTo(link));
         var home = Render<DialogOutlet>();
         Render<HomePage>();
-        home.WaitForAssertion(() => home.Find("[data-testid=reset-password-dialog]"), TimeSpan.FromSeconds(10));
+        await home.WaitForAssertionAsync(() => home.Find("[data-testid=reset-password-dialog]"), TimeSpan.FromSeconds(10));
         home.Find("[data-testid=new-password-input-wrapper] input").Input("Cy#Renewed2027");
         home.Find("[data-testid=confirm-password-input-wrapper] input").Input("Cy#Renewed2027");
         home.Find("[data-testid=reset-password-button]").Click();
@@ -155,11 +155,11 @@ public class AccountTests : SiteTest
         }
 
         Change("Bidder123?");
-        dialog.WaitForAssertion(() => Assert.Contains("The current password is incorrect.", dialog.Markup), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains("The current password is incorrect.", dialog.Markup), TimeSpan.FromSeconds(10));
         Assert.Equal("Bidder123!", Store.FindUser(1)!.Password);
 
         Change("Bidder123!");
-        dialog.WaitForAssertion(() => Assert.Contains(Services.GetRequiredService<AlertService>().Alerts, a => a.Message == "Your password was changed successfully."), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.Contains(Services.GetRequiredService<AlertService>().Alerts, a => a.Message == "Your password was changed successfully."), TimeSpan.FromSeconds(10));
         Assert.Equal("Ann#Changed2027", Store.FindUser(1)!.Password);
     }
 
@@ -170,7 +170,7 @@ public class AccountTests : SiteTest
         var box = Render<VerifyPhoneBox>();
         box.Find("[data-testid=phone-number-input] input").Input("501234567");
         box.Find("[data-testid=verify-phone-button]").Click();
-        box.WaitForAssertion(() => box.Find("[data-testid=verification-code-box-input]"), TimeSpan.FromSeconds(10));
+        await box.WaitForAssertionAsync(() => box.Find("[data-testid=verification-code-box-input]"), TimeSpan.FromSeconds(10));
         var code = Logged(@"Text message to \+971501234567: your verification code is (\d+)");
         Assert.Equal("+971501234567", Store.FindUser(3)!.User.Phone!.ToString());
 
@@ -182,16 +182,16 @@ public class AccountTests : SiteTest
             {
                 await box.InvokeAsync(() => Box(i).Input(digits[i].ToString()));
                 if (i < digits.Length - 1) // the last one sends the code
-                    box.WaitForAssertion(() => Assert.Equal(digits[i].ToString(), Box(i).GetAttribute("value")));
+                    await box.WaitForAssertionAsync(() => Assert.Equal(digits[i].ToString(), Box(i).GetAttribute("value")));
             }
         }
 
         await Type(string.Concat(code.Select(d => (char)('0' + (d - '0' + 1) % 10)))); // each digit wrong
-        box.WaitForAssertion(() => Assert.Contains(Services.GetRequiredService<AlertService>().Alerts, a => a.Message == "Please enter a valid code."), TimeSpan.FromSeconds(10));
+        await box.WaitForAssertionAsync(() => Assert.Contains(Services.GetRequiredService<AlertService>().Alerts, a => a.Message == "Please enter a valid code."), TimeSpan.FromSeconds(10));
         Assert.False(Store.FindUser(3)!.User.IsPhoneNumberVerified);
 
         await Type(code);
-        box.WaitForAssertion(() => Assert.Contains("Your phone is verified", box.Markup), TimeSpan.FromSeconds(10));
+        await box.WaitForAssertionAsync(() => Assert.Contains("Your phone is verified", box.Markup), TimeSpan.FromSeconds(10));
         Assert.True(Store.FindUser(3)!.User.IsPhoneNumberVerified);
     }
 
@@ -217,8 +217,8 @@ public class AccountTests : SiteTest
 
         var signedIn = Render<NewNavMenu>();
         signedIn.Find(".my-profile-wrapper").Click();
-        signedIn.Find("[data-testid=dropdown-sign-out-option]").Click();
-        signedIn.WaitForAssertion(() => Assert.StartsWith("/bff/logout?sid=", new Uri(navigation.Uri).PathAndQuery), TimeSpan.FromSeconds(10));
+        await signedIn.WaitForAssertionAsync(() => signedIn.Find("[data-testid=dropdown-sign-out-option]").Click(), TimeSpan.FromSeconds(10));
+        await signedIn.WaitForAssertionAsync(() => Assert.StartsWith("/bff/logout?sid=", new Uri(navigation.Uri).PathAndQuery), TimeSpan.FromSeconds(10));
         Assert.EndsWith("&returnUrl=%2F", navigation.Uri);
 
         await Http.GetAsync(new Uri(navigation.Uri).PathAndQuery);
@@ -237,10 +237,10 @@ public class AccountTests : SiteTest
     private async Task<string> ReCaptchaTokenAsync(string siteKey) =>
         await (await Http.PostAsync($"/third-party/recaptcha/token?k={siteKey}", null)).Content.ReadAsStringAsync();
 
-    private static void FillSignUp(IRenderedComponent<DialogOutlet> dialog, string email, string username)
+    private static async Task FillSignUp(IRenderedComponent<DialogOutlet> dialog, string email, string username)
     {
         // Profile/GetCountry knows no country for this caller: the marketing e-mails are offered, not ticked
-        dialog.WaitForAssertion(() => Assert.False(dialog.Find("[data-testid=marketing-checkbox] input").HasAttribute("checked")), TimeSpan.FromSeconds(10));
+        await dialog.WaitForAssertionAsync(() => Assert.False(dialog.Find("[data-testid=marketing-checkbox] input").HasAttribute("checked")), TimeSpan.FromSeconds(10));
         dialog.Find("[data-testid=terms-checkbox] input").Change(true);
         dialog.Find("[data-testid=first-name-input] input").Input("Dee");
         dialog.Find("[data-testid=last-name-input] input").Input("Dawson");
