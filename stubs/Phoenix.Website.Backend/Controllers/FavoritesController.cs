@@ -2,6 +2,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Phoenix.Common.Results;
 using Phoenix.Website.Backend.Store;
+using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Exceptions;
 
 namespace Phoenix.Website.Backend.Controllers;
@@ -19,4 +20,8 @@ public class FavoritesController(BackendStore store) : ApiController(store)
     [HttpGet]
     public Result<List<long>> GetAllSubscribedListings() =>
         CurrentUser is { } user ? Store.SubscriptionsOf(user.User.Id) : new UserNotSignedInException();
+
+    [HttpGet]
+    public Result<List<ListingDto>> GetFavoriteListings() =>
+        CurrentUser is { } user ? Store.FavoriteListingsOf(user.User.Id) : new UserNotSignedInException();
 }

@@ -5,6 +5,7 @@ using Phoenix.Common.Results;
 using Phoenix.Website.Backend.Store;
 using Phoenix.Website.Shared.Data;
 using Phoenix.Website.Shared.Dtos.Listing;
+using Phoenix.Website.Shared.Exceptions;
 using Phoenix.Website.Shared.Types;
 
 namespace Phoenix.Website.Backend.Controllers;
@@ -24,6 +25,18 @@ public class ListingsController(BackendStore store) : ApiController(store)
     [HttpGet]
     public Result<ListingDto> GetListingByLotNumberAndSlug(long lotNumber, string slug) =>
         Found(Store.Listings.FirstOrDefault(l => l.Public.LotNumber == lotNumber && l.Public.Slug == slug));
+
+    [HttpGet]
+    public Result<List<ListingDto>> GetAllUserListings() =>
+        CurrentUser is { } user ? Store.ListingsOwnedBy(user.User.Id) : new UserNotSignedInException();
+
+    [HttpGet]
+    public Result<List<ListingDto>> GetUserListings(string username) =>
+        Store.FindByUsername(username) is { } user ? Store.PublicListingsOf(user.User.Id, DateTime.UtcNow) : new UserNotFoundException();
+
+    [HttpGet]
+    public Result<List<BidListingDto>> GetBidListings(string username) =>
+        Store.FindByUsername(username) is { } user ? Store.BidListingsOf(user.User.Id, DateTime.UtcNow) : new UserNotFoundException();
 
     [HttpPost]
     public Result AddReview([FromBody] ListingReviewDto review) => Store.Review(CurrentUser, review, DateTime.UtcNow);

@@ -34,6 +34,7 @@ public partial class BackendStore
         Categories.AddRange(seed.Categories);
         TeamMembers.AddRange(seed.TeamMembers);
         PressSections.AddRange(seed.PressSections);
+        Invoices.AddRange(seed.Invoices);
 
         // listing times are given in hours from the start of the server, so the seeded phases stay current
         foreach (var entry in seed.Listings)
@@ -74,6 +75,7 @@ public partial class BackendStore
         public List<PressSectionDto> PressSections { get; set; } = new();
         public BiddingSeed Bidding { get; set; } = new();
         public List<SeedComment> Comments { get; set; } = new();
+        public List<InvoiceRecord> Invoices { get; set; } = new();
     }
 
     private class SeedListing

@@ -121,8 +121,8 @@ namespace Phoenix.Website.Frontend.Pages
 		}
 
 		private static readonly Func<ListingDto, bool> IsActiveListing = l =>
-			(l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.Cancelled
-				|| l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.Ended)
+			(l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.Active
+				|| l.Public.Auction.Status == Phoenix.Common.Enums.ListingAuctionStatus.AvailableNow)
 			&& l.Submission.Status != Website.Shared.Dtos.Listing.ListingSubmissionStatus.Rejected;
 
 		private void HandleListingClick(ListingDto listing)
