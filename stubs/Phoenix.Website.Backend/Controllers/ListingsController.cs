@@ -38,6 +38,10 @@ public class ListingsController(BackendStore store) : ApiController(store)
     public Result<List<BidListingDto>> GetBidListings(string username) =>
         Store.FindByUsername(username) is { } user ? Store.BidListingsOf(user.User.Id, DateTime.UtcNow) : new UserNotFoundException();
 
+    [HttpGet]
+    public Result<List<CommentedListingDto>> GetCommentedListings(string username, int limit, int offset) =>
+        Store.FindByUsername(username) is { } user ? Store.CommentedListingsOf(user.User.Id, limit, offset, DateTime.UtcNow) : new UserNotFoundException();
+
     [HttpPost]
     public Result AddReview([FromBody] ListingReviewDto review) => Store.Review(CurrentUser, review, DateTime.UtcNow);
 

@@ -1,5 +1,5 @@
 // Stand-in backend: what the profile pages show of a person, computed from what people did: the listings they own (drafts
-// and submissions included), the listings they bid on, the ones they watch, their invoices (seeded: the platform's
+// and submissions included), the listings they bid on or watch, their comments, their invoices (seeded: the platform's
 // billing issues them), and what others may see of them (the public profile; the contact details of the other party once
 // an auction between them has ended).
 using Phoenix.Common.Enums;
@@ -52,6 +52,23 @@ public partial class BackendStore
                     BidCount = x.Bids.Count(), BidTime = x.Bids.Max(b => b.CreatedAt),
                 })
                 .ToList();
+    }
+
+    /// <summary>A person's comments on listings shown on the site, the latest first, each with its listing (deleted ones left out).</summary>
+    public List<CommentedListingDto> CommentedListingsOf(long userId, int limit, int offset, DateTime now)
+    {
+        lock (Sync)
+        {
+            var comments = Comments.Where(c => c.AuthorId == userId && c.ErasedAt is null)
+                .Select(c => (Comment: c, Listing: FindListing(c.ListingId)))
+                .Where(x => x.Listing is not null && IsVisible(x.Listing, now))
+                .OrderByDescending(x => x.Comment.CreatedAt).ToList();
+            return comments.Skip(offset).Take(limit).Select(x => new CommentedListingDto
+            {
+                CommentTime = x.Comment.CreatedAt, TotalCount = comments.Count, ListingComment = x.Comment.Text.ToString(),
+                ListingId = x.Listing!.Id, Public = x.Listing.Public,
+            }).ToList();
+        }
     }
 
     public List<ListingDto> FavoriteListingsOf(long userId)

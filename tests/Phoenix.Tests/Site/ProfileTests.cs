@@ -49,7 +49,7 @@ public class ProfileTests : SiteTest
         var active = page.Find(".tab-control").TextContent;
         Assert.Contains("Testarossa", active); // the draft
         Assert.Contains("Your auction is currently live", active);
-        Assert.Contains("11", page.Find("[data-testid=link-to-listings]").TextContent); // the profile summary
+        page.WaitForAssertion(() => Assert.Contains("11", page.Find("[data-testid=link-to-listings]").TextContent), Wait); // the summary
 
         page.FindAll(".tab-header")[1].Click();
         page.WaitForAssertion(() => Assert.Equal(4, page.FindAll("[data-testid=archived-listing]").Count));
@@ -80,6 +80,7 @@ public class ProfileTests : SiteTest
         Assert.Contains("Your bid is the highest", mustang.TextContent);
         Assert.Contains("$54,500", mustang.TextContent);
         Assert.Contains("Unfortunately you have been outbid", page.FindAll("[data-testid=active-listing]").Single(l => l.TextContent.Contains("E-Type")).TextContent);
+        page.WaitForAssertion(() => Assert.Contains("4", page.Find("[data-testid=link-to-bids]").TextContent), Wait); // the summary
 
         page.FindAll(".tab-header")[1].Click();
         page.WaitForAssertion(() => Assert.Contains("$320,000", page.Find("[data-testid=archived-listing]").TextContent));
@@ -116,6 +117,7 @@ public class ProfileTests : SiteTest
             .Select(t => t[..13]).ToArray();
 
         page.WaitForAssertion(() => Assert.Equal(new[] { "INV-2025-0098", "INV-2026-0007", "INV-2025-0142" }, Ids()), Wait);
+        page.WaitForAssertion(() => Assert.Contains("3", page.Find("[data-testid=link-to-invoices]").TextContent), Wait); // the summary too
         page.FindAll("button").Single(b => b.TextContent == "Date").Click(); // the newest-first default turns to oldest first
         Assert.Equal(new[] { "INV-2025-0098", "INV-2025-0142", "INV-2026-0007" }, Ids());
         page.FindAll("button").Single(b => b.TextContent == "Amount").Click();
@@ -132,7 +134,7 @@ public class ProfileTests : SiteTest
     }
 
     [Fact]
-    public void A_public_profile_shows_the_persons_listings_and_bids()
+    public void A_public_profile_shows_the_persons_listings_bids_and_comments()
     {
         var seller = Render<PublicProfilePage>(p => p.Add(x => x.Username, "bo"));
         var bidder = Render<PublicProfilePage>(p => p.Add(x => x.Username, "dan"));
@@ -143,10 +145,11 @@ public class ProfileTests : SiteTest
         Assert.DoesNotContain("Testarossa", seller.Markup); // a draft
         Assert.Contains("This user has no bids yet.", seller.Markup);
 
-        bidder.WaitForAssertion(() => Assert.Contains("User bids", bidder.Markup), Wait);
-        Assert.Contains("This user has no listings yet.", bidder.Markup);
+        bidder.WaitForAssertion(() => Assert.Contains("This user has no listings yet.", bidder.Markup), Wait); // loaded last
+        Assert.Contains("User bids", bidder.Markup);
         Assert.Contains("911 Carrera RS", bidder.Markup);
         Assert.Contains("6 bids", bidder.Markup); // dan's own bids on the 911
+        Assert.Contains("@bo has the bonnet ever been repainted?", bidder.Find(".comments-wrapper").TextContent);
     }
 
     [Fact]
