@@ -9,7 +9,7 @@ using Phoenix.Website.Shared.Exceptions;
 
 namespace Phoenix.Website.Backend.Controllers;
 
-public partial class ProfileController(BackendStore store) : ApiController(store)
+public partial class ProfileController // its constructor: ProfileController.Newsletter.cs
 {
     [HttpGet]
     public Result<ProfileSummaryDto> GetProfileSummary() =>
