@@ -12,8 +12,8 @@ namespace Phoenix.Common.Enums
         Archived,
 
         // the other names the callers use for the same states
-        Scheduled = Pending, Active = Pending, Ongoing = Pending, Live = Pending, InProgress = Pending,
-        Finalizing = Ended, Finishing = Ended, Started = Ended, Closed = Ended,
+        Scheduled = Pending, Active = Pending, Ongoing = Pending, Live = Pending, InProgress = Pending, Finishing = Pending,
+        Finalizing = Ended, Started = Ended, Closed = Ended,
         Done = Sold, Finished = Unsold, Cancelled = Withdrawn,
         Available = AvailableNow, ForSale = AvailableNow, Inquire = AvailableNow, NoReserve = AvailableNow,
     }
