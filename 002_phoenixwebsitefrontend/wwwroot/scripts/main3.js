@@ -68,7 +68,7 @@
             },
         },
         Element: {
-            ScrollTo: element => element?.scrollIntoView({ behavior: "smooth", block: "center" }),
+            ScrollTo: element => element?.scrollIntoView?.({ behavior: "smooth", block: "center" }), // a target not rendered: nothing to scroll to
         },
         ScrollToBids: () => byId("bids")?.scrollIntoView({ behavior: "smooth" }),
         ScrollToComments: () => byId("comments")?.scrollIntoView({ behavior: "smooth" }),
@@ -371,3 +371,62 @@
         },
     });
 })();
+
+// Sell your vehicle (J12): files picked or dropped on 001's FileArea, kept by a reference id until 001's FileUpload sends one
+// to the upload URL the backend gave (progress, success and failure reported back); the sell page's video: the YouTube
+// iframe API calls onYouTubeIframeAPIReady once loaded, and the page calls it after its first render (the API may have
+// loaded before): the page's iframe gets its player, when the API is there.
+window.onYouTubeIframeAPIReady = () => {
+    const frame = document.getElementById("video-player");
+    if (window.YT?.Player && frame && !frame.dataset.player) {
+        frame.dataset.player = "attached";
+        new YT.Player(frame);
+    }
+};
+Object.assign(window.Interop, {
+    Files: {
+        _files: new Map(),
+        _uploads: new Map(),
+        _nextRefId: 0,
+        _describe: fileList => [...fileList].map(file => {
+            const refId = ++Interop.Files._nextRefId;
+            Interop.Files._files.set(refId, file);
+            return {
+                refId, name: file.name, relativePath: file.webkitRelativePath || "", contentType: file.type,
+                lastModified: new Date(file.lastModified).toISOString(), size: file.size,
+            };
+        }),
+        SubscribeDropEvent: (reference, element) => {
+            element?.addEventListener("dragover", e => e.preventDefault());
+            element?.addEventListener("drop", e => {
+                e.preventDefault();
+                reference.invokeMethodAsync("HandleDrop", Interop.Files._describe(e.dataTransfer?.files ?? []));
+            });
+        },
+        SubscribeChangeEvent: (reference, input, clearAfterReading) => input?.addEventListener("change", () => {
+            const files = Interop.Files._describe(input.files);
+            if (clearAfterReading) input.value = ""; // the same file can be picked again
+            reference.invokeMethodAsync("HandleChange", files);
+        }),
+        ClickInput: input => input?.click(),
+        UploadFile: (reference, uploadUrl, domFile, contentType, uploadRefId) => {
+            const file = Interop.Files._files.get(domFile.refId);
+            const xhr = new XMLHttpRequest();
+            const finish = () => { Interop.Files._uploads.delete(uploadRefId); Interop.Files._files.delete(domFile.refId); };
+            Interop.Files._uploads.set(uploadRefId, xhr);
+            xhr.upload.onprogress = e => reference.invokeMethodAsync("HandleProgress", e.loaded, e.total);
+            xhr.onload = () => {
+                finish();
+                reference.invokeMethodAsync(xhr.status >= 200 && xhr.status < 300 ? "HandleSuccess" : "HandleFailure", xhr.status);
+            };
+            xhr.onerror = () => { finish(); reference.invokeMethodAsync("HandleFailure", 0); };
+            xhr.open("PUT", uploadUrl);
+            xhr.setRequestHeader("Content-Type", contentType);
+            xhr.send(file);
+        },
+        CancelUpload: uploadRefId => {
+            Interop.Files._uploads.get(uploadRefId)?.abort();
+            Interop.Files._uploads.delete(uploadRefId);
+        },
+    },
+});

@@ -16,6 +16,16 @@ public class ChatController(BackendStore store, ILogger<ChatController> logger) 
     [HttpPost]
     public Result SendMessage([FromBody] SendChatMessageRequest request) => Send(request.ListingId, request.ToUserProfileId, request.Text);
 
+    /// <summary>The sell page's inquiry, with the key of the draft it started: kept, and its e-mail to the specialists logged.</summary>
+    [HttpPost]
+    public Result SubmitInquiry([FromBody] Phoenix.Website.Shared.Dtos.SellYourCar.SubmitInquiryDto dto)
+    {
+        var inquiry = Store.AddSellInquiry(CurrentUser, dto, DateTime.UtcNow);
+        logger.LogInformation("E-mail to the specialists: {GivenNames} {LastName} <{Email}>, phone {Phone}, asks about selling a vehicle (draft {DraftKey})",
+            inquiry.GivenNames, inquiry.LastName, inquiry.Email, inquiry.Phone, inquiry.DraftKey);
+        return Result.Empty;
+    }
+
     private Result Send(long listingId, long toUserId, string text)
     {
         if (CurrentUser is not { } user)

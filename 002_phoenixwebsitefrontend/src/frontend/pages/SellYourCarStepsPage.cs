@@ -282,7 +282,7 @@ namespace Phoenix.Website.Frontend.Pages
 				return;
 			}
 
-			if (Key == "")
+			if (string.IsNullOrEmpty(Key))
 			{
 				var keyResult = await SellYourCarClient.GetOrCreateDraftKeyAsync();
 				NavigationManager.NavigateTo($"/sell-your-vehicle/steps?key={keyResult.Value}");

@@ -171,7 +171,7 @@ public class SellYourCarShortFormPage : ComponentBase
         if (IsDemo)
         { return; }
         
-        if (Key == "")
+        if (string.IsNullOrEmpty(Key))
         {
             var result = await SellYourCarClient.GetOrCreateDraftKeyAsync();
             NavigationManager.NavigateTo("/sell-your-vehicle/steps?key=" + result.Value, false, false);

@@ -129,7 +129,7 @@ namespace Phoenix.Website.Frontend.Components.SellYourCarSteps.StepTwo
 					{
 						select.OpenComponent<Option<T>>(0);
 						select.AddComponentParameter(1, "Value", option.Value);
-						select.AddComponentParameter(2, "ChildContent", (RenderFragment)(text => text.AddContent(0, option.Text)));
+						select.AddComponentParameter(2, "Text", option.Text);
 						select.AddComponentParameter(3, "TestId", option.TestId);
 						select.CloseComponent();
 					}
