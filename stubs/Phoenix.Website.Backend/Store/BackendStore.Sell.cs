@@ -1,5 +1,6 @@
-// Stand-in backend: the sell-your-vehicle drafts (one per key, saved as the person types, editable until submitted), the
-// inquiries of the sell page's form, and the submissions, kept as listings of their owner that are not public.
+// Stand-in backend: sell your vehicle. A draft is a listing of its owner (unlisted, submission status Draft, under its
+// submission key) with the wizard's form kept beside it; the form is saved as the person types and, once submitted (status
+// Pending), can no longer be changed. The sell page's inquiries are kept too.
 using System.Text.RegularExpressions;
 using Phoenix.Base.Shared.Exceptions;
 using Phoenix.Common.Enums;
@@ -13,7 +14,8 @@ namespace Phoenix.Website.Backend.Store;
 
 public partial class BackendStore
 {
-    public List<SubmissionDraft> Drafts { get; } = new();
+    /// <summary>The wizard's form of each draft listing, by submission key.</summary>
+    public Dictionary<string, SubmissionDto> SubmissionForms { get; } = new();
     public List<SellInquiry> SellInquiries { get; } = new();
 
     /// <summary>The signed-in person's open draft, or a new one (with their contact details when signed in).</summary>
@@ -22,8 +24,8 @@ public partial class BackendStore
         lock (Sync)
         {
             if (user is not null && OpenDraftOf(user) is { } draft)
-                return draft.Key;
-            return AddDraft(user, user is null ? new SubmissionContactDto() : ContactOf(user.User), now).Key;
+                return draft.SubmissionKey;
+            return AddDraft(user, user is null ? new SubmissionContactDto() : ContactOf(user.User), now);
         }
     }
 
@@ -34,10 +36,11 @@ public partial class BackendStore
         {
             var draft = user is null ? null : OpenDraftOf(user);
             if (draft is null)
-                return AddDraft(user, contact, now).Key;
-            draft.Submission.Contact = contact;
-            draft.Submission.ModifiedAt = now;
-            return draft.Key;
+                return AddDraft(user, contact, now);
+            var form = FormOf(draft);
+            form.Contact = contact;
+            form.ModifiedAt = now;
+            return draft.SubmissionKey;
         }
     }
 
@@ -46,10 +49,11 @@ public partial class BackendStore
         lock (Sync)
         {
             var draft = FindEditableDraft(key, out var error);
-            return draft is null ? new(error!) : new(draft.Submission);
+            return draft is null ? new(error!) : new(FormOf(draft));
         }
     }
 
+    /// <summary>Keeps the form; a draft started by nobody signed in becomes the person's who saves it signed in.</summary>
     public Result SaveDraft(UserRecord? user, SaveSubmissionDto dto, DateTime now)
     {
         lock (Sync)
@@ -57,25 +61,27 @@ public partial class BackendStore
             var draft = FindEditableDraft(dto.SubmissionKey, out var error);
             if (draft is null)
                 return error!;
-            draft.OwnerUserId ??= user?.User.Id;
-            draft.Submission = dto.Submission;
-            draft.Submission.ModifiedAt = now;
+            if (draft.OwnerUserProfileId == 0 && user is not null)
+            {
+                draft.OwnerUserProfileId = user.User.Id;
+                draft.Public.Cache.OwnerUsername = user.User.Username ?? "";
+            }
+            dto.Submission.ModifiedAt = now;
+            SubmissionForms[draft.SubmissionKey] = dto.Submission;
+            Describe(draft.Public, dto.Submission);
             return Result.Empty;
         }
     }
 
-    /// <summary>Saves the draft a last time and hands it in: it becomes a pending, unlisted listing of its owner.</summary>
+    /// <summary>Saves the form a last time and hands it in: the listing waits for the specialists' answer (Pending).</summary>
     public Result Submit(UserRecord? user, SaveSubmissionDto dto, DateTime now)
     {
         lock (Sync)
         {
             var saved = SaveDraft(user, dto, now);
-            if (saved.Exception is not null)
-                return saved;
-            var draft = Drafts.First(d => d.Key == dto.SubmissionKey);
-            draft.IsSubmitted = true;
-            Listings.Add(ToListing(draft));
-            return Result.Empty;
+            if (saved.Exception is null)
+                Listings.First(l => l.SubmissionKey == dto.SubmissionKey).Submission.Status = ListingSubmissionStatus.Pending;
+            return saved;
         }
     }
 
@@ -90,25 +96,49 @@ public partial class BackendStore
         }
     }
 
-    private SubmissionDraft? OpenDraftOf(UserRecord user) =>
-        Drafts.LastOrDefault(d => d.OwnerUserId == user.User.Id && !d.IsSubmitted);
+    private ListingDto? OpenDraftOf(UserRecord user) => Listings.LastOrDefault(l =>
+        l.OwnerUserProfileId == user.User.Id && l.SubmissionKey != "" && l.Submission.Status == ListingSubmissionStatus.Draft);
 
-    private SubmissionDraft AddDraft(UserRecord? user, SubmissionContactDto contact, DateTime now)
+    private string AddDraft(UserRecord? user, SubmissionContactDto contact, DateTime now)
     {
-        var draft = new SubmissionDraft(Guid.NewGuid().ToString("N"))
+        var key = Guid.NewGuid().ToString("N");
+        Listings.Add(new ListingDto
         {
-            OwnerUserId = user?.User.Id,
-            // the usages are values the wizard's distance inputs edit in place
-            Submission = new SubmissionDto { Contact = contact, Vehicle = { EngineUsage = new(), ActualUsage = new() }, ModifiedAt = now },
-        };
-        Drafts.Add(draft);
-        return draft;
+            Id = NextId(),
+            OwnerUserProfileId = user?.User.Id ?? 0,
+            SubmissionKey = key,
+            Submission = { Status = ListingSubmissionStatus.Draft },
+            Public =
+            {
+                IsUnlisted = true,
+                Auction = { PreviewTime = DateTime.MaxValue, StartTime = DateTime.MaxValue, ActualEndTime = DateTime.MaxValue, OriginalEndTime = DateTime.MaxValue },
+                Cache = { OwnerUsername = user?.User.Username ?? "" },
+            },
+        });
+        SubmissionForms[key] = NewForm(contact, now);
+        return key;
     }
 
-    private SubmissionDraft? FindEditableDraft(string key, out Exception? error)
+    // the usages are values the wizard's distance inputs edit in place
+    private static SubmissionDto NewForm(SubmissionContactDto contact, DateTime now) =>
+        new() { Contact = contact, Vehicle = { EngineUsage = new(), ActualUsage = new() }, ModifiedAt = now };
+
+    /// <summary>The draft's form; a draft listing that has none yet (a seeded one) starts from the listing and its owner.</summary>
+    private SubmissionDto FormOf(ListingDto draft)
     {
-        var draft = Drafts.FirstOrDefault(d => d.Key == key);
-        error = draft is null ? new EntityNotFoundException() : draft.IsSubmitted ? new SubmissionNotEditableException() : null;
+        if (SubmissionForms.TryGetValue(draft.SubmissionKey, out var form))
+            return form;
+        var owner = FindUser(draft.OwnerUserProfileId);
+        form = NewForm(owner is null ? new() : ContactOf(owner.User), DateTime.UtcNow);
+        (form.Vehicle.Year, form.Vehicle.Make, form.Vehicle.Model) = (draft.Public.Year == 0 ? "" : draft.Public.Year.ToString(), draft.Public.BrandName, draft.Public.ModelName);
+        return SubmissionForms[draft.SubmissionKey] = form;
+    }
+
+    private ListingDto? FindEditableDraft(string key, out Exception? error)
+    {
+        var draft = string.IsNullOrEmpty(key) ? null : Listings.FirstOrDefault(l => l.SubmissionKey == key);
+        error = draft is null ? new EntityNotFoundException()
+            : draft.Submission.Status != ListingSubmissionStatus.Draft ? new SubmissionNotEditableException() : null;
         return error is null ? draft : null;
     }
 
@@ -129,56 +159,24 @@ public partial class BackendStore
         },
     };
 
-    private ListingDto ToListing(SubmissionDraft draft)
+    /// <summary>What the owner's listing pages show of the vehicle, from the form.</summary>
+    private static void Describe(ListingPublicDto listing, SubmissionDto form)
     {
-        var submission = draft.Submission;
-        var vehicle = submission.Vehicle;
-        var title = $"{vehicle.Year} {vehicle.Make} {vehicle.Model}".Trim();
-        return new ListingDto
-        {
-            Id = NextId(),
-            OwnerUserProfileId = draft.OwnerUserId ?? 0,
-            SubmissionKey = draft.Key,
-            Submission = new ListingSubmissionDto { Status = ListingSubmissionStatus.Pending },
-            Public = new ListingPublicDto
-            {
-                Title = title,
-                Slug = Regex.Replace(title.ToLowerInvariant(), "[^a-z0-9]+", "-").Trim('-'),
-                BrandName = vehicle.Make,
-                ModelName = vehicle.Model,
-                Year = int.TryParse(vehicle.Year, out var year) ? year : 0,
-                IdentificationNumber = vehicle.VINOrChassisNo,
-                LegalEntityType = submission.Contact?.LegalEntityType ?? default,
-                Address = submission.Ownership?.ItemAddress ?? new(),
-                Usage = vehicle.EngineUsage,
-                Exterior = vehicle.BodyColor,
-                Interior = vehicle.InteriorColorAndMaterial,
-                Images = submission.Media.Images.Select(i => new ListingImageDto { Path = i.Path }).ToList(),
-                Videos = submission.Media.Videos,
-                IsUnlisted = true,
-                Auction = new ListingAuctionDto
-                {
-                    Status = ListingAuctionStatus.Pending,
-                    HasReservePrice = submission.Preferences.HasReservePrice,
-                    CurrencyCode = submission.Preferences.CurrencyCode,
-                    PreviewTime = DateTime.MaxValue,
-                    StartTime = DateTime.MaxValue,
-                    ActualEndTime = DateTime.MaxValue,
-                    OriginalEndTime = DateTime.MaxValue,
-                },
-                Cache = { OwnerUsername = draft.OwnerUserId is { } id ? FindUser(id)?.User.Username ?? "" : "" },
-            },
-        };
+        var vehicle = form.Vehicle;
+        listing.Title = $"{vehicle.Year} {vehicle.Make} {vehicle.Model}".Trim();
+        listing.Slug = Regex.Replace(listing.Title.ToLowerInvariant(), "[^a-z0-9]+", "-").Trim('-');
+        (listing.BrandName, listing.ModelName) = (vehicle.Make, vehicle.Model);
+        listing.Year = int.TryParse(vehicle.Year, out var year) ? year : 0;
+        listing.IdentificationNumber = vehicle.VINOrChassisNo;
+        listing.LegalEntityType = form.Contact?.LegalEntityType ?? default;
+        listing.Address = form.Ownership?.ItemAddress ?? new();
+        listing.Usage = vehicle.EngineUsage;
+        (listing.Exterior, listing.Interior) = (vehicle.BodyColor, vehicle.InteriorColorAndMaterial);
+        listing.Images = form.Media.Images.Select(i => new ListingImageDto { Path = i.Path }).ToList();
+        listing.Videos = form.Media.Videos;
+        listing.Auction.HasReservePrice = form.Preferences.HasReservePrice;
+        listing.Auction.CurrencyCode = form.Preferences.CurrencyCode;
     }
-}
-
-/// <summary>A sell-your-vehicle draft under its key; once submitted it can no longer be changed.</summary>
-public class SubmissionDraft(string key)
-{
-    public string Key { get; } = key;
-    public long? OwnerUserId { get; set; }
-    public SubmissionDto Submission { get; set; } = new();
-    public bool IsSubmitted { get; set; }
 }
 
 /// <summary>An inquiry sent from the sell page's form, with the key of the draft it started.</summary>

@@ -35,7 +35,7 @@ public class SellYourVehicleTests : SiteTest
         return Render<SellYourCarStepsPage>();
     }
 
-    private SubmissionDto DraftIn(string key) => Store.Drafts.Single(d => d.Key == key).Submission;
+    private SubmissionDto DraftIn(string key) => Store.SubmissionForms[key];
 
     [Fact]
     public void The_inquiry_form_refuses_an_invalid_email_then_sends_the_inquiry_with_a_new_draft_for_the_vehicle_details()
@@ -50,19 +50,19 @@ public class SellYourVehicleTests : SiteTest
         page.FindAll("button").Single(b => b.TextContent == "Submit Inquiry").Click();
         Assert.Contains("Not a valid email.", page.Find(".form-box").TextContent);
         Assert.Empty(Store.SellInquiries);
-        Assert.Empty(Store.Drafts);
+        Assert.Empty(Store.SubmissionForms);
 
         page.FindAll(".form-box input")[2].Input("eve@example.com");
         page.FindAll("button").Single(b => b.TextContent == "Submit Inquiry").Click();
         page.WaitForAssertion(() => Assert.Contains("Thank you for your inquiry", page.Markup), Wait);
-        var draft = Store.Drafts.Single();
+        var (key, draft) = Store.SubmissionForms.Single();
         var inquiry = Store.SellInquiries.Single();
-        Assert.Equal(("Eve", "Example", "eve@example.com", "+1 2025550143", draft.Key),
+        Assert.Equal(("Eve", "Example", "eve@example.com", "+1 2025550143", key),
             (inquiry.GivenNames, inquiry.LastName, inquiry.Email, inquiry.Phone, inquiry.DraftKey));
-        Assert.Equal("eve@example.com", draft.Submission.Contact!.Email);
+        Assert.Equal("eve@example.com", draft.Contact!.Email);
 
         page.FindAll("button").Single(b => b.TextContent == "Add vehicle details").Click();
-        Assert.EndsWith("/sell?key=" + draft.Key, Navigation.Uri);
+        Assert.EndsWith("/sell?key=" + key, Navigation.Uri);
     }
 
     [Fact]
@@ -72,9 +72,10 @@ public class SellYourVehicleTests : SiteTest
         Navigation.NavigateTo("/sell-your-vehicle/steps");
         var page = Render<SellYourCarStepsPage>();
 
-        page.WaitForAssertion(() => Assert.EndsWith("/sell-your-vehicle/steps?key=" + Store.Drafts.Single().Key, Navigation.Uri), Wait);
-        var draft = Store.Drafts.Single();
-        Assert.Equal((1L, "ann@example.com", "7700900123"), (draft.OwnerUserId, draft.Submission.Contact!.Email, draft.Submission.Contact.Phone.Number));
+        page.WaitForAssertion(() => Assert.EndsWith("/sell-your-vehicle/steps?key=" + Store.SubmissionForms.Single().Key, Navigation.Uri), Wait);
+        var (key, draft) = Store.SubmissionForms.Single();
+        Assert.Equal(ListingSubmissionStatus.Draft, Store.Listings.Single(l => l.SubmissionKey == key && l.OwnerUserProfileId == 1).Submission.Status);
+        Assert.Equal(("ann@example.com", "7700900123"), (draft.Contact!.Email, draft.Contact.Phone.Number));
 
         page.WaitForAssertion(() => Assert.Equal("ann@example.com", page.Find("[data-testid=email-input] input").GetAttribute("value")), Wait);
     }
@@ -154,7 +155,7 @@ public class SellYourVehicleTests : SiteTest
         page.WaitForElement("[data-testid=congratulations]", Wait);
         var listing = Store.Listings.Single(l => l.SubmissionKey == key);
         Assert.Equal(("1965 Jaguar E-Type", ListingSubmissionStatus.Pending), (listing.Public.Title, listing.Submission.Status));
-        Assert.Equal("eve@example.com", Store.Drafts.Single(d => d.Key == key).Submission.Contact!.Email);
+        Assert.Equal("eve@example.com", DraftIn(key).Contact!.Email);
     }
 
 }
