@@ -1,6 +1,9 @@
 using System.Runtime.CompilerServices;
 using Bunit;
 
+// The site tests each start a backend and a hub connection: one at a time, they don't starve each other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Phoenix.Tests;
 
 internal static class TestSettings

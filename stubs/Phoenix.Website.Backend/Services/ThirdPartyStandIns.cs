@@ -51,6 +51,7 @@ public static class ThirdPartyStandIns
                 await next();
                 return;
             }
+            context.Request.Headers.AcceptEncoding = "identity"; // the text is rewritten, so it is sent uncompressed
             var original = context.Response.Body;
             using var buffer = new MemoryStream();
             context.Response.Body = buffer;
@@ -64,7 +65,7 @@ public static class ThirdPartyStandIns
             }
 
             var type = context.Response.ContentType ?? "";
-            if (type.StartsWith("text/html") || type.Contains("javascript"))
+            if (buffer.Length > 0 && (type.StartsWith("text/html") || type.Contains("javascript")))
             {
                 var text = Encoding.UTF8.GetString(buffer.ToArray());
                 foreach (var (from, to) in Rewrites)
