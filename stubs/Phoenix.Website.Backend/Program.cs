@@ -43,6 +43,7 @@ services.AddRazorComponents().AddInteractiveWebAssemblyComponents();
 services.AddControllers().AddJsonOptions(o => BackendJson.Apply(o.JsonSerializerOptions));
 services.AddSignalR(); // SignalR's own JSON, which the client's HubConnection reads (enums as numbers)
 services.AddHostedService<TimeStampBroadcaster>();
+services.AddHostedService<NotificationPusher>();
 services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie(o =>
 {
     o.Cookie.Name = "phoenix-session";

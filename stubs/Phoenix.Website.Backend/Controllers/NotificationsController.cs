@@ -16,4 +16,14 @@ public class NotificationsController(BackendStore store) : ApiController(store)
     [HttpGet]
     public Result<int> GetTotalUnseenNotificationCount() =>
         CurrentUser is { } user ? Store.NotificationsOf(user.User.Id).Count(n => !n.IsSeen) : new UserNotSignedInException();
+
+    /// <summary>Marks all the person's notifications as seen (the navigation's list, once opened).</summary>
+    [HttpPost]
+    public Result MarkAsSeen()
+    {
+        if (CurrentUser is not { } user)
+            return new UserNotSignedInException();
+        Store.MarkNotificationsSeen(user.User.Id);
+        return Result.Empty;
+    }
 }

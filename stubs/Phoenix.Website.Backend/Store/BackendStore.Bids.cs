@@ -79,8 +79,11 @@ public partial class BackendStore
                 CachedAvatar = user.ProfilePhoto,
             };
             BidActions.Add(action);
+            var leader = listing.Public.Cache.HighestBidderUserProfileId;
             action.Amount = AddBid(listing, action, WithReserveJump(listing, action, dto.Amount), now);
             AnswerAbsenteeBids(listing, now);
+            if (leader != 0 && leader != listing.Public.Cache.HighestBidderUserProfileId)
+                NotifyOutbid(leader, listing, now);
 
             var auction = listing.Public.Auction;
             if (auction.ActualEndTime - now < ExtensionWindow)

@@ -35,6 +35,7 @@ public partial class BackendStore
         TeamMembers.AddRange(seed.TeamMembers);
         PressSections.AddRange(seed.PressSections);
         Invoices.AddRange(seed.Invoices);
+        Cards.AddRange(seed.Cards);
 
         // listing times are given in hours from the start of the server, so the seeded phases stay current
         foreach (var entry in seed.Listings)
@@ -76,6 +77,7 @@ public partial class BackendStore
         public BiddingSeed Bidding { get; set; } = new();
         public List<SeedComment> Comments { get; set; } = new();
         public List<InvoiceRecord> Invoices { get; set; } = new();
+        public List<CardRecord> Cards { get; set; } = new();
     }
 
     private class SeedListing

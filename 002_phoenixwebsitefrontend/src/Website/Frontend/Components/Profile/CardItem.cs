@@ -12,6 +12,7 @@ namespace Phoenix.Website.Frontend.Components.Profile
 	{
 		[Parameter] public string? Image { get; set; }
 		[Parameter] public string? TestId { get; set; }
+		[Parameter] public string? ClassName { get; set; }
 		[Parameter] public string? Num { get; set; }
 		[Parameter] public string? Date { get; set; }
 		[Parameter] public bool IsDefault { get; set; }
@@ -22,7 +23,7 @@ namespace Phoenix.Website.Frontend.Components.Profile
 		protected override void BuildRenderTree(RenderTreeBuilder builder)
 		{
 			builder.OpenElement(0, "div");
-			builder.AddAttribute(1, "class", IsDefault ? "card-item default" : "card-item");
+			builder.AddAttribute(1, "class", (IsDefault ? "card-item default " : "card-item ") + ClassName);
 			builder.AddAttribute(2, "data-testid", TestId);
 
 			builder.OpenComponent<Image>(3);
