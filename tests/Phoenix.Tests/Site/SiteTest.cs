@@ -2,10 +2,15 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Bunit;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
+using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Phoenix.Website.Backend.Store;
+using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared;
+using Phoenix.Website.Shared.Dtos;
+using Phoenix.Website.Shared.Settings;
 
 namespace Phoenix.Tests.Site;
 
@@ -50,6 +55,33 @@ public abstract class SiteTest : BunitContext, IAsyncLifetime
         Services.AddScoped(_ => state);
         Services.AddScoped(_ => state.SharedSettings);
         return state;
+    }
+
+    /// <summary>
+    /// The client's HttpClient and HubConnection (registered as Program does) sharing one cookie jar, as a browser's requests
+    /// and WebSocket share the site's cookies: the hub then knows who is signed in and reaches their pages with what is meant
+    /// for them. Call before the client's services are first used.
+    /// </summary>
+    protected void ShareCookiesWithHub()
+    {
+        var cookies = new System.Net.CookieContainer();
+        Services.AddScoped(_ => new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = Origin, DefaultRequestHeaders = { { "X-CSRF", "1" } } });
+        Services.AddScoped(sp => new HubConnectionBuilder().WithUrl(sp.GetRequiredService<SharedSettings>().Hub.URL, options =>
+        {
+            options.Cookies = cookies;
+            options.Transports = HttpTransportType.WebSockets;
+            options.SkipNegotiation = true;
+        }).Build());
+    }
+
+    /// <summary>Signs in through the client's UserService and waits until the hub connection it renews knows the person.</summary>
+    protected async Task SignInWithHubAsync(string email, string password)
+    {
+        var reconnected = new TaskCompletionSource();
+        Services.GetRequiredService<IConnectionService>().OnForcedReconnect += () => reconnected.TrySetResult();
+        var signedIn = await Services.GetRequiredService<UserService>().SignInAsync(new SignInDto { Email = email, Password = password });
+        Assert.Null(signedIn.Exception);
+        await reconnected.Task.WaitAsync(TimeSpan.FromSeconds(10));
     }
 
     Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
