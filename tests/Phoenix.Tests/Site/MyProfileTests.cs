@@ -1,6 +1,8 @@
 using System.Net.Http.Json;
 using Bunit;
 using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.JSInterop;
+using Phoenix.Base.Frontend.Components.Files;
 using Microsoft.Extensions.DependencyInjection;
 using Phoenix.Base.Frontend.Components.Dialogs;
 using Phoenix.Base.Frontend.Services;
@@ -61,6 +63,31 @@ public class MyProfileTests : SiteTest
         Assert.Equal(("cy_carter", "Looking for a first classic.", "Cyrus", "Carter"), (user.Username, user.Bio, user.GivenNames, user.LastName));
         Assert.Equal(("12 Palm Road", "Dubai", "00000"), (user.Address!.Line1, user.Address.CityName, user.Address.PostalCode));
         Assert.Equal("dee_dawson", Store.FindUser("dee@example.com")!.User.Username);
+    }
+
+    [Fact]
+    public async Task The_avatar_goes_to_the_upload_URL_the_backend_gives_and_is_saved_with_the_profile()
+    {
+        await SignInAsync("cy@example.com", "Newbie123!");
+        var page = Render<MyProfilePage>();
+        await page.InvokeAsync(() => page.FindComponent<FileArea>().Instance.HandleChange(
+            new List<DOMFile> { new() { RefId = 1, Name = "me.png", ContentType = "image/png", Size = 8 } }));
+
+        // the browser sends the picture to the URL the backend gave (Interop.Files.UploadFile) and tells how that went
+        for (var end = DateTime.UtcNow + Wait; !JSInterop.Invocations["Interop.Files.UploadFile"].Any() && DateTime.UtcNow < end;)
+            await Task.Delay(100);
+        var sending = JSInterop.Invocations["Interop.Files.UploadFile"].Single();
+        var upload = ((DotNetObjectReference<FileUpload>)sending.Arguments[0]!).Value;
+        var picture = Convert.FromHexString("89504E470D0A1A0A");
+        Assert.True((await Http.PutAsync((string)sending.Arguments[1]!, new ByteArrayContent(picture))).IsSuccessStatusCode);
+        await page.InvokeAsync(() => upload.HandleSuccess(200));
+
+        page.Find("[data-testid=my-profile-save-changes-button]").Click();
+        page.WaitForAssertion(() => Assert.Equal("Changes saved", page.Find("[data-testid=my-profile-save-changes-button]").TextContent.Trim()), Wait);
+        Assert.Equal(upload.Url, Store.FindUser(3)!.User.ProfilePhoto);
+        Assert.StartsWith("uploads/profiles/3/", upload.Url);
+        // the page shows the picture from where the stand-in serves it back
+        Assert.Equal(picture, await Http.GetByteArrayAsync(page.Find("[data-testid=profile-image] img").GetAttribute("src")));
     }
 
     [Fact]
