@@ -41,10 +41,10 @@ public class ContactTests : SiteTest
         page.Find("[data-testid=email-input] input").Input("eve@example.com");
         page.Find("[data-testid=phone-number-input] input").Input("2025550143");
         page.Find("[data-testid=subject-dropdown] .selector").Click();
-        page.FindAll("[data-testid=ul-for-subject-in-contact-us-form] li").Single(i => i.TextContent.Contains("Buying")).Click();
+        page.WaitForAssertion(() => page.FindAll("[data-testid=ul-for-subject-in-contact-us-form] li").Single(i => i.TextContent.Contains("Buying")).Click());
 
         page.Find(send).Click();
-        Assert.Contains("error-border", page.Find("[data-testid=message-textarea-in-contact-us-form] textarea").ClassName);
+        page.WaitForAssertion(() => Assert.Contains("error-border", page.Find("[data-testid=message-textarea-in-contact-us-form] textarea").ClassName));
         Assert.Empty(Store.ContactMessages);
 
         page.Find("[data-testid=message-textarea-in-contact-us-form] textarea").Input("Can you ship a car to Lisbon?");
@@ -73,7 +73,7 @@ public class NewsletterTests : SiteTest
         form.Find("[data-testid=subscribe-button]").Click();
         form.WaitForAssertion(() => Assert.Equal(("fan@example.com", "Footer"),
             Store.NewsletterSubscriptions.Select(s => (s.Email, s.FormName)).Single()), TimeSpan.FromSeconds(10));
-        Assert.True(((NewsletterStorage)JSInterop.Invocations["Interop.LocalStorage.SetItem"].Last().Arguments[1]!).HasSubscribed);
+        form.WaitForAssertion(() => Assert.True(((NewsletterStorage)JSInterop.Invocations["Interop.LocalStorage.SetItem"].Last().Arguments[1]!).HasSubscribed));
     }
 
     [Fact]
@@ -92,7 +92,8 @@ public class NewsletterTests : SiteTest
         var window = (DOMWindowService)Services.GetRequiredService<IDOMWindowService>();
         await page.InvokeAsync(() => window.HandleKeyUp("Escape"));
         page.WaitForAssertion(() => Assert.Empty(page.FindAll(".newsletter-dialog")));
-        page.WaitForAssertion(() => Assert.Equal(new[] { true, false }, Store.NewsletterPopUpReports.Select(r => r.IsVisible)));
+        // "shown" and "closed" are sent without waiting for each other: either may arrive first
+        page.WaitForAssertion(() => Assert.Equal(new[] { false, true }, Store.NewsletterPopUpReports.Select(r => r.IsVisible).Order()));
 
         // the site opened again: the service reads back what it saved in local storage and keeps the pop-up closed
         var saved = (NewsletterStorage)JSInterop.Invocations["Interop.LocalStorage.SetItem"].Last().Arguments[1]!;

@@ -48,7 +48,7 @@ public class SellYourVehicleTests : SiteTest
         inputs[3].Input("2025550143");
 
         page.FindAll("button").Single(b => b.TextContent == "Submit Inquiry").Click();
-        Assert.Contains("Not a valid email.", page.Find(".form-box").TextContent);
+        page.WaitForAssertion(() => Assert.Contains("Not a valid email.", page.Find(".form-box").TextContent));
         Assert.Empty(Store.SellInquiries);
         Assert.Empty(Store.SubmissionForms);
 
@@ -62,7 +62,7 @@ public class SellYourVehicleTests : SiteTest
         Assert.Equal("eve@example.com", draft.Contact!.Email);
 
         page.FindAll("button").Single(b => b.TextContent == "Add vehicle details").Click();
-        Assert.EndsWith("/sell?key=" + key, Navigation.Uri);
+        page.WaitForAssertion(() => Assert.EndsWith("/sell?key=" + key, Navigation.Uri));
     }
 
     [Fact]
