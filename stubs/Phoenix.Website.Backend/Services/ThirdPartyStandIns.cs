@@ -1,6 +1,6 @@
 // Stand-in backend: plays the hosts of the third-party browser services the site loads (CDNs, Stripe.js, reCAPTCHA) for
 // its own pages, by pointing those script URLs at its own copies, and answers image paths with a blank placeholder image
-// (the real images live on a static-file CDN that is not here).
+// and sound paths with a silent one (the real images and sounds live on a static-file CDN that is not here).
 using System.Text;
 using Microsoft.AspNetCore.Components.Endpoints;
 using Microsoft.Extensions.FileProviders;
@@ -21,6 +21,9 @@ public static class ThirdPartyStandIns
 
     private const string Placeholder =
         "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"16\" height=\"9\" viewBox=\"0 0 16 9\"><rect width=\"16\" height=\"9\" fill=\"#d9d9d9\"/></svg>";
+
+    // a WAV file of 16 silent samples
+    private static readonly byte[] SilentSound = Convert.FromBase64String("UklGRjQAAABXQVZFZm10IBAAAAABAAEAQB8AAEAfAAABAAgAZGF0YRAAAACAgICAgICAgICAgICAgICA");
 
     public static WebApplication UseThirdPartyStandIns(this WebApplication app)
     {
@@ -85,16 +88,22 @@ public static class ThirdPartyStandIns
 
     public static WebApplication UsePlaceholderImages(this WebApplication app)
     {
-        // after routing: an image path that no static file answers (only the catch-all page would) gets the placeholder
+        // after routing: an image or sound path that no static file answers (only the catch-all page would) gets the placeholder
         app.Use(async (context, next) =>
         {
             var endpoint = context.GetEndpoint();
             var path = context.Request.Path.Value ?? "";
-            if ((endpoint is null || endpoint.Metadata.GetMetadata<ComponentTypeMetadata>() is not null) &&
-                ImageExtensions.Any(e => path.EndsWith(e, StringComparison.OrdinalIgnoreCase)))
+            var unanswered = endpoint is null || endpoint.Metadata.GetMetadata<ComponentTypeMetadata>() is not null;
+            if (unanswered && ImageExtensions.Any(e => path.EndsWith(e, StringComparison.OrdinalIgnoreCase)))
             {
                 context.Response.ContentType = "image/svg+xml";
                 await context.Response.WriteAsync(Placeholder);
+                return;
+            }
+            if (unanswered && path.EndsWith(".wav", StringComparison.OrdinalIgnoreCase))
+            {
+                context.Response.ContentType = "audio/wav";
+                await context.Response.Body.WriteAsync(SilentSound);
                 return;
             }
             await next();

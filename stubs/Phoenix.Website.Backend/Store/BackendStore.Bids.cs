@@ -1,7 +1,9 @@
 // Stand-in backend: the platform's bidding, in memory. Each bid comes from a bidder's bid action (a one-time amount, or an
 // absentee opening amount with a maximum, an increment and leave to jump to the reserve price); a bid must reach the next
 // valid amount (the highest bid plus the increment of its bid band); absentee maximums answer each other; a bid in the last
-// minutes moves the end of the auction. The card hold asks for 3-D Secure only when a test's own call sets RequireThreeDSecure.
+// minutes moves the end of the auction. The card hold stands in for a payment with Stripe, a billing service: it is refused
+// (a StripeException with a decline message) unless a test's own call sets AuthorizeHolds, and asks for 3-D Secure only when
+// a test's own call sets RequireThreeDSecure.
 using Phoenix.Common.Enums;
 using Phoenix.Common.Results;
 using Phoenix.Website.Shared.Dtos.Bidding;
@@ -22,6 +24,9 @@ public partial class BackendStore
     /// <summary>The reserve price of each listing that has one; the site never sees it.</summary>
     public Dictionary<long, decimal> ReservePrices { get; } = new();
     public List<BidHoldFailure> HoldFailures { get; } = new();
+
+    /// <summary>Set only by a test's own call: a bid's card hold is then authorized; otherwise it is refused.</summary>
+    public bool AuthorizeHolds { get; set; }
 
     /// <summary>Set only by a test's own call: a bid's card hold then waits for the bidder's 3-D Secure confirmation.</summary>
     public bool RequireThreeDSecure { get; set; }
@@ -64,7 +69,9 @@ public partial class BackendStore
             if (dto.Amount < NextValidAmount(listing, listing.Public.Cache.HighestBid) || (dto.MaxAmount > 0 && dto.MaxAmount < dto.Amount))
                 return new BidTooLowException();
 
-            // the hold on the bidder's card: with 3-D Secure the bid waits until it comes back with the confirmed transaction
+            // the hold on the bidder's card: refused unless authorized by a test; with 3-D Secure the bid waits until it comes back with the confirmed transaction
+            if (!AuthorizeHolds && !RequireThreeDSecure)
+                return new StripeException("Your card was declined: the hold on it could not be placed.");
             if (RequireThreeDSecure && !_pendingHolds.Remove(dto.TransactionId ?? ""))
             {
                 var intent = $"pi_stand_in_{NextId()}";

@@ -75,6 +75,7 @@ public class BiddingTests : AuctionPageTest
         viewer.On<ListingRtm>("OnListingUpdateReceived", update => { lock (updates) updates.Add(update); });
         await viewer.StartAsync();
         await viewer.InvokeAsync("SetListingRoomAsync", 1001L);
+        Store.AuthorizeHolds = true;
         await SignInAsync("ann@example.com", "Bidder123!");
         var page = OpenListing(lotNumber: 101, slug: "1967-jaguar-e-type-series-1");
         WaitFor(page, "View all 7 bids");
@@ -89,6 +90,8 @@ public class BiddingTests : AuctionPageTest
         Assert.Equal((63000m, "ann", 8), (listing.Public.Cache.HighestBid, listing.Public.Cache.HighestBidderUsername, listing.Public.Cache.BidCount));
         page.WaitForAssertion(() => Assert.Contains(updates.ToList(), u => u.ListingId == 1001 && u.HighestBid == 63000m && u.HighestBidderUsername == "ann"));
         Assert.Contains(JSInterop.Invocations["Interop.Audio.Play"], i => (string)i.Arguments[0]! == "/Assets/Audio/bid-ring.wav");
+        using var sound = await new HttpClient { BaseAddress = Origin }.GetAsync("/Assets/Audio/bid-ring.wav"); // a silent placeholder
+        Assert.Equal("audio/wav", sound.EnsureSuccessStatusCode().Content.Headers.ContentType!.MediaType);
     }
 
     [Fact]
@@ -115,6 +118,22 @@ public class BiddingTests : AuctionPageTest
 
         page.WaitForElement("[data-testid=sign-dialog] [data-testid=please-verify-h2-title]");
         Assert.Empty(page.FindAll("[data-testid=bid-dialog]"));
+    }
+
+    [Fact]
+    public async Task A_bid_whose_card_hold_is_declined_is_not_placed_and_the_failure_is_reported()
+    {
+        await SignInAsync("ann@example.com", "Bidder123!");
+        var page = OpenListing(lotNumber: 101, slug: "1967-jaguar-e-type-series-1");
+        WaitFor(page, "View all 7 bids");
+
+        PlaceBid(page, "63000");
+        page.WaitForElement("[data-testid=confirm-button]").Click();
+
+        WaitFor(page, "Your card was declined: the hold on it could not be placed.");
+        page.WaitForAssertion(() => Assert.Equal((1L, 1001L, 63000m), Store.HoldFailures.Select(f => (f.UserId, f.ListingId, f.Amount)).Single()));
+        Assert.Empty(Store.BidActions);
+        Assert.Equal((62500m, 7), (Store.FindListing(1001)!.Public.Cache.HighestBid, Store.FindListing(1001)!.Public.Cache.BidCount));
     }
 
     [Fact]

@@ -69,6 +69,7 @@ public class ProfileTests : SiteTest
     [Fact]
     public async Task A_bid_shows_on_my_bids_as_the_highest_and_an_auction_that_ended_under_someone_else_is_archived()
     {
+        Store.AuthorizeHolds = true;
         await SignInAsync("dan@example.com", "Bidder456!");
         var bid = await Services.GetRequiredService<BidClient>().AddBidAsync(new BidActionDto { ListingId = 1003, Amount = 54500, AgreeToTerms = true });
         Assert.Null(bid.Exception);

@@ -38,6 +38,7 @@ public class SettingsTests : SiteTest
     [Fact]
     public async Task Being_outbid_shows_in_the_unseen_count_at_once_and_opening_the_list_marks_it_seen()
     {
+        Store.AuthorizeHolds = true;
         ShareCookiesWithHub();
         await SignInWithHubAsync("ann@example.com", "Bidder123!");
         ((DOMWindowService)Services.GetRequiredService<IDOMWindowService>()).HandleResize(1280, 900);

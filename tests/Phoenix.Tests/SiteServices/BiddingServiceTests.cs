@@ -32,6 +32,7 @@ public class BiddingServiceTests : ServiceTest
     [Fact]
     public async Task A_bid_goes_out_with_its_terms_and_the_bids_reload_but_a_refused_one_changes_nothing()
     {
+        Store.AuthorizeHolds = true;
         var bidding = Get<BiddingService>();
         Assert.Null((await Get<UserService>().SignInAsync(new SignInDto { Email = "dan@example.com", Password = "Bidder456!" })).Exception);
         var reloads = 0;
