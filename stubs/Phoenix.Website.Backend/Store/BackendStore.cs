@@ -37,13 +37,14 @@ public partial class BackendStore
         Invoices.AddRange(seed.Invoices);
         Cards.AddRange(seed.Cards);
 
-        // listing times are given in hours from the start of the server, so the seeded phases stay current
+        // listing times are given in hours from the start of the server, so the seeded phases stay current; none: not scheduled
+        DateTime At(double? hours) => hours is { } h ? now.AddHours(h) : DateTime.MaxValue;
         foreach (var entry in seed.Listings)
         {
             var auction = entry.Listing.Public.Auction;
-            auction.PreviewTime = now.AddHours(entry.PreviewHours);
-            auction.StartTime = now.AddHours(entry.StartHours);
-            auction.ActualEndTime = auction.OriginalEndTime = now.AddHours(entry.EndHours);
+            auction.PreviewTime = At(entry.PreviewHours);
+            auction.StartTime = At(entry.StartHours);
+            auction.ActualEndTime = auction.OriginalEndTime = At(entry.EndHours);
             entry.Listing.Public.Cache.OwnerUsername = FindUser(entry.Listing.OwnerUserProfileId)?.User.Username ?? "";
             Listings.Add(entry.Listing);
         }
@@ -82,9 +83,9 @@ public partial class BackendStore
 
     private class SeedListing
     {
-        public double PreviewHours { get; set; }
-        public double StartHours { get; set; }
-        public double EndHours { get; set; }
+        public double? PreviewHours { get; set; }
+        public double? StartHours { get; set; }
+        public double? EndHours { get; set; }
         public ListingDto Listing { get; set; } = new();
     }
 }

@@ -8,6 +8,7 @@ using Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
 using Phoenix.Website.Frontend.Pages;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Shared.Dtos;
+using Phoenix.Website.Shared.Dtos.Listing;
 using Phoenix.Website.Shared.Types;
 
 namespace Phoenix.Tests.Site;
@@ -54,6 +55,20 @@ public class AuctionDetailsTests : AuctionPageTest
         var byKey = OpenListing(auctionKey: "auc-1002");
         WaitFor(byKey, "Grand Prix White over Black");
         Assert.Contains("Porsche", byKey.Find("[data-testid=auction-title]").TextContent);
+    }
+
+    [Fact]
+    public async Task The_owner_approves_the_listing_in_review_and_the_page_shows_it_approved()
+    {
+        await SignInAsync("bo@example.com", "Seller123!");
+        var page = OpenListing(auctionKey: "auc-1012");
+        WaitFor(page, "the listing is only visible for you");
+
+        page.FindAll("button").Single(b => b.TextContent.Contains("Approve listing")).Click();
+
+        WaitFor(page, "You have approved this listing.");
+        Assert.Equal(ListingPreparationStatus.Approved, Store.FindListing(1012)!.Catalog.PreparationStatus);
+        Assert.Equal((1012L, 2L, true), Store.Reviews.Select(r => (r.ListingId, r.UserId, r.IsApproved)).Single());
     }
 }
 

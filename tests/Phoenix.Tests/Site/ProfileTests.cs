@@ -44,12 +44,13 @@ public class ProfileTests : SiteTest
         await SignInAsync("bo@example.com", "Seller123!");
         var page = OpenProfilePage<MyListingsPage>();
 
-        page.WaitForAssertion(() => Assert.Equal(new[] { "Active listings7", "Archived listings4" },
+        page.WaitForAssertion(() => Assert.Equal(new[] { "Active listings8", "Archived listings4" },
             page.FindAll(".tab-header").Select(t => t.TextContent.Trim()).ToArray()), Wait);
         var active = page.Find(".tab-control").TextContent;
         Assert.Contains("Testarossa", active); // the draft
+        Assert.Contains("190 SL", active); // the listing in review
         Assert.Contains("Your auction is currently live", active);
-        page.WaitForAssertion(() => Assert.Contains("11", page.Find("[data-testid=link-to-listings]").TextContent), Wait); // the summary
+        page.WaitForAssertion(() => Assert.Contains("12", page.Find("[data-testid=link-to-listings]").TextContent), Wait); // the summary
 
         page.FindAll(".tab-header")[1].Click();
         page.WaitForAssertion(() => Assert.Equal(4, page.FindAll("[data-testid=archived-listing]").Count));
