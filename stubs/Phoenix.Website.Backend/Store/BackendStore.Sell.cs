@@ -49,7 +49,7 @@ public partial class BackendStore
         lock (Sync)
         {
             var draft = FindEditableDraft(key, out var error);
-            return draft is null ? new(error!) : new(FormOf(draft));
+            return draft is null ? new(error!) : new(WithOwnersContact(draft, FormOf(draft)));
         }
     }
 
@@ -67,7 +67,7 @@ public partial class BackendStore
                 draft.Public.Cache.OwnerUsername = user.User.Username ?? "";
             }
             dto.Submission.ModifiedAt = now;
-            SubmissionForms[draft.SubmissionKey] = dto.Submission;
+            SubmissionForms[draft.SubmissionKey] = WithOwnersContact(draft, dto.Submission);
             Describe(draft.Public, dto.Submission);
             return Result.Empty;
         }
@@ -132,6 +132,17 @@ public partial class BackendStore
         form = NewForm(owner is null ? new() : ContactOf(owner.User), DateTime.UtcNow);
         (form.Vehicle.Year, form.Vehicle.Make, form.Vehicle.Model) = (draft.Public.Year == 0 ? "" : draft.Public.Year.ToString(), draft.Public.BrandName, draft.Public.ModelName);
         return SubmissionForms[draft.SubmissionKey] = form;
+    }
+
+    /// <summary>A signed-in owner's draft carries their profile's contact as it is now (a phone added later shows in it).</summary>
+    private SubmissionDto WithOwnersContact(ListingDto draft, SubmissionDto form)
+    {
+        if (FindUser(draft.OwnerUserProfileId) is { } owner)
+        {
+            var (profile, contact) = (ContactOf(owner.User), form.Contact ??= new());
+            (contact.GivenNames, contact.LastName, contact.Email, contact.Phone) = (profile.GivenNames, profile.LastName, profile.Email, profile.Phone);
+        }
+        return form;
     }
 
     private ListingDto? FindEditableDraft(string key, out Exception? error)

@@ -3,6 +3,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using Phoenix.Base.Frontend.Components.Files;
+using Phoenix.Common.Enums;
+using Phoenix.Website.Shared.Data;
 using Phoenix.Website.Backend.Store;
 using Phoenix.Website.Frontend.Pages;
 using Phoenix.Website.Frontend.Services;
@@ -66,18 +68,26 @@ public class SellYourVehicleTests : SiteTest
     }
 
     [Fact]
-    public async Task The_wizard_without_a_key_creates_the_persons_draft_with_their_contact_details()
+    public async Task The_wizard_without_a_key_creates_the_persons_draft_with_their_contact_details_and_a_phone_added_later_shows_in_it()
     {
-        await SignInAsAnnAsync();
+        var users = Services.GetRequiredService<UserService>();
+        Assert.Null((await users.SignInAsync(new SignInDto { Email = "cy@example.com", Password = "Newbie123!" })).Exception); // no phone yet
         Navigation.NavigateTo("/sell-your-vehicle/steps");
         var page = Render<SellYourCarStepsPage>();
 
         page.WaitForAssertion(() => Assert.EndsWith("/sell-your-vehicle/steps?key=" + Store.SubmissionForms.Single().Key, Navigation.Uri), Wait);
         var (key, draft) = Store.SubmissionForms.Single();
-        Assert.Equal(ListingSubmissionStatus.Draft, Store.Listings.Single(l => l.SubmissionKey == key && l.OwnerUserProfileId == 1).Submission.Status);
-        Assert.Equal(("ann@example.com", "7700900123"), (draft.Contact!.Email, draft.Contact.Phone.Number));
+        Assert.Equal(ListingSubmissionStatus.Draft, Store.Listings.Single(l => l.SubmissionKey == key && l.OwnerUserProfileId == 3).Submission.Status);
+        Assert.Equal(("cy@example.com", ""), (draft.Contact!.Email, draft.Contact.Phone.Number));
+        page.WaitForAssertion(() => Assert.Equal("cy@example.com", page.Find("[data-testid=email-input] input").GetAttribute("value")), Wait);
 
-        page.WaitForAssertion(() => Assert.Equal("ann@example.com", page.Find("[data-testid=email-input] input").GetAttribute("value")), Wait);
+        // the phone is added on the profile, then the draft is opened again
+        Assert.Null((await users.ChangePhoneNumberAsync(new UserDto { Phone = new() { CountryCode = CountryCode.ARE, Prefix = "+971", Number = "501234567" } })).Exception);
+        page.Dispose();
+        var reopened = Render<SellYourCarStepsPage>();
+
+        reopened.WaitForAssertion(() => Assert.Equal("501234567", reopened.Find("[data-testid=phone-number-input] input").GetAttribute("value")), Wait);
+        reopened.WaitForAssertion(() => Assert.Equal("+971501234567", Store.SubmissionForms[key].Contact!.Phone.ToString()), Wait); // the draft holds it
     }
 
     [Fact]
