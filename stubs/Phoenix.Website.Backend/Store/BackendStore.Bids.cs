@@ -69,7 +69,8 @@ public partial class BackendStore
             if (dto.Amount < NextValidAmount(listing, listing.Public.Cache.HighestBid) || (dto.MaxAmount > 0 && dto.MaxAmount < dto.Amount))
                 return new BidTooLowException();
 
-            // the hold on the bidder's card: refused unless authorized by a test; with 3-D Secure the bid waits until it comes back with the confirmed transaction
+            // the hold on the bidder's card: refused unless authorized by a test; with 3-D Secure the bid waits until it comes
+            // back with the confirmed transaction
             if (!AuthorizeHolds && !RequireThreeDSecure)
                 return new StripeException("Your card was declined: the hold on it could not be placed.");
             if (RequireThreeDSecure && !_pendingHolds.Remove(dto.TransactionId ?? ""))
