@@ -210,7 +210,7 @@ Cols
 #pragma warning restore 1998
 	protected override async Task OnAfterRenderAsync(bool firstRender)
 	{
-		if (AutoFocus)
+		if (firstRender && AutoFocus)
 		{
 			await inputElement.FocusAsync();
 		}
