@@ -63,6 +63,12 @@ public abstract class BaseDialog : ComponentBase, IDisposable
 	public void Dispose()
 	{
 		DomWindowService.OnKeyUp -= HandleKeyUp;
+
+		if (isVisible)
+		{
+			isVisible = false;
+			Hide();
+		}
 	}
 
 	/// <summary>
