@@ -37,7 +37,7 @@ public abstract class Dialog : BaseDialog
             JSRuntime.InvokeVoidAsync("Interop.Body.RemoveClass", "no-scroll").AndForget();
         }
 
-		taskCompletionSource?.SetResult();
+		taskCompletionSource?.TrySetResult();
 	}
 }
 
@@ -75,6 +75,6 @@ public abstract class Dialog<T> : BaseDialog
             JSRuntime.InvokeVoidAsync("Interop.Body.RemoveClass", "no-scroll").AndForget();
         }
 
-		taskCompletionSource?.SetResult(Result ?? default!);
+		taskCompletionSource?.TrySetResult(Result ?? default!);
 	}
 }
