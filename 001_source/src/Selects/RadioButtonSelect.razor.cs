@@ -44,6 +44,11 @@ public class RadioButtonSelect<T> : Input<T>, ISelect<T>
 
     private async Task HandleOptionClickAsync(Option<T> option)
     {
+        if (IsReadOnly)
+        {
+            return;
+        }
+
         value = option.Value;
         await RaiseChangeAsync(value, true);
     }
