@@ -63,7 +63,7 @@ public class FormField : ComponentBase, IInputParent, IDisposable
 			if (value == changeState)
 				return;
 			changeState = value;
-			OnChangeStateChanged.InvokeAsync();
+			OnChangeStateChanged.InvokeAsync(value);
 			StateHasChanged();
 		}
 	}
@@ -77,7 +77,7 @@ public class FormField : ComponentBase, IInputParent, IDisposable
 			if (value == validationState)
 				return;
 			validationState = value;
-			OnValidationStateChanged.InvokeAsync();
+			OnValidationStateChanged.InvokeAsync(value);
 			StateHasChanged();
 		}
 	}
