@@ -16,6 +16,11 @@ public class BffClient
     public async Task<List<Claim>> GetClaimsAsync()
     {
         var response = await _httpClient.GetAsync("/bff/user");
+
+        if (!response.IsSuccessStatusCode)
+        {
+            return new List<Claim>();
+        }
         
         var responseContent = await response.Content.ReadAsStringAsync();
         
