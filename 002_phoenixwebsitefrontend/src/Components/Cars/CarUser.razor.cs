@@ -32,6 +32,39 @@ public class CarUser : ComponentBase
 		builder.AddAttribute(1, "class", "user " + ClassName);
 		builder.AddAttribute(2, "b-op8unn1zie");
 
+		builder.OpenElement(10, "div");
+		builder.AddAttribute(11, "class", "user-image");
+		builder.AddAttribute(12, "b-op8unn1zie");
+
+		if (Image != null)
+		{
+			builder.OpenElement(13, "img");
+			builder.AddAttribute(14, "src", Image);
+			builder.AddAttribute(15, "alt", Text ?? string.Empty);
+			builder.AddAttribute(16, "b-op8unn1zie");
+			builder.CloseElement();
+		}
+		else
+		{
+			builder.OpenElement(17, "span");
+			builder.AddAttribute(18, "class", "user-initials");
+			builder.AddAttribute(19, "b-op8unn1zie");
+			builder.AddContent(20, Initials);
+			builder.CloseElement();
+		}
+
+		if (IsBadge)
+		{
+			builder.OpenElement(21, "img");
+			builder.AddAttribute(22, "class", "user-badge");
+			builder.AddAttribute(23, "src", Badge);
+			builder.AddAttribute(24, "alt", string.Empty);
+			builder.AddAttribute(25, "b-op8unn1zie");
+			builder.CloseElement();
+		}
+
+		builder.CloseElement();
+
 		if (Text != null)
 		{
 			builder.OpenElement(3, "div");
