@@ -76,7 +76,7 @@ public class OldPhoneNumberInput : ComponentBase
 		// Focus on the phone number textbox on country code selected by user
 		await JSRuntime.InvokeVoidAsync("Interop.Input.Focus", _inputRef.GetRef());
 
-		await OnChange.InvokeAsync((Phone, PhoneNumberField));
+		await HandleOldPhoneNumberInputAsync(Phone.Number);
 	}
 
 	private async Task HandleOldPhoneNumberInputAsync(string value)
