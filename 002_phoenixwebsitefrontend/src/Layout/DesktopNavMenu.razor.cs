@@ -97,6 +97,8 @@ public class DesktopNavMenu : ComponentBase, IDisposable
 
 	private void MenuService_OnIsDesktopVisibleChange()
 	{
+		IsOpen = MenuService.IsDesktopVisible;
+		InvokeAsync(StateHasChanged).AndForget();
 		if(MenuService.IsDesktopVisible) RegisterOpenDropdownAsync().AndForget();
 		else UnregisterOpenDropdownAsync().AndForget();
 	}
