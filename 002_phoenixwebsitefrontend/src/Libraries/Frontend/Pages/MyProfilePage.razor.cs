@@ -647,7 +647,7 @@ public class MyProfilePage : ComponentBase, IDisposable
 		EmailField = IsEmailVerified ? FormState.Disabled : FormState.Normal;
 		GivenNames = UserService.User?.GivenNames ?? "";
 		LastName = UserService.User?.LastName ?? "";
-		Address ??= UserService.User?.Address;
+		Address = UserService.User?.Address;
 		
 		InitialEmail = Email;
 		InitialUsername = Username;
