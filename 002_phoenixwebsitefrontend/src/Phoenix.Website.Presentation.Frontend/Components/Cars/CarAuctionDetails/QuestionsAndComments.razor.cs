@@ -74,14 +74,6 @@ public class QuestionsAndComments : ComponentBase, IDisposable
 		var visibleComments = comments.ToArray();
 
 		var user = UserService.User;
-		var canComment = IsCommentingEnabled
-			&& user is not null
-			&& !user.HasCommentBan
-			&& (UserService.IsVerifiedBidder() || user.IsSeller);
-		if (canComment && Listing.Public.Auction.Status == ListingAuctionStatus.Ended)
-		{
-			return;
-		}
 
 		builder.OpenElement(0, "div");
 		builder.AddAttribute(1, "class", "questions-and-comments-container all-comments");
