@@ -226,6 +226,7 @@ namespace Phoenix.Website.Frontend.Pages
 			if (notificationsPrefResult.Exception != null)
 			{
 				this.HasError = true;
+				return;
 			}
 
 			if (notificationsPrefResult.Value.Id <= 0)
