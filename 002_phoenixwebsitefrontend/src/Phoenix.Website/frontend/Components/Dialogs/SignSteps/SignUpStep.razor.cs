@@ -550,7 +550,7 @@ public class SignUpStep : ComponentBase, IDisposable
 
 	private async Task HandleKeyDown(KeyboardEventArgs args)
 	{
-		if (args.Key == "Enter")
+		if (args.Key == "Enter" && !isBusy)
 		{
 			await HandleSignUpAsync();
 		}
