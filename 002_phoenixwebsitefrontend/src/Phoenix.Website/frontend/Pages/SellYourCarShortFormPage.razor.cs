@@ -93,6 +93,11 @@ public class SellYourCarShortFormPage : ComponentBase
         }
         else
         {
+            builder.OpenElement(34, "div");
+            builder.AddAttribute(35, "class", "scroll-target");
+            builder.AddElementReferenceCapture(36, element => scrollTargetElement = element);
+            builder.CloseElement();
+
             builder.OpenElement(15, "div");
             builder.AddAttribute(16, "class", "steps-list");
 
@@ -156,6 +161,7 @@ public class SellYourCarShortFormPage : ComponentBase
             if (Key == "")
             {
                 var result = await SellYourCarClient.GetOrCreateDraftKeyAsync();
+                Key = result.Value ?? "";
                 NavigationManager.NavigateTo("/sell?key=" + result.Value, false, false);
             }
             
@@ -174,7 +180,7 @@ public class SellYourCarShortFormPage : ComponentBase
         if (string.IsNullOrEmpty(Key))
         {
             var result = await SellYourCarClient.GetOrCreateDraftKeyAsync();
-            NavigationManager.NavigateTo("/sell-your-vehicle/steps?key=" + result.Value, false, false);
+            NavigationManager.NavigateTo("/sell?key=" + result.Value, false, false);
             return;
         }
 
