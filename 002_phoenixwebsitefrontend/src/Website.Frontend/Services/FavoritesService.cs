@@ -49,6 +49,7 @@ public class FavoritesService : IDisposable
         if (result.Exception is not null)
         {
             Logger.LogError("Failed to add listing to favorites due to exception:\n{Exception}", result.Exception);
+            return result;
         }
 
         _favoriteListingIds.Add(listingId);
@@ -65,6 +66,7 @@ public class FavoritesService : IDisposable
         if (result.Exception is not null)
         {
             Logger.LogError("Failed to remove listing from favorites due to exception:\n{Exception}", result.Exception);
+            return;
         }
 
         _favoriteListingIds.Remove(listingId);
