@@ -15,7 +15,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Phoenix.Website.Frontend.Components.Profile
 {
-	public class VerifyPhoneBox : ComponentBase
+	public class VerifyPhoneBox : ComponentBase, IDisposable
 	{
 		private const string ScopeAttribute = "b-wrkphbclck";
 
@@ -221,6 +221,12 @@ namespace Phoenix.Website.Frontend.Components.Profile
             UserService.OnChangePhoneNumber += UserService_OnChangePhoneNumber;
 			UserService.OnPhoneNumberVerified += UserService_OnPhoneNumberVerified;
         }
+
+		public void Dispose()
+		{
+			UserService.OnChangePhoneNumber -= UserService_OnChangePhoneNumber;
+			UserService.OnPhoneNumberVerified -= UserService_OnPhoneNumberVerified;
+		}
 
         protected override void OnAfterRender(bool firstRender)
         {
