@@ -231,7 +231,6 @@ public class CommentItem : ComponentBase, IDisposable
 		if (result.Value != null)
 		{
 			Comment.IsUserLiked = result.Value.IsUserLiked;
-			Comment.CachedThumbsUpCount = result.Value.IsUserLiked ? Comment.CachedThumbsUpCount : Comment.CachedThumbsUpCount - 1;
 			Comment.IsUserDisliked = result.Value.IsUserDisliked;
 		}
 	}
