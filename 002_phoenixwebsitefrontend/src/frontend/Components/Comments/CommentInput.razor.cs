@@ -61,14 +61,15 @@ public class CommentInput : ComponentBase
   private async Task HandleSelectionChange(Selection selection)
   {
     suggestedUsernames = await MentionService.GetMentionSuggestionsAsync(Value, selection, SuggestionLimit);
+    selectedSuggestionIndex = Math.Clamp(selectedSuggestionIndex, 0, Math.Max(0, suggestedUsernames.Count - 1));
   }
 
   private async Task HandleKeyDownAsync(KeyboardEventArgs e)
   {
+    preventDefault = false;
     if (e.CtrlKey || e.ShiftKey || e.AltKey)
       return;
 
-    preventDefault = false;
     switch (e.Key)
     {
       case "Escape":
