@@ -18,7 +18,7 @@ using TimeUtility = Phoenix.Base.Shared.Utility.TimeUtility;
 
 namespace Phoenix.Website.Frontend.Components.Cars.CarAuctionDetails;
 
-public partial class AuctionBidsPanel : ComponentBase
+public partial class AuctionBidsPanel : ComponentBase, IDisposable
 {
     [Parameter]
     public string? ClassName { get; set; }
@@ -105,9 +105,10 @@ public partial class AuctionBidsPanel : ComponentBase
         }
     }
 
-    private void Dispose()
+    public void Dispose()
     {
         ListingService.OnListingUpdate -= ListingService_OnListingUpdate;
+        FavoritesService.OnChange -= HandleFavoriteChanged;
         TimerService.OnTick -= HandleTick;
         UserService.OnUserChanged -= StateHasChanged;
         ConnectionService.OnIsConnectedChange -= ConnectionService_OnIsConnectedChange;
