@@ -264,6 +264,7 @@ namespace Phoenix.Website.Frontend.Pages
 				{
 					var keyResult = await SellYourCarClient.GetOrCreateDraftKeyAsync();
 					NavigationManager.NavigateTo($"/sell-your-vehicle/steps?key={keyResult.Value}");
+					return;
 				}
 
 				LoadAsync().AndForget();
