@@ -42,6 +42,7 @@ public class PublicProfilePage : ComponentBase, IDisposable
    private List<ListingDto> ownedListings = [];
 
    private PublicUserDto? user;
+   private string? loadedUsername;
    private bool loadingListings = true;
    private bool loadingComments = true;
    private bool loadingBids = true;
@@ -55,8 +56,10 @@ public class PublicProfilePage : ComponentBase, IDisposable
 
    protected override async Task OnAfterRenderAsync(bool firstRender)
    {
-       if (firstRender)
+       if (loadedUsername != Username)
        {
+           loadedUsername = Username;
+           loadingListings = loadingComments = loadingBids = true;
            await LoadProfileInfoAsync();
 
            if (user == null)
