@@ -54,7 +54,7 @@ public class RestrictedApp : ComponentBase
 			"<link href=\"https://fonts.googleapis.com/css2?family=Commissioner:wght@100;200;300;400;500;600;700;800;900&display=swap\" rel=\"stylesheet\">\n" +
 			"<script async src=\"https://www.googletagmanager.com/gtag/js?id=GA_MEASUREMENT_ID\"></script>\n");
 		builder.AddMarkupContent(10,
-			"<script type=\"text/script\">\n" +
+			"<script type=\"text/javascript\">\n" +
 			"    window.dataLayer = window.dataLayer || [];\n" +
 			"    function gtag(){dataLayer.push(arguments);}\n" +
 			"    gtag('js', new Date());\n" +
