@@ -963,10 +963,20 @@ public class AuctionDetailsPage : ComponentBase, IAsyncDisposable, IPageAssembly
 		}
 		else if (listing is null)
 		{
-			var result = await ListingService.GetByLotNumberAndSlugAsync(LotNumber, Slug);
-			listing = result.Value;
-			
-			shouldPromptUserSignIn = result.Exception is UserNotSignedInException;
+			if (!string.IsNullOrEmpty(AuctionKey))
+			{
+				var keyResult = await ListingService.GetByAuctionKeyAsync(AuctionKey);
+				listing = keyResult.Value;
+
+				shouldPromptUserSignIn = keyResult.Exception is UserNotSignedInException;
+			}
+			else
+			{
+				var result = await ListingService.GetByLotNumberAndSlugAsync(LotNumber, Slug);
+				listing = result.Value;
+				
+				shouldPromptUserSignIn = result.Exception is UserNotSignedInException;
+			}
 		}
 		
 		Listing = listing;
