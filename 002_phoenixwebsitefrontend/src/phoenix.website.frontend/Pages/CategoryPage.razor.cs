@@ -76,6 +76,7 @@ public partial class CategoryPage : IDisposable
 					HttpContextAccessor.HttpContext!.Response.StatusCode = 404;
 				}
 
+				Category = null;
 				IsLoading = false;
 				StateHasChanged();
 				return;
