@@ -33,7 +33,7 @@ public class BrowseTests : SiteTest
         Assert.Contains("ALL 3", dialogs.Find(".select-list").TextContent); // the live section's countries, not every listing's
         dialogs.FindAll(".select-list-item").Single(i => i.TextContent.StartsWith("United Kingdom")).Click();
 
-        page.WaitForAssertion(() => Assert.Equal(new[] { "Live Auctions:(1)", "Available Now:(1)" }, SectionTitles(page)), Wait);
+        page.WaitForAssertion(() => Assert.Equal(new[] { "Live Auctions:(1)", "Preview Auctions:(2)", "Available Now:(1)" }, SectionTitles(page)), Wait);
         Assert.Contains("E-Type Series 1", page.Markup);
         Assert.DoesNotContain("911 Carrera RS", page.Markup);
     }

@@ -150,8 +150,8 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
         this.liveListingFilterSelectedCountries = await countrySelectDialog.ShowAsync();
 
         LocalStateContainer.LiveAuctionListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = liveListingFilterSelectedCountries, IsLive = true, IsComingSoon = false, IsPrevious = false, IsAvailableNow = false });
-        LocalStateContainer.PreviewListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = liveListingFilterSelectedCountries, IsLive = false, IsComingSoon = true, IsPrevious = false, IsAvailableNow = false });
-        LocalStateContainer.AvailableNowListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = liveListingFilterSelectedCountries, IsLive = false, IsComingSoon = false, IsPrevious = false, IsAvailableNow = true });
+        LocalStateContainer.PreviewListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = previewListingFilterSelectedCountries, IsLive = false, IsComingSoon = true, IsPrevious = false, IsAvailableNow = false });
+        LocalStateContainer.AvailableNowListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = availableNowListingFilterSelectedCountries, IsLive = false, IsComingSoon = false, IsPrevious = false, IsAvailableNow = true });
     }
 
     private async Task HandlePreviewFilterClickAsync()
@@ -160,9 +160,9 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
         countrySelectDialog.SelectedCountries = previewListingFilterSelectedCountries;
         this.previewListingFilterSelectedCountries = await countrySelectDialog.ShowAsync();
 
-        LocalStateContainer.LiveAuctionListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = previewListingFilterSelectedCountries, IsLive = true, IsComingSoon = false, IsPrevious = false, IsAvailableNow = false });
+        LocalStateContainer.LiveAuctionListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = liveListingFilterSelectedCountries, IsLive = true, IsComingSoon = false, IsPrevious = false, IsAvailableNow = false });
         LocalStateContainer.PreviewListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = previewListingFilterSelectedCountries, IsLive = false, IsComingSoon = true, IsPrevious = false, IsAvailableNow = false });
-        LocalStateContainer.AvailableNowListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = previewListingFilterSelectedCountries, IsLive = false, IsComingSoon = false, IsPrevious = false, IsAvailableNow = true });
+        LocalStateContainer.AvailableNowListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = availableNowListingFilterSelectedCountries, IsLive = false, IsComingSoon = false, IsPrevious = false, IsAvailableNow = true });
     }
 
     private async Task HandleAvailableNowFilterClickAsync()
@@ -171,8 +171,8 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
         countrySelectDialog.SelectedCountries = availableNowListingFilterSelectedCountries;
         this.availableNowListingFilterSelectedCountries = await countrySelectDialog.ShowAsync();
 
-        LocalStateContainer.LiveAuctionListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = availableNowListingFilterSelectedCountries, IsLive = true, IsComingSoon = false, IsPrevious = false, IsAvailableNow = false });
-        LocalStateContainer.PreviewListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = availableNowListingFilterSelectedCountries, IsLive = false, IsComingSoon = true, IsPrevious = false, IsAvailableNow = false });
+        LocalStateContainer.LiveAuctionListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = liveListingFilterSelectedCountries, IsLive = true, IsComingSoon = false, IsPrevious = false, IsAvailableNow = false });
+        LocalStateContainer.PreviewListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = previewListingFilterSelectedCountries, IsLive = false, IsComingSoon = true, IsPrevious = false, IsAvailableNow = false });
         LocalStateContainer.AvailableNowListings = await ListingService.LoadAsync(new ListingQueryDto { SearchPhrase = SearchTerm, CountryCodes = availableNowListingFilterSelectedCountries, IsLive = false, IsComingSoon = false, IsPrevious = false, IsAvailableNow = true });
     }
 
