@@ -182,9 +182,9 @@ public class NewsletterService
         if (!NewsletterStorage.ShownTimes.Any())
             return true;
 
-        var first = NewsletterStorage.ShownTimes[0];
+        var last = NewsletterStorage.ShownTimes[NewsletterStorage.ShownTimes.Count - 1];
 
-        if ((now - first).TotalSeconds <
+        if ((now - last).TotalSeconds <
             _applicationState.UsersConfiguration.NewsletterConfiguration.DontShowAgainFor)
         {
             return false;
@@ -194,10 +194,12 @@ public class NewsletterService
         if (NewsletterStorage.ShownTimes.Count < 3)
             return true;
 
-        if ((NewsletterStorage.ShownTimes[2] - first).TotalSeconds <=
+        var first = NewsletterStorage.ShownTimes[NewsletterStorage.ShownTimes.Count - 3];
+
+        if ((last - first).TotalSeconds <=
             _applicationState.UsersConfiguration.NewsletterConfiguration.DurationInWhichNewsletterIsShown3Times)
         {
-            if ((now - first).TotalSeconds <
+            if ((now - last).TotalSeconds <
                 _applicationState.UsersConfiguration.NewsletterConfiguration.After3ClosuresDontShowAgainFor)
             {
                 return false;
