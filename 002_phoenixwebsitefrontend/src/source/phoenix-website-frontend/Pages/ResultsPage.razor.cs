@@ -167,12 +167,24 @@ public class ResultsPage : ComponentBase, IDisposable
     [Inject]
     protected LocalStateContainer LocalStateContainer { get; set; } = default!;
 
+    private string? loadedSearchTerm;
+
     protected override async Task OnInitializedAsync()
     {
         subscription = PersistentComponentState.RegisterOnPersisting(PersistAsync);
         ListingService.OnListingUpdate += HandleListingUpdate;
 
+        loadedSearchTerm = SearchTerm;
         await LoadListingsAsync();
+    }
+
+    protected override async Task OnParametersSetAsync()
+    {
+        if (SearchTerm != loadedSearchTerm)
+        {
+            loadedSearchTerm = SearchTerm;
+            await LoadListingsAsync();
+        }
     }
     
     private void HandleListingUpdate(ListingRtm listingUpdate)
