@@ -75,7 +75,7 @@ public partial class MixedMapper : IMapper
                 continue;
 
             // directly apply the value if it is the same type
-            if (property.PropertyType == StripNullableType(appliedProperty.PropertyType))
+            if (StripNullableType(property.PropertyType) == StripNullableType(appliedProperty.PropertyType))
             {
                 appliedProperty.SetValue(target, value);
             }
