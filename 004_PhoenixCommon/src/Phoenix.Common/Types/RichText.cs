@@ -261,10 +261,11 @@ public class RichText
                     } else {
                         newSpans.Add(new RichTextSpan
                         {
-                            Text = currSpan.Text.Insert(startIndex, insertedSpan.Text),
-                            AssociatedData = currSpan.AssociatedData,
-                            Type = currSpan.Type
+                            Text = insertedSpan.Text,
+                            AssociatedData = insertedSpan.AssociatedData,
+                            Type = insertedSpan.Type
                         });
+                        newSpans.Add(currSpan);
                     }
                     
                     // we inserted so we can stop here
