@@ -22,6 +22,8 @@ public class RichTextSpan
     }
 
     public static bool operator ==(RichTextSpan a, RichTextSpan b) {
+        if (ReferenceEquals(a, b)) return true;
+        if (a is null || b is null) return false;
         return a.Text == b.Text && a.Type == b.Type && a.AssociatedData == b.AssociatedData;
     }
     
