@@ -64,31 +64,31 @@ public static class IQueryableExt
         switch (filter.Operation)
         {
             case FilterOperation.Equal:
-                body = Expression.Equal(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.Equal(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.NotEqual:
-                body = Expression.NotEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.NotEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.GreaterThan:
-                body = Expression.GreaterThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.GreaterThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.LesserThan:
-                body = Expression.LessThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.LessThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.GreaterThanOrEqual:
-                body = Expression.GreaterThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.GreaterThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.LesserThanOrEqual:
-                body = Expression.LessThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type)));
+                body = Expression.LessThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.Value, propertyExpression.Type), propertyExpression.Type));
                 break;
             case FilterOperation.Between:
-                var minValueExpression = Expression.GreaterThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MinValue, propertyExpression.Type)));
-                var maxValueExpression = Expression.LessThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MaxValue, propertyExpression.Type)));
+                var minValueExpression = Expression.GreaterThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MinValue, propertyExpression.Type), propertyExpression.Type));
+                var maxValueExpression = Expression.LessThan(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MaxValue, propertyExpression.Type), propertyExpression.Type));
                 body = Expression.AndAlso(minValueExpression, maxValueExpression);
                 break;
             case FilterOperation.BetweenOrEqual:
-                var minValueExpression2 = Expression.GreaterThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MinValue, propertyExpression.Type)));
-                var maxValueExpression2 = Expression.LessThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MaxValue, propertyExpression.Type)));
+                var minValueExpression2 = Expression.GreaterThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MinValue, propertyExpression.Type), propertyExpression.Type));
+                var maxValueExpression2 = Expression.LessThanOrEqual(propertyExpression, Expression.Constant(TypeUtility.ConvertValue(filter.MaxValue, propertyExpression.Type), propertyExpression.Type));
                 body = Expression.AndAlso(minValueExpression2, maxValueExpression2);
                 break;
             case FilterOperation.Contains:
