@@ -147,20 +147,21 @@ public abstract class BaseClient
 
         try
         {
-            var problemDetails = JsonSerializer.Deserialize<ProblemDetails>(body, _options)!;
-            if (problemDetails.Errors is not null && problemDetails.Errors.Count > 0)
+            var problemDetails = JsonSerializer.Deserialize<ProblemDetails>(body, _options);
+            var status = problemDetails?.Status ?? (int)responseMessage.StatusCode;
+            if (problemDetails?.Errors is not null && problemDetails.Errors.Count > 0)
             {
                 foreach (var (key, values) in problemDetails.Errors)
                 {
                     foreach (var value in values)
                     {
-                        errorList.Add(Error.Custom(problemDetails.Status!.Value, key, value));
+                        errorList.Add(Error.Custom(status, key, value));
                     }
                 }
             }
             else
             {
-                errorList.Add(Error.Custom(problemDetails.Status!.Value, problemDetails.Status!.Value.ToString(), problemDetails.Title));
+                errorList.Add(Error.Custom(status, status.ToString(), problemDetails?.Title));
             }
 
             _logger.LogError("API call {Method} {Path} failed with:\n{Error}", httpMethod.ToString(), path, errorList.Select(e => e.Code + " => " + e.Description));
@@ -291,8 +292,9 @@ public abstract class BaseClient
 
         try
         {
-            var problemDetails = JsonSerializer.Deserialize<ProblemDetails>(body, _options)!;
-            errorList.Add(Error.Custom(problemDetails.Status!.Value, problemDetails.Status!.Value.ToString(), problemDetails.Title));
+            var problemDetails = JsonSerializer.Deserialize<ProblemDetails>(body, _options);
+            var status = problemDetails?.Status ?? (int)responseMessage.StatusCode;
+            errorList.Add(Error.Custom(status, status.ToString(), problemDetails?.Title));
         }
         catch (JsonException exception)
         {
