@@ -115,7 +115,7 @@ public class UserProfilesApiClient : BaseClient
 
     public async Task<ErrorOr<object>> VerifyEmailAsync(string token)
     {
-        var route = $"api/user-profiles/email/validation?token={token}";
+        var route = $"api/user-profiles/email/validation?token={Uri.EscapeDataString(token)}";
 
         return await PatchAsync<object>(route, null);
     }
