@@ -168,7 +168,7 @@ public partial class ResetPasswordStep : ComponentBase
 	/// <returns>A task representing an asynchronous operation.</returns>
 	private async Task HandleKeyDown(KeyboardEventArgs args)
 	{
-		if (args.Key == "Enter")
+		if (args.Key == "Enter" && !IsBusy)
 		{
 			await HandleResetPasswordClicked();
 		}

@@ -74,7 +74,7 @@ public partial class BillingDialogStep : ComponentBase
 
     private async Task HandleKeyDown(KeyboardEventArgs args)
     {
-        if (args.Key == "Enter")
+        if (args.Key == "Enter" && !IsBusy)
         {
             await HandleSaveAddressAsync();
         }

@@ -216,7 +216,7 @@ public class SignInStep : ComponentBase
 
     private async Task HandleKeyDown(KeyboardEventArgs args)
     {
-        if (args.Key == "Enter")
+        if (args.Key == "Enter" && !IsBusy)
         {
             await HandleSignInAsync();
         }
