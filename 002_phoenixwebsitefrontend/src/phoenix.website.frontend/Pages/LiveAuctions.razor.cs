@@ -24,6 +24,7 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
     private int expiredCount = 0;
     private PersistingComponentStateSubscription? subscription;
     private CountrySelectDialog countrySelectDialog;
+    private string? loadedSearchTerm;
 
     #endregion
 
@@ -50,6 +51,7 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
 
     protected override async Task OnInitializedAsync()
     {
+        loadedSearchTerm = SearchTerm;
         if (RenderingContext.HttpContextAccessor != null)
         {
             if (new Uri(NavigationManager.Uri).AbsolutePath.ToLower().StartsWith("/live-auctions"))
@@ -69,6 +71,15 @@ public partial class LiveAuctionsPage : ComponentBase, IDisposable
         subscription = PersistentComponentState.RegisterOnPersisting(PersistAsync);
 
         await this.LoadAllAsync();
+    }
+
+    protected override async Task OnParametersSetAsync()
+    {
+        if (SearchTerm != loadedSearchTerm)
+        {
+            loadedSearchTerm = SearchTerm;
+            await this.LoadAllAsync();
+        }
     }
 
     #endregion
