@@ -11,7 +11,7 @@ using Phoenix.Website.Frontend.Services;
 
 namespace Phoenix.Website.Frontend.Components.Dialogs
 {
-	public class NewsletterDialog : Dialog<bool>
+	public class NewsletterDialog : Dialog<bool>, IDisposable
 	{
 		private const string ScopeId = "b-q20jpqo45l";
 
@@ -75,6 +75,12 @@ namespace Phoenix.Website.Frontend.Components.Dialogs
 		{
 			base.OnInitialized();
 			UserService.OnUserChanged += HandleUserChanged;
+		}
+
+		public new void Dispose ()
+		{
+			base.Dispose();
+			UserService.OnUserChanged -= HandleUserChanged;
 		}
 
 		protected override void OnParametersSet ()
