@@ -95,6 +95,9 @@ public class BaseClientTests
         var conflict = await new Probe(new Server(() => Answer(HttpStatusCode.Conflict, """{"status":409,"title":"Already there"}"""))).Post<object>("api/x", null);
         Assert.Equal((409, "409", "Already there"), (conflict.FirstError.NumericType, conflict.FirstError.Code, conflict.FirstError.Description));
 
+        var untitled = await new Probe(new Server(() => Answer(HttpStatusCode.BadGateway, """{"title":"Down"}"""))).Get<object>("api/x"); // no status in the body: the answer's
+        Assert.Equal((502, "502", "Down"), (untitled.FirstError.NumericType, untitled.FirstError.Code, untitled.FirstError.Description));
+
         var crash = await new Probe(new Server(() => Answer(HttpStatusCode.InternalServerError, "Oops"))).Get<object>("api/x");
         Assert.Equal("An error occurred while deserializing the response ProblemDetails", crash.FirstError.Description);
     }

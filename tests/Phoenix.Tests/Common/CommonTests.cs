@@ -44,6 +44,8 @@ public class RichTextTests
         Assert.Equal("He@bollo @ann bye", withMention.ToString());
         Assert.Equal(5, withMention.Spans.Count);
         Assert.Equal("9", withMention.Spans[1].AssociatedData);
+        var atStart = text.Insert(0, new RichTextSpan(RichTextSpanType.Mention, "@bo", "9"));
+        Assert.Equal(("@boHello @ann bye", "9"), (atStart.ToString(), atStart.Spans[0].AssociatedData)); // the mention stays a span of its own
 
         var withText = text.Insert(6, "dear ");
         Assert.Equal("Hello dear @ann bye", withText.ToString());

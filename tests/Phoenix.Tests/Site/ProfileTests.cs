@@ -62,6 +62,7 @@ public class ProfileTests : SiteTest
 
         page.WaitForAssertion(() => Assert.Contains("Congratulations! Your vehicle sold at auction.", page.Markup), Wait);
         page.WaitForAssertion(() => Assert.Contains("annBuyer", page.Find(".summary-content").TextContent.Replace(" ", "")), Wait);
+        Assert.Equal("AA", page.Find(".summary-content .user-initials").TextContent); // the buyer's avatar: no photo, her initials
         page.FindAll("button").Single(b => b.TextContent == "Show buyer information").Click();
         Assert.Contains("ann@example.com", page.Find(".info-text-group").TextContent);
         Assert.Contains("Ann Archer", page.Find(".info-text-group").TextContent);

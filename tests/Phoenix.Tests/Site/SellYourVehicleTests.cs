@@ -157,6 +157,9 @@ public class SellYourVehicleTests : SiteTest
         Navigation.NavigateTo("/sell?key=" + key);
         var page = Render<SellYourCarShortFormPage>();
 
+        page.WaitForElement("[data-testid=submit-application-button]").Click(); // the vehicle missing: back to the form's top
+        page.WaitForAssertion(() => Assert.NotNull(((ElementReference)JSInterop.Invocations["Interop.Element.ScrollTo"].Single().Arguments[0]!).Id), Wait);
+
         page.WaitForElement("[data-testid=vehicle-make-input-short] input").Input("Jaguar");
         page.Find("[data-testid=vehicle-model-input-short] input").Input("E-Type");
         page.Find("[data-testid=vehicle-year-input-short] input").Input("1965");

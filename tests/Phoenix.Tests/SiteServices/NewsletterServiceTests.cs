@@ -36,6 +36,7 @@ public class NewsletterServiceTests : ServiceTest
     [InlineData(new[] { 2.0 }, false)] // shown two hours ago: not again within a day
     [InlineData(new[] { 48.0 }, true)]
     [InlineData(new[] { 30.0, 26 }, true)] // twice: the three-times rule does not apply yet
+    [InlineData(new[] { 48.0, 2 }, false)] // the latest showing counts
     [InlineData(new[] { 240.0, 239, 238 }, false)] // three times within a day: a 30-day pause
     [InlineData(new[] { 960.0, 959, 958 }, true)] // the pause is over
     [InlineData(new[] { 240.0, 192, 144 }, true)] // three times, but days apart
