@@ -321,7 +321,7 @@
     });
 })();
 
-// Account (J7): the sign-in and sign-up forms, the phone code boxes, and reCAPTCHA (v3, with the v2 box as fallback).
+// Account: the sign-in and sign-up forms, the phone code boxes, and reCAPTCHA (v3, with the v2 box as fallback).
 (function () {
     let reCaptcha = null; // { siteKey, script, loaded }
     Object.assign(window.Interop, {
@@ -372,7 +372,7 @@
     });
 })();
 
-// Sell your vehicle (J12): files picked or dropped on 001's FileArea, kept by a reference id until 001's FileUpload sends one
+// Sell your vehicle: files picked or dropped on 001's FileArea, kept by a reference id until 001's FileUpload sends one
 // to the upload URL the backend gave (progress, success and failure reported back); the sell page's video: the YouTube
 // iframe API calls onYouTubeIframeAPIReady once loaded, and the page calls it after its first render (the API may have
 // loaded before): the page's iframe gets its player, when the API is there.

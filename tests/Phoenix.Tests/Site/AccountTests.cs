@@ -23,7 +23,7 @@ using Phoenix.Website.Shared.Settings;
 
 namespace Phoenix.Tests.Site;
 
-/// <summary>J7: sign up, sign in and out, e-mail verification, passwords, phone, single sign-on.</summary>
+/// <summary>Account: sign up, sign in and out, e-mail verification, passwords, phone, single sign-on.</summary>
 public class AccountTests : SiteTest
 {
     private readonly ConcurrentQueue<string> _log = new();

@@ -8,7 +8,7 @@ using Phoenix.Website.Frontend.Pages;
 
 namespace Phoenix.Tests.Site;
 
-/// <summary>J2 browse and search, J3 category pages: the seeded listings as the pages ask for them.</summary>
+/// <summary>Browse and search, category pages: the seeded listings as the pages ask for them.</summary>
 public class BrowseTests : SiteTest
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);

@@ -18,7 +18,7 @@ using Phoenix.Website.Shared.Enums;
 
 namespace Phoenix.Tests.Site;
 
-/// <summary>J8: my profile: the profile fields, payment cards and ID verification.</summary>
+/// <summary>My profile: the profile fields, payment cards and ID verification.</summary>
 public class MyProfileTests : SiteTest
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);

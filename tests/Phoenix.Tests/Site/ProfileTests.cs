@@ -11,7 +11,7 @@ using Phoenix.Website.Shared.Exceptions;
 
 namespace Phoenix.Tests.Site;
 
-/// <summary>J10 the profile pages, as the router shows them: the page in ProfileLayout; J11 a person's public profile.</summary>
+/// <summary>The profile pages, as the router shows them: the page in ProfileLayout; a person's public profile.</summary>
 public class ProfileTests : SiteTest
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);

@@ -11,7 +11,7 @@ using Phoenix.Website.Shared.Dtos.Bidding;
 
 namespace Phoenix.Tests.Site;
 
-/// <summary>J9: notification settings and the unseen notifications in the navigation.</summary>
+/// <summary>Notification settings and the unseen notifications in the navigation.</summary>
 public class SettingsTests : SiteTest
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
