@@ -38,7 +38,7 @@ public class CommentItem : ComponentBase, IDisposable
 	public ListingDto Listing { get; set; } = null!;
 
 	[Parameter]
-	public string АuthorName { get; set; } = null!;
+	public string AuthorName { get; set; } = null!;
 	[Parameter]
 	public string Symbol { get; set; } = "$";
 	[Parameter]
@@ -60,7 +60,7 @@ public class CommentItem : ComponentBase, IDisposable
 	[Parameter]
 	public bool IsBid { get; set; }
 	[Parameter]
-	public bool IsАuthor { get; set; }
+	public bool IsAuthor { get; set; }
 	[Parameter]
 	public bool IsReply { get; set; }
 	[Parameter]

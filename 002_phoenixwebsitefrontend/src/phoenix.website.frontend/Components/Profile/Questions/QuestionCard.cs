@@ -13,7 +13,7 @@ namespace Phoenix.Website.Frontend.Components.Profile.Questions
 		private bool IsImageTooltip { get; set; }
 		private bool IsVideoTooltip { get; set; }
 		private bool IsReply { get; set; }
-		private bool IsАnswer { get; set; }
+		private bool IsAnswer { get; set; }
 		private bool IsWaiting { get; set; }
 		private bool IsReplied { get; set; }
 		private bool IsView { get; set; }
@@ -186,7 +186,7 @@ namespace Phoenix.Website.Frontend.Components.Profile.Questions
 				builder.CloseElement();
 			}
 
-			if (IsАnswer)
+			if (IsAnswer)
 			{
 				builder.OpenElement(89, "div");
 				builder.AddAttribute(90, "class", "reply-container");
@@ -244,7 +244,7 @@ namespace Phoenix.Website.Frontend.Components.Profile.Questions
 		{
 			if(IsView)
 			{
-				IsАnswer = !IsАnswer;
+				IsAnswer = !IsAnswer;
 				return;
 			}
 			IsReply = true;
@@ -269,7 +269,7 @@ namespace Phoenix.Website.Frontend.Components.Profile.Questions
 
 		private void OpenEdit()
 		{
-			IsАnswer = false;
+			IsAnswer = false;
 			IsReply = true;
 		}
 
