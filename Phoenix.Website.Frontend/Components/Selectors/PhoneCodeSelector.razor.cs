@@ -117,21 +117,21 @@ namespace Phoenix.Website.Frontend.Components.Selectors
 		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
 		{
 			__builder.OpenComponent<global::Phoenix.Website.Frontend.Components.Dropdowns.SelectorDropdown>(0);
-			__builder.AddComponentParameter(1, "TestId", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)(TestId)));
+			__builder.AddComponentParameter(1, "TestId", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(TestId));
 			__builder.AddComponentParameter(2, "ClassName", (object)"icon-circle");
-			__builder.AddComponentParameter(3, "SearchInputTestId", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)(SearchInputTestId)));
-			__builder.AddComponentParameter(4, "Text", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)(Value.PhonePrefix)));
-			__builder.AddComponentParameter(5, "HasSearch", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
+			__builder.AddComponentParameter(3, "SearchInputTestId", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(SearchInputTestId));
+			__builder.AddComponentParameter(4, "Text", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Value.PhonePrefix));
+			__builder.AddComponentParameter(5, "HasSearch", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
 			__builder.AddComponentParameter(6, "DropdownClass", (object)"tel");
-			__builder.AddComponentParameter(7, "SearchText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)(_searchText)));
+			__builder.AddComponentParameter(7, "SearchText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(_searchText));
 			__builder.AddComponentParameter(8, "OnChange", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<string>>((Microsoft.AspNetCore.Components.EventCallback<string> )((EventCallback.Factory.Create<string>((object)this, (Func<string, System.Threading.Tasks.Task>)(new Func<string, System.Threading.Tasks.Task>(HandleSearchTextChanged)))))));
 			__builder.AddAttribute(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
 					__builder2.OpenComponent<global::Phoenix.Website.Frontend.Components.Forms.SelectList>(10);
 					__builder2.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
 						foreach (var countryData in _countryDataList) {
 							__builder3.OpenComponent<global::Phoenix.Website.Frontend.Components.Forms.SelectItem>(12);
-							__builder3.AddComponentParameter(13, "Text", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)(countryData.PhonePrefix)));
-							__builder3.AddComponentParameter(14, "SubText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>((string)("(" + countryData.Name + ")")));
+							__builder3.AddComponentParameter(13, "Text", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(countryData.PhonePrefix));
+							__builder3.AddComponentParameter(14, "SubText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("(" + countryData.Name + ")"));
 							__builder3.AddComponentParameter(15, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<string>>((Microsoft.AspNetCore.Components.EventCallback<string> )((EventCallback.Factory.Create<string>((object)this, (Func<System.Threading.Tasks.Task>)(async ()=>  { await HandleCountryCodeSelectionAsync(countryData); }))))));
 							__builder3.CloseComponent();
 						}

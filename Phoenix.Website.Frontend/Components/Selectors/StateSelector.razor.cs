@@ -12,7 +12,7 @@ namespace Phoenix.Website.Frontend.Components.Selectors
 			__builder.AddComponentParameter(1, "ClassName", (object)"input");
 			__builder.AddComponentParameter(2, "Text", (object)"Select");
 			__builder.AddComponentParameter(3, "Id", (object)"states");
-			__builder.AddComponentParameter(4, "HasSearch", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>((bool)(true)));
+			__builder.AddComponentParameter(4, "HasSearch", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
 			__builder.AddComponentParameter(5, "Placeholder", (object)"Search state");
 			__builder.AddAttribute(6, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
 				__builder2.OpenComponent<global::Phoenix.Website.Frontend.Components.Forms.SelectList>(7);

@@ -167,7 +167,7 @@ _signDialog = (SignDialog)__value;
                 __builder2.OpenComponent<LightGallery>(48);
                 __builder2.AddComponentParameter(49, "ClassName", "d-grid gallery-container h-100 align-items-center justify-content-center");
                 __builder2.AddComponentParameter(50, "Images", filteredImages.Skip(1));
-                __builder2.AddComponentParameter(51, "ViewAllText", (string)($"All media {galleryImages.Length + Listing.Public.Videos.Count}"));
+                __builder2.AddComponentParameter(51, "ViewAllText", $"All media {galleryImages.Length + Listing.Public.Videos.Count}");
                 __builder2.AddComponentParameter(52, "OnClick", EventCallback.Factory.Create<ListingImageDto>(this, HandleLightGalleryClickAsync));
                 __builder2.CloseComponent();
                 __builder2.CloseElement();

@@ -55,7 +55,7 @@ public class ReserveBadge : ComponentBase, IDisposable
             {
                 {
                     __builder.OpenComponent<CarBadge>(0);
-                    __builder.AddComponentParameter(1, "ClassName", (object)(ClassName + " green"));
+                    __builder.AddComponentParameter(1, "ClassName", ClassName + " green");
                     __builder.AddComponentParameter(2, "Text", "No Reserve");
                     __builder.AddComponentParameter(3, "TestId", "no-reserve-badge");
                     __builder.CloseComponent();
@@ -65,7 +65,7 @@ public class ReserveBadge : ComponentBase, IDisposable
             {
                 {
                     __builder.OpenComponent<CarBadge>(4);
-                    __builder.AddComponentParameter(5, "ClassName", (object)(ClassName + " green"));
+                    __builder.AddComponentParameter(5, "ClassName", ClassName + " green");
                     __builder.AddComponentParameter(6, "Text", "Reserve Met");
                     __builder.AddComponentParameter(7, "TestId", "reserve-met-badge");
                     __builder.CloseComponent();

@@ -22,7 +22,7 @@ public class ServiceHistory : ComponentBase
         {
             __builder.OpenComponent<ImageWithText>(7);
             __builder.AddComponentParameter(8, "Image", "/Assets/Icons/wrench.svg");
-            __builder.AddComponentParameter(9, "SubText", (object)(((Dictionary<string, string>)entry.Description).GetValueOrDefault("en-gb") ?? ""));
+            __builder.AddComponentParameter(9, "SubText", ((Dictionary<string, string>)entry.Description).GetValueOrDefault("en-gb") ?? "");
             __builder.CloseComponent();
         }
         __builder.CloseElement();

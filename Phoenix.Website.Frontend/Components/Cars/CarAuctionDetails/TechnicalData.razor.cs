@@ -113,11 +113,11 @@ public class TechnicalData : ComponentBase
         }
         __builder.OpenComponent<DataItem>(48);
         __builder.AddComponentParameter(49, "Title", "Seller Type:");
-        __builder.AddComponentParameter(50, "Value", (object)(Listing.Public.LegalEntityType == LegalEntityType.Dealer
+        __builder.AddComponentParameter(50, "Value", Listing.Public.LegalEntityType == LegalEntityType.Dealer
             ? "Dealer"
             : Listing.Public.LegalEntityType == LegalEntityType.Private
                 ? "Private Party"
-                : Listing.Public.LegalEntityType == LegalEntityType.Oem ? "OEM" : "Other"));
+                : Listing.Public.LegalEntityType == LegalEntityType.Oem ? "OEM" : "Other");
         __builder.CloseComponent();
         if (!string.IsNullOrEmpty(Listing.Public.Exterior))
         {
@@ -157,7 +157,7 @@ public class TechnicalData : ComponentBase
             {
                 __builder.OpenComponent<DataItem>(66);
                 __builder.AddComponentParameter(67, "Title", "Mileage:");
-                __builder.AddComponentParameter(68, "Value", (object)($"{Listing.Public.Usage.Value:N0} {Listing.Public.Usage.Unit}" + (Listing.Public.IsTotalUsageUnknown ? " Shown - TMU" : "")));
+                __builder.AddComponentParameter(68, "Value", $"{Listing.Public.Usage.Value:N0} {Listing.Public.Usage.Unit}" + (Listing.Public.IsTotalUsageUnknown ? " Shown - TMU" : ""));
                 __builder.CloseComponent();
             }
         }
@@ -179,7 +179,7 @@ public class TechnicalData : ComponentBase
         {
             __builder.OpenComponent<DataItem>(75);
             __builder.AddComponentParameter(76, "Title", "Vehicle Make / Model:");
-            __builder.AddComponentParameter(77, "Value", (object)(Listing.Public.BrandName + " " + Listing.Public.ModelName));
+            __builder.AddComponentParameter(77, "Value", Listing.Public.BrandName + " " + Listing.Public.ModelName);
             __builder.CloseComponent();
         }
         if (!string.IsNullOrEmpty(Listing.Public.EngineNumber))
