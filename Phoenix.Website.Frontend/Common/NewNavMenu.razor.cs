@@ -595,7 +595,7 @@ public class NewNavMenu : ComponentBase, IAsyncDisposable
 
         if (suggestionData.Suggestions.Count == 0)
         {
-            suggestionLimit = 5;
+            suggestionLimit = suggestionLimitDefault;
         }
 
         isBusy = false;
