@@ -6,7 +6,7 @@ namespace Phoenix.Website.Frontend.Components.Base
     public class RadioGroup : ComponentBase
     {
         [Parameter]
-        public RenderFragment? ClassName { get; set; }
+        public string? ClassName { get; set; }
 
         [Parameter]
         public RenderFragment? ChildContent { get; set; }
@@ -14,7 +14,7 @@ namespace Phoenix.Website.Frontend.Components.Base
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenElement(0, "div");
-            builder.AddAttribute(1, "class", "radio-container " + this.ClassName?.ToString());
+            builder.AddAttribute(1, "class", "radio-container " + this.ClassName);
 
             builder.OpenElement(2, "form");
             builder.AddAttribute(3, "class", "radio-group");

@@ -83,6 +83,14 @@ public class FormAndInputTests : FrontendTestContext
     }
 
     [Fact]
+    public void Radio_groups_add_the_class_name_they_are_given()
+    {
+        var group = Render<Phoenix.Base.Frontend.Components.Toggles.RadioGroup>(p => p.Add(g => g.ClassName, "units"));
+        var siteGroup = Render<Phoenix.Website.Frontend.Components.Base.RadioGroup>(p => p.Add(g => g.ClassName, "units"));
+        Assert.Equal(("radio-container units", "radio-container units"), (group.Find("div").ClassName, siteGroup.Find("div").ClassName));
+    }
+
+    [Fact]
     public void Integer_input_groups_thousands_as_typed_and_ignores_what_is_not_a_number()
     {
         CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
