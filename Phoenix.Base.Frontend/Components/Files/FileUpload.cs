@@ -34,6 +34,7 @@ public class FileUpload
 		UploadUrl		= uploadUrl;
 		Url				= url;
 		ContentType		= contentType;
+		FileName		= domFile.Name;
 		_domFile		= domFile;
 
 		BeginUploadAsync().AndForget();

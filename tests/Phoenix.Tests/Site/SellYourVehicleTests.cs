@@ -118,6 +118,7 @@ public class SellYourVehicleTests : SiteTest
         var upload = JSInterop.Invocations["Interop.Files.UploadFile"].Single();
         var (uploadUrl, contentType) = ((string)upload.Arguments[1]!, (string)upload.Arguments[3]!);
         Assert.Equal("image/png", contentType);
+        page.WaitForAssertion(() => Assert.StartsWith("front view.png", page.Find("[data-testid=vehicle-photos] .file-upload-view").TextContent), Wait);
         var sent = await Http.PutAsync(uploadUrl, new ByteArrayContent([1, 2, 3]));
         Assert.True(sent.IsSuccessStatusCode);
         var fileUpload = (DotNetObjectReference<FileUpload>)upload.Arguments[0]!;
