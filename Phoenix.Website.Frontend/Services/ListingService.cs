@@ -20,6 +20,7 @@ namespace Phoenix.Website.Frontend.Services
     {
         protected ILogger<ListingService> Logger { get; }
         protected ListingsClient ListingClient { get; }
+        protected FavoritesClient FavoritesClient { get; }
         protected NavigationManager NavigationManager { get; }
         protected IConnectionService ConnectionService { get; }
 
@@ -29,11 +30,13 @@ namespace Phoenix.Website.Frontend.Services
         public ListingService(
             ILogger<ListingService> logger,
             ListingsClient listingClient,
+            FavoritesClient favoritesClient,
             NavigationManager navigationManager,
             IConnectionService connectionService)
         {
             Logger = logger;
             ListingClient = listingClient;
+            FavoritesClient = favoritesClient;
             NavigationManager = navigationManager;
             ConnectionService = connectionService;
 
@@ -144,7 +147,7 @@ namespace Phoenix.Website.Frontend.Services
 
         public async Task<List<ListingDto>> LoadFavoriteListingsAsync()
         {
-            var listingResult = await ListingClient.GetAllUserListingsAsync();
+            var listingResult = await FavoritesClient.GetFavoriteListingsAsync();
             if(listingResult.Exception != null)
             {
                 Logger.LogError("Failed to load listings due to exception:\n{Exception}", listingResult.Exception);

@@ -100,6 +100,7 @@ public class ProfileTests : SiteTest
         auctions.WaitForAssertion(() => auctions.FindAll(".car-item-container").Single(c => c.TextContent.Contains("E-Type"))
             .QuerySelector("[data-testid=favorite-functionality-wrapper]")!.Click(), Wait);
         auctions.WaitForAssertion(() => Assert.Equal(new long[] { 1001 }, Store.SubscriptionsOf(1)), Wait);
+        Assert.Equal(new long[] { 1001 }, (await Services.GetRequiredService<IListingService>().LoadFavoriteListingsAsync()).Select(l => l.Id));
 
         var page = OpenProfilePage<MyFavoritesPage>();
 
