@@ -110,11 +110,11 @@ public class NotificationService : IDisposable
 
     private void ConnectionService_OnIsConnectedChange()
     {
-        if (!hasInitialConnection)
-            return;
-
         if (ConnectionService.IsConnected == true)
             hasInitialConnection = true;
+
+        if (!hasInitialConnection)
+            return;
 
         EnsureLoadedAsync().AndForget();
     }

@@ -1,4 +1,7 @@
+using Phoenix.Common.Enums;
+using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Services;
+using Phoenix.Website.Shared.Dtos;
 
 namespace Phoenix.Tests.SiteServices;
 
@@ -18,6 +21,20 @@ public class ConnectionAndTimerTests : ServiceTest
 
         await PushUntilAsync("OnTimeStampReceived", DateTime.UtcNow, () => connection.IsConnected == true);
         Assert.Equal([true, false, true], changes);
+    }
+
+    [Fact]
+    public async Task Notifications_that_came_while_the_connection_was_lost_are_loaded_when_it_comes_back()
+    {
+        Assert.Null((await Get<AuthClient>().SignInAsync(new SignInDto { Email = "ann@example.com", Password = "Bidder123!" })).Exception);
+        var connection = Get<IConnectionService>();
+        var notifications = Get<NotificationService>();
+        await WaitUntilAsync(() => connection.IsConnected == true, 10);
+        await WaitUntilAsync(() => connection.IsConnected == false, 12);
+
+        Store.AddNotification(1, NotificationType.OutbiddedOnThisListing002, Store.FindListing(1001)!, DateTime.UtcNow);
+        await PushUntilAsync("OnTimeStampReceived", DateTime.UtcNow, () => connection.IsConnected == true);
+        await WaitUntilAsync(() => notifications.Notifications.Count == 1, 5);
     }
 
     [Fact]
