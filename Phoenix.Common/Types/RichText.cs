@@ -136,8 +136,18 @@ public class RichText
         return globalIndex;
     }
     
-    public int LastIndexOf(string str, int startIndex = 0, int count = 0) => IndexOf(str, count, startIndex);
-    public int LastIndexOf(char ch, int startIndex = 0, int count = 0) => IndexOf(ch, count, startIndex);
+    // note: as in IndexOf, startIndex is counted from the front: the last match at or after it is found
+    public int LastIndexOf(string str, int startIndex = 0, int count = 0)
+    {
+        var index = ToPlainText(this).LastIndexOf(str);
+        return index < startIndex ? -1 : index;
+    }
+
+    public int LastIndexOf(char ch, int startIndex = 0, int count = 0)
+    {
+        var index = ToPlainText(this).LastIndexOf(ch);
+        return index < startIndex ? -1 : index;
+    }
     
     // note: startIndex param doesn't behave the same as string.IndexOf so don't use it
     public int IndexOf(string str, int startIndex = 0, int count = 0)

@@ -75,6 +75,7 @@ public class RichTextTests
         Assert.Equal('@', text[6]);
         Assert.Equal(6, text.IndexOf("@a"));
         Assert.Equal(-1, text.IndexOf("zz"));
+        Assert.Equal((3, 9, -1), (text.LastIndexOf("l"), text.LastIndexOf('n'), text.LastIndexOf("H", 1))); // "Hello @ann bye"
         Assert.Equal("@ann", text.GetSpanFromRichTextIndex(7)!.Text);
         Assert.Equal(Sample(), text);
         Assert.True(RichText.IsWhiteSpace(RichText.FromPlainText("  ")));
