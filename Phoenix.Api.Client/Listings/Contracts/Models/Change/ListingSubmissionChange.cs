@@ -10,10 +10,10 @@ public class ListingSubmissionChange
 
     public ListingSubmissionPlan? Plan { get; set; }
 
-    public ListingSubmissionContact Contact { get; set; }
-    public ListingSubmissionOwnership Ownership { get; set; }
-    public ListingSubmissionVehicle Vehicle { get; set; }
-    public ListingSubmissionMedia Media { get; set; }
-    public ListingSubmissionPreferences Preferences { get; set; }
+    public ListingSubmissionContactChange Contact { get; set; }
+    public ListingSubmissionOwnershipChange Ownership { get; set; }
+    public ListingSubmissionVehicleChange Vehicle { get; set; }
+    public ListingSubmissionMediaChange Media { get; set; }
+    public ListingSubmissionPreferencesChange Preferences { get; set; }
     public ListingFeedback Feedback { get; set; }
 }
