@@ -90,12 +90,11 @@ public class HowItWorkPageTabTwo : ComponentBase
 
 	private static void RenderReleaseNotice(RenderTreeBuilder builder)
 	{
-		builder.OpenElement(0, "ImageWithText");
-		builder.AddAttribute(1, "Image", "/Assets/Icons/shield-tick.svg");
-		builder.AddAttribute(2, "ClassName", "release");
-		builder.AddAttribute(3, "Text", "Vehicle and Title release");
-		builder.AddAttribute(4, "SubText", "The vehicle and title should only be released once the seller has the full payment in hand. If the transaction is happening remotely, the seller should mail the signed-over title to the buyer via courier service with a tracking number once payment is in hand.");
-		builder.AddAttribute(5, ScopeAttribute);
-		builder.CloseElement();
+		builder.OpenComponent<Phoenix.Website.Frontend.Components.Base.ImageWithText>(0);
+		builder.AddComponentParameter(1, "Image", "/Assets/Icons/shield-tick.svg");
+		builder.AddComponentParameter(2, "ClassName", "release");
+		builder.AddComponentParameter(3, "Text", "Vehicle and Title release");
+		builder.AddComponentParameter(4, "SubText", "The vehicle and title should only be released once the seller has the full payment in hand. If the transaction is happening remotely, the seller should mail the signed-over title to the buyer via courier service with a tracking number once payment is in hand.");
+		builder.CloseComponent();
 	}
 }

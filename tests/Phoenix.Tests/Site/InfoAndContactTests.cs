@@ -5,6 +5,7 @@ using Phoenix.Base.Frontend.Services;
 using Phoenix.Base.Shared.Services;
 using Phoenix.Website.Frontend.Components;
 using Phoenix.Website.Frontend.Components.Forms;
+using Phoenix.Website.Frontend.Components.HowItWorkPageTabs;
 using Phoenix.Website.Frontend.Pages;
 using Phoenix.Website.Frontend.Services;
 using Phoenix.Website.Frontend.Storage;
@@ -27,6 +28,13 @@ public class InfoPageTests : SiteTest
         Assert.Equal(Store.PressSections.SelectMany(s => s.PressArticles).Count(), press.FindAll(".press-box").Count);
         foreach (var article in Store.PressSections.SelectMany(s => s.PressArticles))
             Assert.Contains(article.Title, press.Markup);
+    }
+
+    [Fact]
+    public void How_it_works_for_buyers_ends_with_the_vehicle_and_title_release_notice()
+    {
+        var buying = Render<HowItWorkPageTabTwo>();
+        Assert.Contains("Vehicle and Title release", buying.Find(".image-with-text.release").TextContent);
     }
 }
 
