@@ -16,6 +16,12 @@ public class ConfirmPhoneDialog: Dialog
 	private bool IsBusy { get; set; }
 	private PhoneNumber Phone { get; set; } = new PhoneNumber();
 
+	protected override void OnInitialized()
+	{
+		base.OnInitialized();
+		Phone = UserService.User?.Phone ?? Phone;
+	}
+
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
 		builder.OpenComponent<DialogFrame>(0);

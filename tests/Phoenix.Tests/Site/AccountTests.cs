@@ -12,6 +12,7 @@ using Phoenix.Website.Frontend.Clients;
 using Phoenix.Website.Frontend.Common;
 using Phoenix.Website.Frontend.Components;
 using Phoenix.Website.Frontend.Components.Dialogs;
+using Phoenix.Website.Frontend.Components.Modals;
 using Phoenix.Website.Frontend.Components.Profile;
 using Phoenix.Website.Frontend.Enums;
 using Phoenix.Website.Frontend.Pages;
@@ -173,6 +174,9 @@ public class AccountTests : SiteTest
         await box.WaitForAssertionAsync(() => box.Find("[data-testid=verification-code-box-input]"), TimeSpan.FromSeconds(10));
         var code = Logged(@"Text message to \+971501234567: your verification code is (\d+)");
         Assert.Equal("+971501234567", Store.FindUser(3)!.User.Phone!.ToString());
+        var confirm = Render(b => { b.OpenComponent<DialogOutlet>(0); b.CloseComponent(); b.OpenComponent<ConfirmPhoneDialog>(1); b.CloseComponent(); });
+        await confirm.InvokeAsync(() => { _ = confirm.FindComponent<ConfirmPhoneDialog>().Instance.ShowAsync(); });
+        confirm.WaitForAssertion(() => Assert.Equal("+971501234567", confirm.Find(".image-with-text.tel").TextContent.Trim())); // where the code went
 
         async Task Type(string digits) // into the first box, then on as the focus moves itself to the next one
         {
